@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AnimatorTrigger : MonoBehaviour {
+
+    public KeyStickerElement element;
+
+    public void Action()
+    {
+        element.DestroyMe();
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CheckTime : MonoBehaviour
+{
+    /// <summary>
+    /// Does nothing on start.
+    /// </summary>
+    public void Start()
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class HangerSwayer : MonoBehaviour {
+    void Start() {
+
+    }
+
+    void Update() {
+
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour kept so scenes referencing it still load.
+/// </summary>
+public class LogoVideoController : MonoBehaviour {
+
+}

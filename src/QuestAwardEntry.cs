@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// quest award data.
+/// </summary>
+[System.Serializable]
+public class QuestAwardEntry
+{
+    public AbstractItem item;
+    public int count;
+}
