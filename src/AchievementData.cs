@@ -132,4 +132,5 @@ public enum AchievementConditionTypes
     TIGER_NECKLACE ,
     COME_TO_HOME_WITH_LOW_ENERGY,
     DECORATION_PLANTED,
+    LOOK_FOR_BIRD,
 }

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// A MonoBehaviour with one live instance, reached through Singleton&lt;T&gt;.Instance; subclasses may
+/// set instance (or Instance) themselves, else Awake does.
+/// </summary>
+public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+{
+    protected static T instance;
+
+    public static T Instance
+    {
+        get { return instance; }
+        set { instance = value; }
+    }
+
+    protected virtual void Awake()
+    {
+        if (instance == null)
+        {
+            instance = this as T;
+        }
+    }
+}
