@@ -1,3 +1,4 @@
+using System;
 using ASCSDK;
 using Spine;
 using UnityEngine;
@@ -74,5 +75,45 @@ public class DogAnimation : AbstractItem, IBuyAble
 	public bool IsAvailableForUse()
 	{
 		return Singleton<DogsController>.Instance.IsBought(this);
+	}
+
+	/// <summary>
+	/// The first app version, and the date, from which the dog may be offered on trial.
+	/// </summary>
+	public long DogMinVersion;
+
+	public string DogMinVersionDate;
+
+	public DateTime DogMinVersionDateTime
+	{
+		get { return string.IsNullOrEmpty(DogMinVersionDate) ? DateTime.MinValue : DateTime.Parse(DogMinVersionDate); }
+	}
+
+	public bool IsCanPurchase()
+	{
+		return !defaultAnim && PriceInCrystals > 0;
+	}
+
+	public bool IsTrialAvailable()
+	{
+		return IsCanPurchase() && CommonOld.GetCurrentAppVersion() >= DogMinVersion && UnbiasedTime.UtcNow() > DogMinVersionDateTime;
+	}
+
+	public void OnBuy(bool b)
+	{
+		DogsController.RegisterItemBuy(this);
+	}
+
+	public override Sprite GetIcon()
+	{
+		return GetComponentInChildren<SpriteRenderer>().sprite;
+	}
+
+	/// <summary>
+	/// A dog is chosen in the main menu, never used from the bag.
+	/// </summary>
+	public override bool ClickFromPanel()
+	{
+		return false;
 	}
 }

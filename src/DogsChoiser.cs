@@ -47,6 +47,11 @@ public class DogsChoiser : Singleton<DogsChoiser>
 
 	private DogAnimation currentDogAnimation;
 
+	public DogAnimation CurrentDog
+	{
+		get { return currentDogAnimation; }
+	}
+
 	private Coroutine waitPrice;
 
 	public GameObject bgBlocker;

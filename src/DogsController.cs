@@ -138,13 +138,12 @@ public class DogsController : Singleton<DogsController>
 
 	public void SetChoisedDog(DogAnimation dog)
 	{
-		// currentSkeleton is set before comparing, so GetDog returns dog and the save below never
-		// runs.
-		currentSkeleton = dog;
+		// Only a change of dog is saved.
 		if (GetDog() == dog)
 		{
 			return;
 		}
+		currentSkeleton = dog;
 		DogsController.dogSave.StringValue = dog.GetGuid();
 		Singleton<DBController>.Instance.AddObject(DogsController.dogSave, false);
 	}
@@ -152,6 +151,25 @@ public class DogsController : Singleton<DogsController>
 	public static List<DogAnimation> GetDogs()
 	{
 		return dogAnims;
+	}
+
+	/// <summary>
+	/// The dogs that can be bought, in the order they become available (by DogMinVersion).
+	/// </summary>
+	public static List<DogAnimation> GetDogLimitPopularity()
+	{
+		return dogAnims.Where((DogAnimation dog) => dog.IsCanPurchase()).OrderBy((DogAnimation dog) => dog.DogMinVersion).ToList();
+	}
+
+	public static DogAnimation GetDogWithName(string name)
+	{
+		return dogAnims.FirstOrDefault((DogAnimation dog) => dog.DogName == name);
+	}
+
+	public static long GetVersionForDog(string name)
+	{
+		DogAnimation dog = GetDogWithName(name);
+		return (dog == null) ? 0 : dog.DogMinVersion;
 	}
 
 	public bool IsBought(DogAnimation dogAnimation)

@@ -129,7 +129,7 @@ public class LoadingScreen : MonoBehaviour {
         yield return new WaitForSecondsRealtime(0.1f);
         // The Begin scene takes progress from 50% to 90%.
         AssetBundleLoadLevelOperation operation = AssetBundleManager.LoadLevelAsync(AssetLoadingManager.Assets.BEGIN.GetString(), "_Begin", true);
-        while (!operation.MoveNext()) {
+        while (operation.MoveNext()) {
             SetProgressValue(50f + operation.progress * 40f);
             yield return null;
         }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// A MonoBehaviour with one live instance, reached through Singleton&lt;T&gt;.Instance; subclasses may
 /// set instance (or Instance) themselves, else Awake does.
 /// </summary>
-public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+public class Singleton<T> : MonoBehaviour
 {
     protected static T instance;
 
@@ -18,7 +18,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
     {
         if (instance == null)
         {
-            instance = this as T;
+            instance = (T)(object)this;
         }
     }
 }

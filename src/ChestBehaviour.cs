@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A chest placed in a location.
+/// </summary>
+public class ChestBehaviour : MonoBehaviour
+{
+}

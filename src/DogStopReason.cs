@@ -1,0 +1,7 @@
+/// <summary>
+/// Why the dog is stopped (DogBehaviour.StopDog).
+/// </summary>
+public enum DogStopReason
+{
+    Just
+}

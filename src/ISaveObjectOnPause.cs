@@ -1,0 +1,7 @@
+/// <summary>
+/// An object whose state the autosave writes: the autosave calls NewSave.
+/// </summary>
+public interface ISaveObjectOnPause
+{
+    void NewSave();
+}

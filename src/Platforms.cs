@@ -1,0 +1,7 @@
+/// <summary>
+/// Stores a location version is published for.
+/// </summary>
+public enum Platforms
+{
+    GOOGLE_PLAY
+}

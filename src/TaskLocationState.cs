@@ -1,0 +1,9 @@
+/// <summary>
+/// State of the current location task: NONE when the location has no task left.
+/// </summary>
+public enum TaskLocationState
+{
+    NONE,
+    STARTED,
+    COMPLETED
+}

@@ -1,0 +1,117 @@
+// Stand-in for GooglePlayGames.PlayGamesPlatform: the Play Games sign-in and achievements service, answering on a later frame.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using StubsCommon;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace GooglePlayGames
+{
+    public class PlayGamesPlatform : ISocialPlatform
+    {
+        static PlayGamesPlatform instance;
+        static readonly List<string> unlocked = new List<string>();
+        readonly PlayGamesLocalUser user;
+
+        static PlayGamesPlatform()
+        {
+            EngineHost.OnReset += () =>
+            {
+                unlocked.Clear();
+                if (instance != null)
+                {
+                    instance.SignOut();
+                }
+            };
+        }
+
+        PlayGamesPlatform()
+        {
+            user = new PlayGamesLocalUser(this);
+        }
+
+        public static PlayGamesPlatform Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new PlayGamesPlatform();
+                }
+                return instance;
+            }
+        }
+
+        /// <summary>For tests: the achievement ids unlocked on the service, in order.</summary>
+        public static IReadOnlyList<string> UnlockedAchievements
+        {
+            get { return unlocked; }
+        }
+
+        /// <summary>Makes Play Games the platform behind Social.</summary>
+        public static PlayGamesPlatform Activate()
+        {
+            Social.Active = Instance;
+            return Instance;
+        }
+
+        public ILocalUser localUser
+        {
+            get { return user; }
+        }
+
+        public void Authenticate(Action<bool> callback)
+        {
+            Authenticate(callback, false);
+        }
+
+        /// <summary>Signs the player in and calls back true.</summary>
+        public void Authenticate(Action<bool> callback, bool silent)
+        {
+            SdkAnswers.Later(() =>
+            {
+                user.authenticated = true;
+                callback?.Invoke(true);
+            });
+        }
+
+        public void Authenticate(ILocalUser unused, Action<bool> callback)
+        {
+            Authenticate(callback, false);
+        }
+
+        public void UnlockAchievement(string achievementID, Action<bool> callback)
+        {
+            ReportProgress(achievementID, 100, callback);
+        }
+
+        /// <summary>100% unlocks the achievement (recorded once); the service calls back true.</summary>
+        public void ReportProgress(string achievementID, double progress, Action<bool> callback)
+        {
+            if (progress >= 100 && !unlocked.Contains(achievementID))
+            {
+                unlocked.Add(achievementID);
+            }
+            SdkAnswers.Later(() => callback?.Invoke(true));
+        }
+
+        /// <summary>Answers the unlocked achievements.</summary>
+        public void LoadAchievements(Action<IAchievement[]> callback)
+        {
+            IAchievement[] achievements = unlocked.Select(id => (IAchievement)new PlayGamesAchievement { id = id, percentCompleted = 100 }).ToArray();
+            SdkAnswers.Later(() => callback(achievements));
+        }
+
+        /// <summary>The service's own achievements screen: the stand-in notes it in the log.</summary>
+        public void ShowAchievementsUI()
+        {
+            Debug.Log("Play Games: achievements screen shown");
+        }
+
+        public void SignOut()
+        {
+            user.authenticated = false;
+        }
+    }
+}

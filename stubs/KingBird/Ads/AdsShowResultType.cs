@@ -1,0 +1,9 @@
+// Stand-in for KingBird.Ads.AdsShowResultType: how a show ended.
+namespace KingBird.Ads
+{
+    public enum AdsShowResultType
+    {
+        Finished,
+        Failed
+    }
+}

@@ -1,0 +1,45 @@
+// Stand-in for KingBird.Ads.KingBirdAds: a cross-promotion service that always has a banner ready and reports it finished a frame later.
+using System.Collections.Generic;
+using StubsCommon;
+using UnityEngine;
+
+namespace KingBird.Ads
+{
+    public static class KingBirdAds
+    {
+        static readonly List<string> calls = new List<string>();
+
+        static KingBirdAds()
+        {
+            EngineHost.OnReset += calls.Clear;
+        }
+
+        /// <summary>For tests: the calls made, e.g. "Show BannerSquareInApp", "SendClick BannerSquareInApp 0".</summary>
+        public static IReadOnlyList<string> Calls
+        {
+            get { return calls; }
+        }
+
+        public static bool IsReady(BannerPlacement placement)
+        {
+            return true;
+        }
+
+        public static void Show(BannerPlacement placement, AdsShowOptions options)
+        {
+            calls.Add("Show " + placement);
+            SdkAnswers.Later(() =>
+            {
+                if (options.complete != null)
+                {
+                    options.complete(new AdsShowResult(AdsShowResultType.Finished, new BannerClientData()));
+                }
+            });
+        }
+
+        public static void SendClick(BannerPlacement placement, int index)
+        {
+            calls.Add("SendClick " + placement + " " + index);
+        }
+    }
+}

@@ -1,0 +1,56 @@
+// Stand-in for UnityEngine's yield instructions: what a coroutine can wait on.
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class YieldInstruction { }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+        public object Current => null;
+        public bool MoveNext() => keepWaiting;
+        public virtual void Reset() { }
+    }
+
+    public class WaitForSecondsRealtime : CustomYieldInstruction
+    {
+        float until = -1f;
+        public float waitTime { get; set; }
+        public WaitForSecondsRealtime(float time) { waitTime = time; }
+        public override bool keepWaiting
+        {
+            get
+            {
+                if (until < 0f) until = Time.realtimeSinceStartup + waitTime;
+                if (Time.realtimeSinceStartup < until) return true;
+                until = -1f;
+                return false;
+            }
+        }
+    }
+
+    public sealed class WaitUntil : CustomYieldInstruction
+    {
+        readonly System.Func<bool> predicate;
+        public WaitUntil(System.Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting => !predicate();
+    }
+
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        readonly System.Func<bool> predicate;
+        public WaitWhile(System.Func<bool> predicate) { this.predicate = predicate; }
+        public override bool keepWaiting => predicate();
+    }
+}

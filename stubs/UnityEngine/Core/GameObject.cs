@@ -1,0 +1,146 @@
+// Stand-in for UnityEngine.GameObject: components, activation and lookups.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal Transform tr;
+        internal bool selfActive = true;
+        internal bool asset;
+        internal SceneData sceneData;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name) : this(name, Type.EmptyTypes) { }
+        public GameObject(string name, params Type[] components)
+        {
+            this.name = name;
+            bool rect = components.Any(t => typeof(RectTransform).IsAssignableFrom(t));
+            tr = (Transform)Engine.NewComponent(this, rect ? typeof(RectTransform) : typeof(Transform));
+            this.components.Add(tr);
+            Engine.AddRoot(this);
+            foreach (var t in components) if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
+        }
+
+        public GameObject gameObject => this;
+        public Transform transform => tr;
+        public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
+        public bool isStatic { get; set; }
+        public bool activeSelf => selfActive;
+        public bool activeInHierarchy => !destroyed && selfActive && (tr.parentT == null || tr.parentT.go.activeInHierarchy);
+        internal bool IsAsset => tr.root.go.asset;
+        public Scene scene => new Scene(tr.root.go.sceneData);
+        public bool CompareTag(string t) => tag == t;
+
+        public void SetActive(bool value)
+        {
+            if (selfActive == value) return;
+            bool was = activeInHierarchy;
+            selfActive = value;
+            if (was != activeInHierarchy) Engine.Propagate(this, value);
+        }
+
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+        public Component AddComponent(Type componentType)
+        {
+            if (typeof(Transform).IsAssignableFrom(componentType))
+            {
+                if (componentType.IsInstanceOfType(tr)) return null;
+                return tr.ReplaceWith(componentType);
+            }
+            foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                    if (t != null && GetComponent(t) == null) AddComponent(t);
+            var c = Engine.NewComponent(this, componentType);
+            components.Add(c);
+            Engine.Activate(c);
+            return c;
+        }
+
+        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
+        public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
+        public Component[] GetComponents(Type type) => components.Where(type.IsInstanceOfType).ToArray();
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(components.OfType<T>()); }
+
+        internal IEnumerable<GameObject> Tree(bool includeInactive)
+        {
+            if (!includeInactive && !activeInHierarchy) yield break;
+            yield return this;
+            foreach (var child in tr.children.ToArray())
+                foreach (var g in child.go.Tree(includeInactive)) yield return g;
+        }
+        internal IEnumerable<GameObject> Up()
+        {
+            for (var t = tr; t != null; t = t.parentT) yield return t.go;
+        }
+
+        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
+        public Component GetComponentInChildren(Type type, bool includeInactive) =>
+            Tree(includeInactive).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
+        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+        public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) =>
+            Tree(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray();
+        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => Tree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
+        public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
+
+        public Component GetComponentInParent(Type type) =>
+            activeInHierarchy ? Up().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null) : null;
+        public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
+        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
+        public T[] GetComponentsInParent<T>(bool includeInactive) =>
+            Up().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
+
+        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool any = false;
+            foreach (var c in components.ToArray())
+                if (c is MonoBehaviour && !c.destroyed && Lifecycle.Has(c, methodName))
+                {
+                    any = true;
+                    Lifecycle.Call(c, methodName, value);
+                }
+            if (!any && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            foreach (var g in Tree(false)) g.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
+        }
+
+        public static GameObject Find(string name)
+        {
+            var parts = name.Split('/');
+            bool rooted = name.StartsWith("/");
+            var path = parts.Where(p => p.Length > 0).ToArray();
+            foreach (var go in Engine.Live())
+            {
+                if (!go.activeInHierarchy || go.name != path[path.Length - 1]) continue;
+                var t = go.tr;
+                int i = path.Length - 2;
+                for (; i >= 0; i--)
+                {
+                    t = t.parentT;
+                    if (t == null || t.go.name != path[i]) break;
+                }
+                if (i < 0 && (!rooted || t.parentT == null)) return go;
+            }
+            return null;
+        }
+        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
+        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
+        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Live().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
+    }
+}

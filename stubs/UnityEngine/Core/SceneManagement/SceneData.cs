@@ -1,0 +1,79 @@
+// Stand-in for the engine's loaded-scene records: roots per scene, the active scene and scene builders.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.SceneManagement
+{
+    internal sealed class SceneData
+    {
+        internal static readonly List<string> names = new List<string>();
+        internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+        internal static readonly List<SceneData> loaded = new List<SceneData>();
+        internal static SceneData active, dontDestroy;
+        static int nextHandle;
+
+        internal readonly string name;
+        internal readonly int buildIndex;
+        internal readonly int handle = ++nextHandle;
+        internal readonly List<Transform> roots = new List<Transform>();
+        internal bool isLoaded = true;
+
+        SceneData(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
+
+        static SceneData() => ResetAll();
+
+        internal static void ResetAll()
+        {
+            loaded.Clear();
+            active = new SceneData("", -1);
+            loaded.Add(active);
+            dontDestroy = new SceneData("DontDestroyOnLoad", -1);
+        }
+
+        internal static void Register(string name, Action build)
+        {
+            if (!builders.ContainsKey(name)) names.Add(name);
+            builders[name] = build;
+        }
+
+        internal static bool Known(string name)
+        {
+            if (builders.ContainsKey(name)) return true;
+            Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+            return false;
+        }
+
+        internal static void Load(string name, LoadSceneMode mode)
+        {
+            if (mode == LoadSceneMode.Single)
+            {
+                foreach (var s in loaded.ToArray())
+                {
+                    foreach (var r in s.roots.ToArray()) Engine.DestroyNow(r.go);
+                    s.isLoaded = false;
+                }
+                loaded.Clear();
+            }
+            var scene = new SceneData(name, names.IndexOf(name));
+            loaded.Add(scene);
+            var previous = active;
+            active = scene;
+            Engine.suspend++;
+            try { builders[name](); }
+            catch (Exception e) { Debug.LogException(e); }
+            finally { Engine.suspend--; }
+            if (mode == LoadSceneMode.Additive) active = previous;
+            foreach (var r in scene.roots.ToArray()) Engine.ActivateTree(r.go);
+            SceneManager.RaiseLoaded(new Scene(scene), mode);
+        }
+
+        internal static void Unload(SceneData scene)
+        {
+            foreach (var r in scene.roots.ToArray()) Engine.DestroyNow(r.go);
+            scene.isLoaded = false;
+            loaded.Remove(scene);
+            if (active == scene) active = loaded.FirstOrDefault() ?? new SceneData("", -1);
+        }
+    }
+}

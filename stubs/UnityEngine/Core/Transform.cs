@@ -1,0 +1,140 @@
+// Stand-in for UnityEngine.Transform: position, rotation, scale and the object hierarchy.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        internal Vector3 localPos;
+        internal Quaternion localRot = Quaternion.identity;
+        internal Vector3 localScl = Vector3.one;
+        internal Transform parentT;
+        internal List<Transform> children = new List<Transform>();
+
+        protected Transform() { }
+
+        public bool hasChanged { get; set; }
+        public Vector3 localPosition { get => LocalPos; set { LocalPos = value; hasChanged = true; } }
+        internal virtual Vector3 LocalPos { get => localPos; set => localPos = value; }
+        public Quaternion localRotation { get => localRot; set { localRot = value; hasChanged = true; } }
+        public Vector3 localScale { get => localScl; set { localScl = value; hasChanged = true; } }
+        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+
+        public Vector3 position
+        {
+            get => parentT == null ? LocalPos : parentT.TransformPoint(LocalPos);
+            set => localPosition = parentT == null ? value : parentT.InverseTransformPoint(value);
+        }
+        public Quaternion rotation
+        {
+            get => parentT == null ? localRot : parentT.rotation * localRot;
+            set => localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
+        }
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
+        public Vector3 right => rotation * Vector3.right;
+        public Vector3 up => rotation * Vector3.up;
+        public Vector3 forward => rotation * Vector3.forward;
+
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            var local = LocalPos + localRot * Vector3.Scale(localScl, p);
+            return parentT == null ? local : parentT.TransformPoint(local);
+        }
+        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            if (parentT != null) p = parentT.InverseTransformPoint(p);
+            var v = Quaternion.Inverse(localRot) * (p - LocalPos);
+            return new Vector3(Div(v.x, localScl.x), Div(v.y, localScl.y), Div(v.z, localScl.z));
+        }
+        static float Div(float a, float b) => b == 0f ? 0f : a / b;
+        public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+
+        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
+        public void Translate(Vector3 translation, Space relativeTo) =>
+            position += relativeTo == Space.World ? translation : TransformDirection(translation);
+        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
+        public void Rotate(Vector3 eulers, Space relativeTo)
+        {
+            var q = Quaternion.Euler(eulers);
+            if (relativeTo == Space.Self) localRotation = localRot * q;
+            else rotation = q * rotation;
+        }
+        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
+        public void Rotate(Vector3 axis, float angle) => localRotation = localRot * Quaternion.AngleAxis(angle, axis);
+
+        public Transform parent { get => parentT; set => SetParent(value, true); }
+        public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
+        public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
+        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
+        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
+
+        public Transform Find(string n)
+        {
+            var t = this;
+            foreach (var part in n.Split('/'))
+            {
+                t = t.children.Find(c => c.go.name == part);
+                if (t == null) return null;
+            }
+            return t;
+        }
+
+        public void SetParent(Transform p) => SetParent(p, true);
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == parentT || (p != null && p.IsChildOf(this))) return;
+            bool was = go.activeInHierarchy;
+            var wp = position; var wr = rotation; var ws = lossyScale;
+            var oldRoot = root.go;
+            Siblings().Remove(this);
+            parentT = p;
+            if (p == null)
+            {
+                go.sceneData = oldRoot.sceneData;
+                go.asset = oldRoot.asset;
+            }
+            else go.sceneData = null;
+            Siblings().Add(this);
+            if (worldPositionStays)
+            {
+                position = wp; rotation = wr;
+                var ps = p == null ? Vector3.one : p.lossyScale;
+                localScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
+            }
+            if (was != go.activeInHierarchy) Engine.Propagate(go, !was);
+        }
+
+        internal List<Transform> Siblings() => parentT != null ? parentT.children : go.sceneData != null ? go.sceneData.roots : new List<Transform>();
+        public int GetSiblingIndex() => Siblings().IndexOf(this);
+        public void SetSiblingIndex(int index)
+        {
+            var s = Siblings();
+            s.Remove(this);
+            s.Insert(Math.Max(0, Math.Min(index, s.Count)), this);
+        }
+        public void SetAsFirstSibling() => SetSiblingIndex(0);
+        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null, true); }
+
+        internal Transform ReplaceWith(Type type)
+        {
+            var t = (Transform)Engine.NewComponent(go, type);
+            t.parentT = parentT; t.children = children;
+            t.LocalPos = LocalPos; t.localRot = localRot; t.localScl = localScl;
+            foreach (var c in children) c.parentT = t;
+            var s = Siblings();
+            s[s.IndexOf(this)] = t;
+            go.components[0] = t;
+            go.tr = t;
+            destroyed = true;
+            return t;
+        }
+    }
+}

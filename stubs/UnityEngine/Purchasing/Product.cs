@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine.Purchasing.Product: a store product with its definition and price.
+namespace UnityEngine.Purchasing
+{
+    public class Product
+    {
+        public Product(ProductDefinition definition, ProductMetadata metadata)
+        {
+            this.definition = definition;
+            this.metadata = metadata;
+        }
+
+        public ProductDefinition definition { get; private set; }
+
+        public ProductMetadata metadata { get; private set; }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for UnityEngine.Purchasing.PurchaseEventArgs: a finished purchase.
+namespace UnityEngine.Purchasing
+{
+    public class PurchaseEventArgs
+    {
+        public PurchaseEventArgs(Product purchasedProduct)
+        {
+            this.purchasedProduct = purchasedProduct;
+        }
+
+        public Product purchasedProduct { get; private set; }
+    }
+}
