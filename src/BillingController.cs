@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
@@ -18,10 +17,6 @@ public class BillingController : MonoBehaviour
     public static event Action<bool> OnChangePurchaisenowProperty;
 
     private static bool purchaseNow;
-
-    // The main-menu shop gives its callback to Purchaser.BuyProductID, which keeps it here.
-    private static readonly FieldInfo purchaserCallback =
-        typeof(Purchaser).GetField("_callback", BindingFlags.NonPublic | BindingFlags.Instance);
 
     public BillingController()
     {
@@ -98,7 +93,7 @@ public class BillingController : MonoBehaviour
         }
         PurchaseNow = false;
         Purchaser purchaser = Singleton<Purchaser>.Instance;
-        Action<string, bool> callback = (Action<string, bool>)purchaserCallback.GetValue(purchaser);
+        Action<string, bool> callback = purchaser._callback;
         if (callback != null)
         {
             callback(id, success);

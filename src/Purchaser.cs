@@ -29,7 +29,7 @@ public class Purchaser : Singleton<Purchaser>, IStoreListener
 
 	public AbstractIapBehaviour behaviour;
 
-	private Action<string, bool> _callback;
+	internal Action<string, bool> _callback;
 
 	public List<ASCPayParams> AscBillProducts = new List<ASCPayParams>();
 

@@ -1,10 +1,11 @@
+using ExEvent;
 using UnityEngine;
 
 /// <summary>
-/// A MonoBehaviour with one live instance, reached through Singleton&lt;T&gt;.Instance; subclasses may
-/// set instance (or Instance) themselves, else Awake does.
+/// An EventBehaviour with one live instance, reached through Singleton&lt;T&gt;.Instance; subclasses
+/// may set instance (or Instance) themselves, else Awake does.
 /// </summary>
-public class Singleton<T> : MonoBehaviour
+public class Singleton<T> : EventBehaviour
 {
     protected static T instance;
 
@@ -14,8 +15,9 @@ public class Singleton<T> : MonoBehaviour
         set { instance = value; }
     }
 
-    protected virtual void Awake()
+    protected override void Awake()
     {
+        base.Awake();
         if (instance == null)
         {
             instance = (T)(object)this;

@@ -37,9 +37,9 @@ public class TrialManager : EventBehaviour
     private bool _dbInit = false;
     private bool _dogsInit = false;
 
-    private Dictionary<string, TrialDogInfo> _dogInfo;
+    private Dictionary<string, TrialDogInfo> _dogInfo = new Dictionary<string, TrialDogInfo>();
 
-    private List<string> _dogNameTrialAvailable;
+    private List<string> _dogNameTrialAvailable = new List<string>();
 
     /// <summary>
     /// Survives scene loads and is reached through the static Instance.

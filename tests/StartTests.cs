@@ -1,0 +1,44 @@
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void FirstLoadShowsTheMainMenu()
+        {
+            using (var world = new World())
+            {
+                string screen = world.Do("wait 8", "show");
+                Assert.True(MainMenuWindow.Instance.enabled);
+                Assert.False(LoadingScreen.instance.gameObject.activeSelf);
+                Assert.True(screen.Contains("DogName \""), screen + world.Log);
+                Assert.Contains("StartText \"", screen);
+                Assert.True(DogsController.IsInit());
+            }
+        }
+
+        [Fact]
+        public void StartGameEntersTheSavedLocationAndAChangeIsKept()
+        {
+            using (var world = new World())
+            {
+                world.ToLocation();
+                Assert.Equal(-1, LevelController.currentLevel);
+                Assert.False(LoadingScreen.instance.gameObject.activeSelf);
+                Assert.True(LoadingScreen.loadedMap);
+                Assert.NotNull(GameObject.Find("BG_-1"));
+
+                world.Do("tap Controllers LevelController.GoToNextLocation", "wait 12");
+                Assert.Equal(0, LevelController.currentLevel);
+                Assert.NotNull(GameObject.Find("BG_0"));
+                Assert.Null(GameObject.Find("BG_-1"));
+
+                world.Restart();
+                world.ToLocation();
+                Assert.Equal(0, LevelController.currentLevel);
+            }
+        }
+    }
+}
