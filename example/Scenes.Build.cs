@@ -80,9 +80,21 @@ namespace Example
             choiser.bgBlocker = Go("BgBlocker", choiser.transform, false);
             Billing(managers);
             choiser.DonatPopupMainMenuScript = Go("DonatPopupMainMenu", managers.transform, false).AddComponent<DonatPopupMainMenu>();
+            MenuParts(managers);
             Fill(managers);
             Fill(db);
         }
+
+        // Each job's part of a scene lives in a file of its own (Scenes.<Part>.cs).
+        static partial void MenuParts(GameObject managers);
+        static partial void ShopParts(GameObject controllers, GameObject ui);
+        static partial void AdParts(GameObject controllers, GameObject ui);
+        static partial void AchievementParts(GameObject controllers, GameObject ui);
+        static partial void PortalParts(GameObject controllers, GameObject ui);
+        static partial void ItemParts(GameObject controllers, GameObject ui);
+        static partial void PauseParts(GameObject controllers, GameObject ui);
+        static partial void WorldParts(GameObject controllers, GameObject ui);
+        static partial void TutorialParts(GameObject controllers, GameObject ui);
 
         // ---------- a location ----------
 
@@ -119,7 +131,6 @@ namespace Example
             var pause = Go("PausePanel", ui.transform);
             pause.AddComponent<PausePanel>();
             Go("DonatPopup", ui.transform, false).AddComponent<DonatPopup>();
-            Fill(ui);
             pause.GetComponent<PausePanel>().pauseGO.SetActive(false);
             Fill(controllers);
             Fill(dog);
