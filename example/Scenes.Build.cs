@@ -131,6 +131,7 @@ namespace Example
             var pause = Go("PausePanel", ui.transform);
             pause.AddComponent<PausePanel>();
             Go("DonatPopup", ui.transform, false).AddComponent<DonatPopup>();
+            AdParts(controllers, ui);
             pause.GetComponent<PausePanel>().pauseGO.SetActive(false);
             Fill(controllers);
             Fill(dog);

@@ -91,7 +91,12 @@ public class InGameAdController : EventBehaviour {
     }
 
     public static void ShowAd(Action<bool> callback, AD_SOURCES type) {
-        ASCSDKManager.Instance.ShowVideo(callback);
+        nextCallback = callback;
+        nextResultType = type;
+        waitingCallBack = true;
+        SoundsController.instance.ADMute(true);
+        Instance.StartCoroutine(Instance.WaitingCoroutine());
+        ASCSDKManager.Instance.ShowVideo(delegate(bool b) { OnFinish(b); });
     }
 
 
@@ -196,6 +201,7 @@ public class InGameAdController : EventBehaviour {
             if ((tempParamData != null) && !saves.ContainsKey(pair.Key))
                 saves.Add(pair.Key, tempParamData);
         }
+        CheckReviveTimers();
     }
 
     /// <summary>
