@@ -131,7 +131,9 @@ namespace Example
             var pause = Go("PausePanel", ui.transform);
             pause.AddComponent<PausePanel>();
             Go("DonatPopup", ui.transform, false).AddComponent<DonatPopup>();
-            pause.GetComponent<PausePanel>().pauseGO.SetActive(false);
+            PortalParts(controllers, ui);
+            TutorialParts(controllers, ui);
+            pause.GetComponent<PausePanel>().pauseGO?.SetActive(false);
             Fill(controllers);
             Fill(dog);
             MainExtras(controllers, ui);
@@ -201,14 +203,14 @@ namespace Example
                 data.Height = 30;
                 data.DownStonesHeight = 5;
                 data.startPosition = new Vector2(10, 1);
-                data.bgData = new LocationBGData { portalPrefab = Go("Portal", go.transform, false) };
+                data.bgData = new LocationBGData { portalPrefab = PortalPrefab() };
                 data.bgData.BGScene.assetbundle = AbstractLocationData.GetAsset(index);
                 data.bgData.BGScene.assetName = Background(index);
                 if (index < 1)
                 {
                     data.nextLocation = new NextLocationEntry { none = false, index = index + 1, asset = AbstractLocationData.GetAsset(index + 1) };
                 }
-                data.partsPrefabs = new List<ItemBehaviour>();
+                data.partsPrefabs = PartPrefabs(index);
                 uni.locations = new[] { new LocationVersionEntry { location = data, version = new List<PlatformVersionEntry> { new PlatformVersionEntry { platform = Platforms.GOOGLE_PLAY, version = 0 } } } };
                 uni.chests = new ChestBehaviour[0];
                 uni.locationItems = new LocationItemData[0];

@@ -30,7 +30,7 @@ namespace Example
             EngineHost.RegisterBundle("begin", new Object[0], new[] { "_Begin" });
             EngineHost.RegisterBundle("main", new Object[0], new[] { "Main" });
             EngineHost.RegisterBundle("locations_common", new Object[0]);
-            EngineHost.RegisterBundle("comics", new Object[0]);
+            EngineHost.RegisterBundle("comics", PortalComics());
             EngineHost.RegisterBundle("audio", Enum.GetNames(typeof(AudioTypes)).Select(n => (Object)Clip(n, 1f)));
             EngineHost.RegisterBundle("dogs", Dogs());
             EngineHost.RegisterBundle("location0", new Object[] { Location(-1), Location(0) }, new[] { Background(-1), Background(0) });

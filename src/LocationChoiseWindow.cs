@@ -65,7 +65,14 @@ public class LocationChoiseWindow : Singleton<LocationChoiseWindow>, IWindow
         LocationDonatItem item = Singleton<LevelController>.Instance.buyLocationItem[index];
         if (!LevelController.IsBoughtSecondLocation(item.storeID))
         {
-            BillingController.instance.BuyItem(item.storeID);
+            // A paid answer records the location (and refreshes the buttons); an unpaid one does nothing.
+            Singleton<Purchaser>.Instance.BuyProductID(item.storeID, (id, paid) =>
+            {
+                if (paid)
+                {
+                    LevelController.OnBoughtDonatItem(id, false);
+                }
+            });
             return;
         }
         Hide();

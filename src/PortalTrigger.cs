@@ -31,4 +31,9 @@ public class PortalTrigger : WorldButtonTrigger
 		return base.CanOpen() && Singleton<PortalController>.Instance.IsHavePartsInBag() && Singleton<DBController>.Instance.GetGameVersion() < 2277
 			   || Singleton<PortalController>.Instance.AllPartsCollected();
 	}
+
+	protected override void Open()
+	{
+		Singleton<PortalController>.Instance.OnTrigger();
+	}
 }

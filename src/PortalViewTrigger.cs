@@ -10,4 +10,9 @@ public class PortalViewTrigger : WorldButtonTrigger
         return base.CanOpen() && !Singleton<PortalController>.Instance.AllPartsCollected() 
             && !(Singleton<DBController>.Instance.GetGameVersion() < 2277);
 	}
+
+	protected override void Open()
+	{
+		Singleton<PortalController>.Instance.OnTrigger();
+	}
 }

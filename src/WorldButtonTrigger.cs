@@ -3,9 +3,9 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
-/// A world button that opens something (onOpen) when the dog enters its trigger and CanOpen allows;
-/// the button shows at buttonPosition while the dog stays and opens it again on a tap. Reached
-/// while a window is open, it waits in MultipleTrigger.
+/// A world button that opens something (Open: a subclass's own target, else onOpen) when the dog
+/// enters its trigger and CanOpen allows; the button shows at buttonPosition while the dog stays and
+/// opens it again on a tap. Reached while a window is open, it waits in MultipleTrigger.
 /// </summary>
 public class WorldButtonTrigger : MonoBehaviour
 {
@@ -36,6 +36,11 @@ public class WorldButtonTrigger : MonoBehaviour
         }
         button.transform.localPosition = buttonPosition;
         button.gameObject.SetActive(true);
+        Open();
+    }
+
+    protected virtual void Open()
+    {
         onOpen.Invoke();
     }
 
