@@ -44,6 +44,9 @@ namespace Example
             if (portal.man.anim.skeletonDataAsset.animations.All(a => a.Name != "Happy"))
                 portal.man.anim.skeletonDataAsset.animations.AddRange(new[] { new Spine.Animation("Happy", 1f), new Spine.Animation("Talk", 1f) });
 
+            var cloud = controllers.GetComponent<BackgroundController>().objectsPrefabs.First(e => e.type == TopObjectTypes.PORTAL_CLOUD).go;
+            cloud.AddComponent<PortalCloudBehaviour>().animation = cloud.AddComponent<Animation>();
+
             controllers.GetComponent<LevelController>().buyLocationItem = new List<LocationDonatItem>
             {
                 new LocationDonatItem { storeID = "", location = Next(0) },
