@@ -231,6 +231,7 @@ namespace Example
                     place.type = t;
                     place.linkToSomeObject = Go("Link_" + t, place.transform);
                 }
+                if (index == -1) TutorialScene(root);
             });
             return name;
         }

@@ -22,7 +22,7 @@ namespace Example
         // The portal parts, the award screen and sticker, the man by the portal and the location choice.
         static partial void PortalParts(GameObject controllers, GameObject ui)
         {
-            Need<InterfaceController>(ui);
+            Need<InterfaceController>(controllers);
             Need<MultipleTrigger>(controllers);
             Need<ItemsController>(controllers).ItemsInField = Go("ItemsInField").transform;
             Need<LightController>(controllers);
@@ -36,8 +36,7 @@ namespace Example
             var sticker = Go("PortalSticker", ui.transform, false).AddComponent<Animation>();
             Set(portal, "_sticker", sticker);
             Set(portal, "_sticker2277", sticker);
-            portal.portalPB = Add<ProgressBarController>("PortalPB", controllers.transform);
-            portal.portalPB.action = new UnityEngine.Events.UnityEvent();
+            portal.portalPB = Go("PortalPB", controllers.transform, false).AddComponent<ProgressBarController>();
             portal.man = Add<OnGroundCharacterController>("Man", controllers.transform);
             portal.man.anim = portal.man.gameObject.AddComponent<SkeletonAnimation>();
             portal.man.anim.skeletonDataAsset = Skeleton("Man");
