@@ -32,11 +32,6 @@ namespace Example
             Fill(controllers);
             Fill(donat.gameObject);
         }
-
-        static void Need<T>(GameObject go) where T : Component
-        {
-            if (Object.FindObjectOfType<T>() == null) go.AddComponent<T>();
-        }
     }
 
     /// <summary>

@@ -131,11 +131,18 @@ namespace Example
             var pause = Go("PausePanel", ui.transform);
             pause.AddComponent<PausePanel>();
             Go("DonatPopup", ui.transform, false).AddComponent<DonatPopup>();
+            ShopParts(controllers, ui);
             AdParts(controllers, ui);
+            AchievementParts(controllers, ui);
+            PortalParts(controllers, ui);
+            ItemParts(controllers, ui);
+            PauseParts(controllers, ui);
+            WorldParts(controllers, ui);
+            TutorialParts(controllers, ui);
+            Fill(ui);
             pause.GetComponent<PausePanel>().pauseGO.SetActive(false);
             Fill(controllers);
             Fill(dog);
-            MainExtras(controllers, ui);
         }
 
         /// <summary>
@@ -167,7 +174,6 @@ namespace Example
                 .SetValue(target, value);
         }
 
-        static partial void MainExtras(GameObject controllers, GameObject ui);
 
         static List<BgObjectEntry> TopObjects()
         {
@@ -202,14 +208,14 @@ namespace Example
                 data.Height = 30;
                 data.DownStonesHeight = 5;
                 data.startPosition = new Vector2(10, 1);
-                data.bgData = new LocationBGData { portalPrefab = Go("Portal", go.transform, false) };
+                data.bgData = new LocationBGData { portalPrefab = PortalPrefab() };
                 data.bgData.BGScene.assetbundle = AbstractLocationData.GetAsset(index);
                 data.bgData.BGScene.assetName = Background(index);
                 if (index < 1)
                 {
                     data.nextLocation = new NextLocationEntry { none = false, index = index + 1, asset = AbstractLocationData.GetAsset(index + 1) };
                 }
-                data.partsPrefabs = new List<ItemBehaviour>();
+                data.partsPrefabs = PartPrefabs(index);
                 uni.locations = new[] { new LocationVersionEntry { location = data, version = new List<PlatformVersionEntry> { new PlatformVersionEntry { platform = Platforms.GOOGLE_PLAY, version = 0 } } } };
                 uni.chests = new ChestBehaviour[0];
                 uni.locationItems = new LocationItemData[0];
@@ -230,6 +236,7 @@ namespace Example
                     place.type = t;
                     place.linkToSomeObject = Go("Link_" + t, place.transform);
                 }
+                if (index == -1) TutorialScene(root);
             });
             return name;
         }

@@ -30,7 +30,7 @@ namespace Example
             EngineHost.RegisterBundle("begin", new Object[0], new[] { "_Begin" });
             EngineHost.RegisterBundle("main", new Object[0], new[] { "Main" });
             EngineHost.RegisterBundle("locations_common", new Object[0]);
-            EngineHost.RegisterBundle("comics", new Object[0]);
+            EngineHost.RegisterBundle("comics", PortalComics());
             EngineHost.RegisterBundle("audio", Enum.GetNames(typeof(AudioTypes)).Select(n => (Object)Clip(n, 1f)));
             EngineHost.RegisterBundle("dogs", Dogs());
             EngineHost.RegisterBundle("location0", new Object[] { Location(-1), Location(0) }, new[] { Background(-1), Background(0) });
@@ -52,6 +52,14 @@ namespace Example
             var go = new GameObject(name, typeof(RectTransform));
             go.transform.SetParent(parent, false);
             return go;
+        }
+
+        /// <summary>
+        /// The scene's T, added to on unless some part of the scene has one already.
+        /// </summary>
+        public static T Need<T>(GameObject on) where T : Component
+        {
+            return EngineHost.Roots().SelectMany(r => r.GetComponentsInChildren<T>(true)).FirstOrDefault() ?? on.AddComponent<T>();
         }
 
         public static T Add<T>(string name, Transform parent = null) where T : Component
