@@ -115,6 +115,8 @@ namespace Example
             controllers.AddComponent<SleepController>();
             controllers.AddComponent<DeathContoller>();
             controllers.AddComponent<ComicsController>();
+            controllers.AddComponent<CrystalController>();
+            controllers.AddComponent<MoneyController>();
             var bg = controllers.AddComponent<BackgroundController>();
             bg.objectsPrefabs = TopObjects();
 

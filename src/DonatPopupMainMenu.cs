@@ -24,6 +24,14 @@ public class DonatPopupMainMenu : MonoBehaviour {
 
   public void Show()
   {
+    // The reverse of Hide: the popup opens horizontally, then vertically.
+    gameObject.SetActive(true);
+    _popupImage.localScale = new Vector3(0, 0.05f, 1);
+    var sequence = DOTween.Sequence();
+    sequence.Append(_popupImage.DOScaleX(1, .15f))
+      .Append(_popupImage.DOScaleY(1, 0.25f));
+    sequence.Play();
+    _closeButton.Play("In");
   }
   
   public void Hide() {
