@@ -294,6 +294,7 @@ public class DogsChoiser : Singleton<DogsChoiser>
 						Singleton<MainMenuWindow>.Instance.StartLoad();
 					}
 				}, InGameAdController.AD_SOURCES.TRIAL_DOG);
+				return;
 			}
 			else
 			{
