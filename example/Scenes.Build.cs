@@ -128,6 +128,7 @@ namespace Example
 
             Billing(controllers);
             var ui = Go("UI");
+            AchievementParts(controllers, ui);
             var pause = Go("PausePanel", ui.transform);
             pause.AddComponent<PausePanel>();
             Go("DonatPopup", ui.transform, false).AddComponent<DonatPopup>();

@@ -152,8 +152,9 @@ public class AchievementsController : ExEvent.EventBehaviour
         for (int j = 0; j < stages.Count; j++)
         {
             // Stages before the current one are done; the current one also counts if it is no
-            // longer in progress. At index 2 in progress, stages 0 and 1 are resent.
-            int stagesIterartions = (stages[j].status == AchievementStageStatus.IN_PROGRESS ? stages[j].indexInAchievement - 1 : stages[j].indexInAchievement);
+            // longer in progress. At index 2 in progress, stages 0 and 1 are resent; completed,
+            // stages 0 to 2.
+            int stagesIterartions = (stages[j].status == AchievementStageStatus.IN_PROGRESS ? stages[j].indexInAchievement : stages[j].indexInAchievement + 1);
             for (int i = 0; i < stagesIterartions; i++)
             {
                 bool canSend = !achievements.FirstOrDefault(data => data.id.Equals(stages[j].achievementData.conditions[i].AndroidID)).completed;

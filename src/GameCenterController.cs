@@ -32,6 +32,8 @@ public class GameCenterController: MonoBehaviour
 
     void Start()
     {
+        PlayGamesPlatform.Activate();
+        StartCoroutine(LoginCoroutine());
     }
 
     /// <summary>
@@ -102,6 +104,7 @@ public class GameCenterController: MonoBehaviour
 
     void CheckAndSetButtonEnabled()
     {
+        buttonSocial.SetActive(socialInited);
     }
 
     /// <summary>

@@ -12,6 +12,7 @@ namespace GooglePlayGames
     {
         static PlayGamesPlatform instance;
         static readonly List<string> unlocked = new List<string>();
+        static readonly List<string> listed = new List<string>();
         readonly PlayGamesLocalUser user;
 
         static PlayGamesPlatform()
@@ -19,6 +20,7 @@ namespace GooglePlayGames
             EngineHost.OnReset += () =>
             {
                 unlocked.Clear();
+                listed.Clear();
                 if (instance != null)
                 {
                     instance.SignOut();
@@ -47,6 +49,12 @@ namespace GooglePlayGames
         public static IReadOnlyList<string> UnlockedAchievements
         {
             get { return unlocked; }
+        }
+
+        /// <summary>For the host: the game's achievements as set up on the service, listed whether unlocked or not.</summary>
+        public static void ListAchievements(IEnumerable<string> ids)
+        {
+            listed.AddRange(ids.Where(id => !listed.Contains(id)));
         }
 
         /// <summary>Makes Play Games the platform behind Social.</summary>
@@ -96,17 +104,17 @@ namespace GooglePlayGames
             SdkAnswers.Later(() => callback?.Invoke(true));
         }
 
-        /// <summary>Answers the unlocked achievements.</summary>
+        /// <summary>Answers the game's achievements, as the service lists them: the listed and the unlocked ones, with their state.</summary>
         public void LoadAchievements(Action<IAchievement[]> callback)
         {
-            IAchievement[] achievements = unlocked.Select(id => (IAchievement)new PlayGamesAchievement { id = id, percentCompleted = 100 }).ToArray();
+            IAchievement[] achievements = listed.Union(unlocked).Select(id => (IAchievement)new PlayGamesAchievement { id = id, percentCompleted = unlocked.Contains(id) ? 100 : 0 }).ToArray();
             SdkAnswers.Later(() => callback(achievements));
         }
 
         /// <summary>The service's own achievements screen: the stand-in notes it in the log.</summary>
         public void ShowAchievementsUI()
         {
-            Debug.Log("Play Games: achievements screen shown");
+            Debug.Log("Play Games: achievements screen shown, unlocked: " + string.Join(", ", unlocked));
         }
 
         public void SignOut()
