@@ -60,6 +60,7 @@ namespace Example
             award.awardCounts = new[] { Add<Text>("AwardCount", award.transform) };
             award.claimButton = Go("ClaimButton", award.transform);
             award.claimButton.AddComponent<Button>().onClick.AddListener(award.Claim);
+            Go("AwardCloseButton", award.transform).AddComponent<Button>().onClick.AddListener(award.Hide);
             ach.windowAward = award;
 
             Go("Grandma").AddComponent<GrandmaCharacterController>().transform.position = new Vector3(12, 2);
