@@ -749,7 +749,11 @@ public class DonatPopup : AbstractWindow<DonatPopup> {
 	}
 	
 	public void InitADSlot () {
-
+		bool enabled = !SpecialActionsController.IsFullGameActive();
+		bool available = InGameAdController.CanShowAD(InGameAdController.AD_SOURCES.ROLL);
+		foreach (var slot in donatAvailable) slot.SetActive(enabled && available);
+		foreach (var slot in donatNotAvailable) slot.SetActive(enabled && !available);
+		foreach (var slot in donatNotEnabled) slot.SetActive(!enabled);
 	}
 	
 	private void ResultCallback (bool showResult) {

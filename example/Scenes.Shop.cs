@@ -1,0 +1,97 @@
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+using SmartLocalization.Editor;
+
+namespace Example
+{
+    public static partial class Scenes
+    {
+        /// <summary>
+        /// The in-game shop: the window with an entry per store product, the goods it sells and
+        /// offers (lying in "ShopGoods", as prefabs would), the ad slot and the controllers it calls.
+        /// </summary>
+        static partial void ShopParts(GameObject controllers, GameObject ui)
+        {
+            var ic = One<InterfaceController>(Go("Interface", ui.transform));
+            One<VegetableAutoSleepController>(controllers);
+            One<AutoEatController>(controllers);
+            One<MultipleTrigger>(controllers);
+            One<LogOutputHandler>(controllers);
+            One<CrystalController>(controllers);
+            One<MoneyController>(controllers);
+            One<EnergyController>(controllers);
+            One<WearController>(controllers);
+            var inventory = One<InventoryItemsController>(controllers);
+            Fill(ic.gameObject);
+            // The pause panel answers the purchase blocker too; its placeholders until it is wired.
+            Fill(ui.transform.Find("PausePanel").gameObject);
+
+            var goods = Go("ShopGoods", controllers.transform, false).transform;
+            var small = Good<CrystalsAsGoods>("CrystalsSmall", goods, "crystals_small", "UI.Donat.Name.1");
+            var big = Good<CrystalsAsGoods>("CrystalsBig", goods, "crystals_big", "UI.Donat.Name.2");
+            small.sprite = big.sprite = Blank("crystal");
+            var welcome = Good<ActionBehaviour>("WelcomeAction", goods, "welcome_action", "UI.Donat.WelcomeTitile");
+            welcome.type = SPECIAL_ACTION_TYPES.UNLIM_ENERGY_CRYSTALS;
+            welcome.crystalsCount = 40;
+            var scroll = Good<ActionScrollBehaviour>("ScrollEnergy", goods, "scroll_energy", "UI.Kennel.Sticker6");
+            scroll.type = ActionScrollBehaviour.ActionScrollTypes.ENERGY | ActionScrollBehaviour.ActionScrollTypes.CRYSTALS;
+            scroll.energyDays = 3;
+            scroll.crystalsMin = scroll.crystalsMax = 15;
+            if (inventory.slots == null) inventory.slots = new InventoryElement[0];
+            inventory.donatItems = new AbstractItem[] { small, big, welcome };
+            var special = controllers.GetComponent<SpecialActionsController>();
+            special.welcomeAction = welcome;
+            special.actions = new ActionBehaviour[0];
+            special.FullGameActionBehaviour = Good<FullGameActionBehaviour>("FullGame", goods, "full_game", "UI.Donat.FullGame.Title");
+
+            var go = ui.transform.Find("DonatPopup").gameObject;
+            var popup = go.GetComponent<DonatPopup>();
+            go.AddComponent<BlurBG>();
+            go.AddComponent<RectTransform>();
+            popup.noTrashParent = ui.transform;
+            popup.scale = Vector3.one;
+            popup.animation = go.AddComponent<SkeletonAnimation>();
+            popup.animation.skeletonDataAsset = Skeleton("DonatPopup");
+            popup.title = Add<Text>("Title", go.transform);
+            popup.title.gameObject.AddComponent<LocalizedText>();
+            popup.screenBlocker = Go("ScreenBlocker", go.transform, false);
+            popup.crystalSprite = Blank("crystal");
+            popup.items = new AbstractItem[] { small, big };
+            Set(popup, "_actionBuyableItem", welcome);
+            var slot = Go("AdSlot", go.transform).transform;
+            popup.donatAvailable = new[] { Go("AdAvailable", slot) };
+            popup.donatNotAvailable = new[] { Go("AdNotAvailable", slot) };
+            popup.donatNotEnabled = new[] { Go("AdNotEnabled", slot) };
+            Fill(go);
+            var list = new DonatWindowElement[Products.Length];
+            for (int i = 0; i < list.Length; i++)
+            {
+                var e = list[i] = Add<DonatWindowElement>("Element_" + Products[i].productId, popup.donatContent.transform);
+                e.lbl_name = Add<Text>("Name", e.transform);
+                e.lbl_name.gameObject.AddComponent<LocalizedText>();
+                e.lbl_price = Add<Text>("Price", e.transform);
+                e.lbl_descr = Add<Text>("Count", e.transform);
+                e.animator = e.gameObject.AddComponent<Animator>();
+                e.gameObject.AddComponent<Button>().onClick.AddListener(e.Buy);
+            }
+            popup.elements = list;
+        }
+
+        static T One<T>(GameObject root) where T : Component
+        {
+            return Object.FindObjectOfType<T>() ?? root.AddComponent<T>();
+        }
+
+        static T Good<T>(string name, Transform parent, string storeID, string key) where T : AbstractItem
+        {
+            var go = Go(name, parent);
+            Set(go.AddComponent<GuidForObject>(), "guid", System.Guid.NewGuid().ToString());
+            go.AddComponent<BuyAbleItem>().Currency = BuyAbleItem.CurrencyType.Real;
+            var item = go.AddComponent<T>();
+            item.storeIDAsc = storeID;
+            item.Name = key;
+            return item;
+        }
+    }
+}
