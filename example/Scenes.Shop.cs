@@ -34,6 +34,7 @@ namespace Example
             var welcome = Good<ActionBehaviour>("WelcomeAction", goods, "welcome_action", "UI.Donat.WelcomeTitile");
             welcome.type = SPECIAL_ACTION_TYPES.UNLIM_ENERGY_CRYSTALS;
             welcome.crystalsCount = 40;
+            welcome.welcomeBonus = true;
             var scroll = Good<ActionScrollBehaviour>("ScrollEnergy", goods, "scroll_energy", "UI.Kennel.Sticker6");
             scroll.type = ActionScrollBehaviour.ActionScrollTypes.ENERGY | ActionScrollBehaviour.ActionScrollTypes.CRYSTALS;
             scroll.energyDays = 3;
@@ -44,6 +45,14 @@ namespace Example
             special.welcomeAction = welcome;
             special.actions = new ActionBehaviour[0];
             special.FullGameActionBehaviour = Good<FullGameActionBehaviour>("FullGame", goods, "full_game", "UI.Donat.FullGame.Title");
+
+            var tutti = One<com.obdatec.brirevio.supersdk.TuttiApi>(Go("Tutti", controllers.transform));
+            tutti.billingProducts = new System.Collections.Generic.List<com.obdatec.brirevio.supersdk.BillingProducts>();
+            foreach (var p in Products)
+                tutti.billingProducts.Add(new com.obdatec.brirevio.supersdk.BillingProducts { id = tutti.billingProducts.Count + 1, storeId = p.productId, description = p.productId, price = "¥" + p.price / 100 });
+            var daily = One<DailyBonusController>(controllers);
+            daily.dayItems = new AbstractItem[] { small };
+            daily.dayCounts = new[] { 5, 10 };
 
             var go = ui.transform.Find("DonatPopup").gameObject;
             var popup = go.GetComponent<DonatPopup>();
@@ -63,6 +72,15 @@ namespace Example
             popup.donatAvailable = new[] { Go("AdAvailable", slot) };
             popup.donatNotAvailable = new[] { Go("AdNotAvailable", slot) };
             popup.donatNotEnabled = new[] { Go("AdNotEnabled", slot) };
+            popup.bonusContent = Go("bonusContent", go.transform);
+            popup.dailyBonusItem = Add<Image>("DailyItem", popup.bonusContent.transform);
+            popup.dailyBonusItem.gameObject.AddComponent<AspectRatioFitter>();
+            popup.pbElements = new Image[11];
+            for (int i = 0; i < 11; i++) popup.pbElements[i] = Add<Image>("Day" + i, popup.bonusContent.transform);
+            popup.welcomeBonusContent = Go("welcomeBonusContent", go.transform);
+            var timer = Add<Text>("Timer", popup.welcomeBonusContent.transform);
+            timer.gameObject.AddComponent<ActionTimer>().welcomeActionTimer = true;
+            timer.GetComponent<ActionTimer>().text = timer;
             Fill(go);
             var list = new DonatWindowElement[Products.Length];
             for (int i = 0; i < list.Length; i++)
