@@ -196,5 +196,24 @@ namespace Tests
                 Assert.Equal(crystals + 60, Crystals);
             }
         }
+
+        [Fact]
+        public void TheDailyBonusIsClaimedOnceADayAndGrowsOnDaysInARow()
+        {
+            using (var world = Shop())
+            {
+                Assert.Contains("Title \"Daily bonus: day 1\"", world.Do("tap DonatPopup DonatPopup.Show BONUS", "wait 1.5", "show DonatPopup/Title"));
+                int crystals = Crystals;
+                world.Do("tap DonatPopup DonatPopup.GetDailyBonus", "wait 2", "tap DonatPopup DonatPopup.Show BONUS", "wait 1.5");
+                Assert.Equal(crystals + 5, Crystals);
+                world.Do("tap DonatPopup DonatPopup.GetDailyBonus", "wait 2");
+                Assert.Equal(crystals + 5, Crystals);
+
+                PlayerPrefs.SetString("daily_bonus_date", UnbiasedTime.Now().Date.AddDays(-1).ToBinary().ToString());
+                Assert.Contains("Title \"Daily bonus: day 2\"", world.Do("tap DonatPopup DonatPopup.Show BONUS", "wait 1.5", "show DonatPopup/Title"));
+                world.Do("tap DonatPopup DonatPopup.GetDoubleDailyBonus", "wait 2");
+                Assert.Equal(crystals + 5 + 2 * 10, Crystals);
+            }
+        }
     }
 }
