@@ -24,13 +24,6 @@ namespace Example
             Need<AutoEatController>(controllers);
             Need<VegetableAutoSleepController>(controllers);
             Need<MultipleTrigger>(controllers);
-            var donat = ui.transform.Find("DonatPopup").GetComponent<DonatPopup>();
-            donat.animation = Add<SkeletonAnimation>("Skeleton", donat.transform);
-            donat.animation.skeletonDataAsset = Skeleton("DonatPopup");
-            donat.title = Add<Text>("Title", donat.transform);
-            donat.title.gameObject.AddComponent<LocalizedText>();
-            Fill(controllers);
-            Fill(donat.gameObject);
         }
     }
 

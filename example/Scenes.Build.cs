@@ -132,6 +132,7 @@ namespace Example
             var ui = Go("UI");
             var pause = Go("PausePanel", ui.transform);
             pause.AddComponent<PausePanel>();
+            Fill(pause);
             Go("DonatPopup", ui.transform, false).AddComponent<DonatPopup>();
             ShopParts(controllers, ui);
             AdParts(controllers, ui);
@@ -141,7 +142,6 @@ namespace Example
             PauseParts(controllers, ui);
             WorldParts(controllers, ui);
             TutorialParts(controllers, ui);
-            Fill(ui);
             pause.GetComponent<PausePanel>().pauseGO.SetActive(false);
             Fill(controllers);
             Fill(dog);
@@ -165,6 +165,9 @@ namespace Example
             new AscBillData { productId = "crystals_small", productName = "60 crystals", price = 600, buyNum = 1, coinNum = 60 },
             new AscBillData { productId = "crystals_big", productName = "300 crystals", price = 2500, buyNum = 1, coinNum = 300 },
             new AscBillData { productId = "location_1", productName = "Second location", price = 1200, buyNum = 1, coinNum = 0 },
+            new AscBillData { productId = "welcome_action", productName = "Welcome offer", price = 300, buyNum = 1, coinNum = 40 },
+            new AscBillData { productId = "scroll_energy", productName = "Scroll", price = 600, buyNum = 1, coinNum = 15 },
+            new AscBillData { productId = "full_game", productName = "Full game", price = 1800, buyNum = 1, coinNum = 25 },
         };
 
         /// <summary>

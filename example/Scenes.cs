@@ -88,11 +88,16 @@ namespace Example
             for (int pass = 0; pass < 3; pass++) FillOnce(root);
         }
 
+        /// <summary>
+        /// Components a part has wired whole, where an empty field is meant: Fill leaves them.
+        /// </summary>
+        public static readonly HashSet<Component> Wired = new HashSet<Component>();
+
         static void FillOnce(GameObject root)
         {
             foreach (var c in root.GetComponentsInChildren<MonoBehaviour>(true))
             {
-                if (c.GetType().Assembly != typeof(LoadingScreen).Assembly) continue;
+                if (c.GetType().Assembly != typeof(LoadingScreen).Assembly || Wired.Contains(c)) continue;
                 for (Type t = c.GetType(); t != null && t.Assembly == typeof(LoadingScreen).Assembly; t = t.BaseType)
                 {
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))

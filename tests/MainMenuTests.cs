@@ -203,7 +203,7 @@ namespace Tests
                 world.ToMainMenu();
                 ToDog(world, "pitbull-tt");
                 world.Do("click StartButton", "wait 1");
-                Assert.Equal("A handful of crystals", Text("Element_crystals_small/Name"));
+                Assert.Equal("60 crystals", Text("Element_crystals_small/Name"));
                 Assert.Equal("¥6", Text("Element_crystals_small/Price"));
                 Assert.Equal("¥25", Text("Element_crystals_big/Price"));
                 Assert.StartsWith("23:59:", Text("ActionTimer"));
