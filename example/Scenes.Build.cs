@@ -95,6 +95,7 @@ namespace Example
         static partial void PauseParts(GameObject controllers, GameObject ui);
         static partial void WorldParts(GameObject controllers, GameObject ui);
         static partial void TutorialParts(GameObject controllers, GameObject ui);
+        static partial void ItemLocationParts(GameObject go, AbstractLocationData data, int index);
 
         // ---------- a location ----------
 
@@ -131,6 +132,7 @@ namespace Example
             var pause = Go("PausePanel", ui.transform);
             pause.AddComponent<PausePanel>();
             Go("DonatPopup", ui.transform, false).AddComponent<DonatPopup>();
+            ItemParts(controllers, ui);
             pause.GetComponent<PausePanel>().pauseGO.SetActive(false);
             Fill(controllers);
             Fill(dog);
@@ -195,7 +197,7 @@ namespace Example
             {
                 var go = Go("UniLocation_" + index);
                 var uni = go.AddComponent<UniLocationData>();
-                var data = Go("Location", go.transform).AddComponent<LocationData>();
+                var data = (AbstractLocationData)Go("Location", go.transform).AddComponent(index == 0 ? typeof(PreCreatedLocationData) : typeof(LocationData));
                 data.SaveID = index;
                 data.Width = 20;
                 data.Height = 30;
@@ -212,6 +214,7 @@ namespace Example
                 uni.locations = new[] { new LocationVersionEntry { location = data, version = new List<PlatformVersionEntry> { new PlatformVersionEntry { platform = Platforms.GOOGLE_PLAY, version = 0 } } } };
                 uni.chests = new ChestBehaviour[0];
                 uni.locationItems = new LocationItemData[0];
+                ItemLocationParts(go, data, index);
                 uni.prefabList = new List<PrefabLibrary.PrefabData>();
                 return go;
             });

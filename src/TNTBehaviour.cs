@@ -64,8 +64,6 @@ public class TNTBehaviour : AbstractItem, IBuyAble
 
     public void Save()
     {
-        // CreateTNT gives a new record no guid, so it is set here for the load to find the prefab.
-        data.Guid = ItemGUIDString;
         data.PositionX = transform.position.x;
         data.PositionY = transform.position.y;
         data.IntValue = Mathf.CeilToInt(timeLeft);

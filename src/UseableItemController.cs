@@ -49,6 +49,12 @@ public class UseableItemController : Singleton<UseableItemController>, ISaveObje
         Prefabs = Prefabs.ToList().Where(o => o.GetComponent<ActionScrollBehaviour>() == null).ToArray();
     }
 
+    [ExEvent.ExEventHandler(typeof(ApplicationEvents.OnFinishLoad))]
+    public void OnFinishLoad(ApplicationEvents.OnFinishLoad e)
+    {
+        Load();
+    }
+
     /// <summary>
     /// Проверяет, наведен ли тач на какой-либо маяк.
     /// </summary>
@@ -189,6 +195,7 @@ public class UseableItemController : Singleton<UseableItemController>, ISaveObje
             // A null data means the item was placed now rather than loaded, so a new record for
             // the current level is created.
             tntBehaviour.data = new DBDataUseableItem(LevelController.currentLevel);
+            tntBehaviour.data.Guid = tntBehaviour.ItemGUIDString;
             tntBehaviour.data.Type = UseableItemsTypes.TNT;
         }
         tnts.Add(tntBehaviour);
