@@ -9,12 +9,11 @@ namespace Example
 {
     public static partial class Scenes
     {
+        const string ItemGuid = "6a1f3c52-0b7e-4a43-9d35-1c2b0f4e8a";
         public const string TntGuid = "3e0b77f5-a475-4adb-bbe2-775be236cf06", EnergyGuid = "e270eb43-8b06-470a-b21c-8eedb17b6b97";
 
-        /// <summary>
-        /// A useable item prefab of the bag: its behaviour, id, price (gold) and icon.
-        /// </summary>
-        static GameObject Item<T>(string name, string guid, int price, System.Action<GameObject> more = null) where T : AbstractItem
+        // A useable item of the bag: its behaviour, id, price (gold) and icon.
+        static GameObject UseableItem<T>(string name, string guid, int price, System.Action<GameObject> more = null) where T : AbstractItem
         {
             return EngineHost.MakeAsset(() =>
             {
@@ -29,9 +28,7 @@ namespace Example
             });
         }
 
-        /// <summary>
-        /// The field copy of an item: it lies in the map and is picked up through its Pickup child.
-        /// </summary>
+        // The item lying in the field, picked up through its Pickup child.
         static GameObject FieldItem(GameObject item)
         {
             return EngineHost.MakeAsset(() =>
@@ -51,20 +48,20 @@ namespace Example
         static partial void ItemParts(GameObject controllers, GameObject ui)
         {
             if (InterfaceController.instance == null) Go("Interface", ui.transform).AddComponent<InterfaceController>();
-            var beacon = Item<BeaconBehaviour>("Beacon", "6a1f3c52-0b7e-4a43-9d35-1c2b0f4e8a01", 100);
-            var tnt = Item<TNTBehaviour>("TNT", TntGuid, 200);
-            var lighter = Item<LighterBehaviour>("Lighter", "6a1f3c52-0b7e-4a43-9d35-1c2b0f4e8a03", 150, go =>
+            var beacon = UseableItem<BeaconBehaviour>("Beacon", ItemGuid + "01", 100);
+            var tnt = UseableItem<TNTBehaviour>("TNT", TntGuid, 200);
+            var lighter = UseableItem<LighterBehaviour>("Lighter", ItemGuid + "03", 150, go =>
             {
                 var l = go.GetComponent<LighterBehaviour>();
                 l.fireEffect = new List<GameObject> { Add<SpriteRenderer>("Fire", go.transform).gameObject };
                 l.lightArea = Go("LightArea", go.transform).transform;
                 go.AddComponent<LightFault>();
             });
-            var pointer = Item<PointerBehaviour>("Pointer", "6a1f3c52-0b7e-4a43-9d35-1c2b0f4e8a04", 50);
-            var rocket = Item<RocketBehaviour>("Rocket", "6a1f3c52-0b7e-4a43-9d35-1c2b0f4e8a05", 250, go => go.AddComponent<Rigidbody2D>());
-            var energy = Item<EnergyBehaviour>("Energy", EnergyGuid, 80,
+            var pointer = UseableItem<PointerBehaviour>("Pointer", ItemGuid + "04", 50);
+            var rocket = UseableItem<RocketBehaviour>("Rocket", ItemGuid + "05", 250, go => go.AddComponent<Rigidbody2D>());
+            var energy = UseableItem<EnergyBehaviour>("Energy", EnergyGuid, 80,
                 go => go.GetComponent<EnergyBehaviour>().boostPrefab = EngineHost.MakeAsset(() => Add<SpriteRenderer>("Food").gameObject));
-            var scroll = Item<ActionScrollBehaviour>("Scroll", "6a1f3c52-0b7e-4a43-9d35-1c2b0f4e8a07", 0);
+            var scroll = UseableItem<ActionScrollBehaviour>("Scroll", ItemGuid + "07", 0);
             AbstractItem[] A(params GameObject[] g) => g.Select(x => x.GetComponent<AbstractItem>()).ToArray();
 
             var useable = controllers.AddComponent<UseableItemController>();
@@ -120,9 +117,7 @@ namespace Example
             });
         }
 
-        /// <summary>
-        /// Location 0 is laid out by a template: two gates of number 1 and a hidden TNT.
-        /// </summary>
+        // Location 0 is laid out by a template: two gates of number 1 and a hidden TNT.
         static partial void ItemLocationParts(GameObject go, AbstractLocationData data, int index)
         {
             var pre = data as PreCreatedLocationData;
@@ -130,7 +125,7 @@ namespace Example
             data.graphicPack = go.AddComponent<LocationGraphicPack>();
             var gate = Go("Gate", go.transform, false);
             data.graphicPack.gatePrefab = gate.AddComponent<GateBehaviour>();
-            Set(gate.AddComponent<GuidForObject>(), "guid", "6a1f3c52-0b7e-4a43-9d35-1c2b0f4e8a10");
+            Set(gate.AddComponent<GuidForObject>(), "guid", ItemGuid + "10");
             data.graphicPack.gatePrefab.gateCloseObject = Add<SpriteRenderer>("GateClose", gate.transform);
             data.graphicPack.gatePrefab.gateIndicatorClose = Add<SpriteRenderer>("GateIndicator", gate.transform);
             gate.AddComponent<Animation>();
