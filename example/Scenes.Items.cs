@@ -137,7 +137,8 @@ namespace Example
                 pre.template.objects.Add(new GenerateTemplate.TemplateObject { prefab = template, position = at, parameters = number });
             var hidden = Go("HiddenTNT", go.transform, false).AddComponent<LocationItemData>();
             Set(hidden.gameObject.AddComponent<GuidForObject>(), "guid", TntGuid);
-            pre.items = new[] { new ItemCountEntry { item = hidden, count = 1 } };
+            pre.template.objects.Add(new GenerateTemplate.TemplateObject { prefab = hidden, position = new Vector2(6, -3) });
+            pre.items = new ItemCountEntry[0];
         }
     }
 }

@@ -168,7 +168,13 @@ namespace Tests
                 Assert.Equal(new Vector3(3, -5, 0), gates[0].transform.position);
                 Assert.Null(MapController.getBC(3, -5));
                 Assert.NotNull(MapController.getBC(4, -5));
-                Assert.True(InField.Single(i => i.ItemGUIDString == Scenes.TntGuid).IsContained);
+                var hidden = InField.Single(i => i.ItemGUIDString == Scenes.TntGuid);
+                Assert.True(hidden.IsContained);
+                Assert.Equal(new Vector3(6, -3, 0), hidden.transform.position);
+                MapController.Instance.ExplodeZone(0, new Vector2(6, -3), false, false, null, false, false, false, true);
+                world.Do("wait 0.2");
+                Assert.False(hidden.IsContained);
+                Assert.True(hidden.PickupTrigger.activeSelf);
 
                 gates[1].GetComponentInChildren<Button>().onClick.Invoke();
                 world.Do("wait 1");
