@@ -80,6 +80,8 @@ namespace Example
             choiser.bgBlocker = Go("BgBlocker", choiser.transform, false);
             Billing(managers);
             choiser.DonatPopupMainMenuScript = Go("DonatPopupMainMenu", managers.transform, false).AddComponent<DonatPopupMainMenu>();
+            managers.AddComponent<BackButtonBehaviour>();
+            Go("LocationChoiseWindow", managers.transform, false).AddComponent<LocationChoiseWindow>();
             MenuParts(managers);
             Fill(managers);
             Fill(db);
@@ -128,13 +130,13 @@ namespace Example
 
             Billing(controllers);
             var ui = Go("UI");
-            var pause = Go("PausePanel", ui.transform);
+            var pause = Go("PausePanel", ui.transform, false);
             pause.AddComponent<PausePanel>();
             Go("DonatPopup", ui.transform, false).AddComponent<DonatPopup>();
-            pause.GetComponent<PausePanel>().pauseGO.SetActive(false);
             Fill(controllers);
             Fill(dog);
             MainExtras(controllers, ui);
+            PauseParts(controllers, ui);
         }
 
         /// <summary>

@@ -1,0 +1,124 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+    /// <summary>
+    /// A plain location window, as the editor's window prefabs are: opens on Show, closes on Hide.
+    /// </summary>
+    public class ExampleWindow : AbstractWindow<ExampleWindow>
+    {
+        public ExampleWindow()
+        {
+            instance = this;
+        }
+
+        protected override void ContinueShow()
+        {
+            gameObject.SetActive(true);
+        }
+
+        public override void Hide()
+        {
+            base.Hide();
+            gameObject.SetActive(false);
+            OnHide();
+        }
+    }
+
+    /// <summary>
+    /// The end of the pause's closing clip: fires PausePanel.DisablePause, as the clip's event does.
+    /// </summary>
+    public class PauseClipEvents : MonoBehaviour
+    {
+        bool closing;
+
+        void Update()
+        {
+            AnimationState show = PausePanel.Instance.anim["Show"];
+            if (show.enabled && show.speed < 0f) closing = true;
+            else if (closing && !show.enabled)
+            {
+                closing = false;
+                PausePanel.Instance.DisablePause();
+            }
+        }
+    }
+
+    public static partial class Scenes
+    {
+        /// <summary>
+        /// The scene's one T (another part may have placed it), else a new one under parent.
+        /// </summary>
+        static T One<T>(Transform parent, bool active = true) where T : Component
+        {
+            return EngineHost.Roots().SelectMany(r => r.GetComponentsInChildren<T>(true)).FirstOrDefault()
+                ?? Go(typeof(T).Name, parent, active).AddComponent<T>();
+        }
+
+        static partial void PauseParts(GameObject controllers, GameObject ui)
+        {
+            controllers.AddComponent<ApplicationController>();
+            controllers.AddComponent<BackButtonBehaviour>();
+            controllers.AddComponent<MultipleTrigger>();
+            controllers.AddComponent<PushNotifyController>();
+            One<AutoEatController>(controllers.transform);
+            One<VegetableAutoSleepController>(controllers.transform);
+            One<LocationChoiseWindow>(ui.transform, false);
+            if (One<TouchBehaviour>(ui.transform).circle == null) Fill(TouchBehaviour.Instance.gameObject);
+            var items = One<InventoryItemsController>(controllers.transform);
+            if (items.itemPanelController == null)
+            {
+                items.itemPanelController = Go("ItemPanel", ui.transform).AddComponent<ItemPanelController>();
+                items.itemPanelController.bagPanel = Go("BagPanel", ui.transform, false).AddComponent<NewBagPanel>();
+                Fill(items.gameObject);
+            }
+
+            // The interface: cameras (the main one blurs behind windows), panels and the trash parent.
+            var ic = UiGo("Interface", ui.transform).AddComponent<InterfaceController>();
+            ic.mainCamera = Add<Camera>("MainCamera", ic.transform);
+            ic.alertPopupCamera = Go("AlertPopupCamera", ic.transform, false);
+            ic.popupCamera = Go("PopupCamera", ic.transform, false);
+            ic.downPanel = Go("DownPanel", ic.transform);
+            ic.backGroundElements = new[] { Go("Stats", ic.transform) };
+            ic.trashUITransform = Go("Trash", ic.transform, false).transform;
+            Fill(ic.gameObject);
+            var blur = ic.mainCamera.gameObject.AddComponent<BlurEffect>();
+            var alertBlur = ic.alertPopupCamera.AddComponent<BlurEffect>();
+            alertBlur.disableBlur = blur;
+            blur.enabled = alertBlur.enabled = false;
+
+            var window = UiGo("Window", ui.transform);
+            window.SetActive(false);
+            var w = window.AddComponent<ExampleWindow>();
+            w.noTrashParent = UiGo("Windows", ui.transform).transform;
+            w.scale = Vector3.one;
+            window.AddComponent<BlurBG>().LoadBlurEffect = blur;
+
+            // The pause menu and its button.
+            var pauseButton = UiGo("PauseButton", ui.transform).AddComponent<PauseButtonController>();
+            pauseButton.gameObject.AddComponent<Button>().onClick.AddListener(pauseButton.OnClick);
+            var go = ui.transform.Find("PausePanel").gameObject;
+            var pause = go.GetComponent<PausePanel>();
+            pause.anim = go.AddComponent<Animation>();
+            go.AddComponent<PauseClipEvents>();
+            pause.ui = go.AddComponent<CanvasGroup>();
+            pause.pauseButton = pauseButton;
+            pause.buttonPause = Go("PauseIcon", pauseButton.transform);
+            pause.ButtonUnpause = Go("UnpauseIcon", pauseButton.transform, false);
+            pause.pauseGO = Go("Pause", go.transform);
+            pause.pauseGO.AddComponent<BlurBG>().LoadBlurEffect = alertBlur;
+            pause.unpauseButton = Go("UnpauseButton", pause.pauseGO.transform).AddComponent<PauseButtonController>();
+            pause.unpauseButton.gameObject.AddComponent<Button>().onClick.AddListener(pause.unpauseButton.OnClick);
+            pause.touch = Go("Touch", go.transform, false);
+            var drag = pause.touch.AddComponent<PauseTouchBehaviour>();
+            drag.button = pauseButton;
+            pause.pauseGO.AddComponent<PauseTouchHandler>();
+            pause.logoutButton = pause.logOutButton = Go("LogoutButton", pause.pauseGO.transform).AddComponent<LogoutButton>();
+            Fill(go);
+            Fill(pauseButton.gameObject);
+            go.SetActive(true);
+        }
+    }
+}
