@@ -53,8 +53,12 @@ namespace Example
         /// </summary>
         static T One<T>(Transform parent, bool active = true) where T : Component
         {
-            return EngineHost.Roots().SelectMany(r => r.GetComponentsInChildren<T>(true)).FirstOrDefault()
-                ?? Go(typeof(T).Name, parent, active).AddComponent<T>();
+            T found = EngineHost.Roots().SelectMany(r => r.GetComponentsInChildren<T>(true)).FirstOrDefault();
+            if (found != null) return found;
+            var go = Go(typeof(T).Name, parent, active);
+            found = go.AddComponent<T>();
+            Fill(go);
+            return found;
         }
 
         static partial void PauseParts(GameObject controllers, GameObject ui)
@@ -64,15 +68,20 @@ namespace Example
             controllers.AddComponent<MultipleTrigger>();
             controllers.AddComponent<PushNotifyController>();
             One<AutoEatController>(controllers.transform);
+            One<MoneyController>(controllers.transform);
+            One<CrystalController>(controllers.transform);
+            One<EnergyController>(controllers.transform);
             One<VegetableAutoSleepController>(controllers.transform);
             One<LocationChoiseWindow>(ui.transform, false);
-            if (One<TouchBehaviour>(ui.transform).circle == null) Fill(TouchBehaviour.Instance.gameObject);
+            One<TouchBehaviour>(ui.transform);
             var items = One<InventoryItemsController>(controllers.transform);
             if (items.itemPanelController == null)
             {
                 items.itemPanelController = Go("ItemPanel", ui.transform).AddComponent<ItemPanelController>();
                 items.itemPanelController.bagPanel = Go("BagPanel", ui.transform, false).AddComponent<NewBagPanel>();
+                Add<Image>("BagScreen", ui.transform).gameObject.AddComponent<BagScreenClickhandler>();
                 Fill(items.gameObject);
+                Fill(items.itemPanelController.bagPanel.gameObject);
             }
 
             // The interface: cameras (the main one blurs behind windows), panels and the trash parent.
@@ -82,12 +91,9 @@ namespace Example
             ic.popupCamera = Go("PopupCamera", ic.transform, false);
             ic.downPanel = Go("DownPanel", ic.transform);
             ic.backGroundElements = new[] { Go("Stats", ic.transform) };
-            ic.trashUITransform = Go("Trash", ic.transform, false).transform;
+            ic.trashUITransform = Go("Trash", ic.transform).transform;
             Fill(ic.gameObject);
             var blur = ic.mainCamera.gameObject.AddComponent<BlurEffect>();
-            var alertBlur = ic.alertPopupCamera.AddComponent<BlurEffect>();
-            alertBlur.disableBlur = blur;
-            blur.enabled = alertBlur.enabled = false;
 
             var window = UiGo("Window", ui.transform);
             window.SetActive(false);
@@ -108,7 +114,6 @@ namespace Example
             pause.buttonPause = Go("PauseIcon", pauseButton.transform);
             pause.ButtonUnpause = Go("UnpauseIcon", pauseButton.transform, false);
             pause.pauseGO = Go("Pause", go.transform);
-            pause.pauseGO.AddComponent<BlurBG>().LoadBlurEffect = alertBlur;
             pause.unpauseButton = Go("UnpauseButton", pause.pauseGO.transform).AddComponent<PauseButtonController>();
             pause.unpauseButton.gameObject.AddComponent<Button>().onClick.AddListener(pause.unpauseButton.OnClick);
             pause.touch = Go("Touch", go.transform, false);

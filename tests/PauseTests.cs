@@ -1,0 +1,265 @@
+using System;
+using Example;
+using GooglePlayGames;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    public class PauseTests
+    {
+        /// <summary>
+        /// A location of an install older than the welcome offer, so no offer opens after the pause.
+        /// </summary>
+        static World Location()
+        {
+            var world = new World();
+            world.ToLocation();
+            PlayerPrefs.SetString("action_first_launch", DateTime.UtcNow.AddDays(-2).ToBinary().ToString());
+            return world;
+        }
+
+        static PausePanel Pause => PausePanel.Instance;
+        static InterfaceController UI => InterfaceController.instance;
+        static GameObject Window => ExampleWindow.Instance.gameObject;
+
+        [Fact]
+        public void PauseOpensStopsTimeAndClosesAfterItsClip()
+        {
+            using (var world = Location())
+            {
+                string log = world.Do("click PauseButton", "wait 1");
+                Assert.Contains("Show IntersASCSDK", log);
+                Assert.True(Pause.pauseGO.activeSelf);
+                Assert.Equal(0f, Time.timeScale);
+                Assert.True(UI.alertPopupCamera.activeSelf);
+                Assert.False(UI.downPanel.activeSelf);
+                Assert.False(UI.backGroundElements[0].activeSelf);
+                Assert.True(Pause.ButtonUnpause.activeSelf);
+
+                world.Do("click UnpauseButton");
+                Assert.Equal(1f, Time.timeScale);
+                Assert.True(Pause.pauseGO.activeSelf);
+                world.Do("wait 2");
+                Assert.False(Pause.pauseGO.activeSelf);
+                Assert.False(UI.alertPopupCamera.activeSelf);
+                Assert.True(UI.downPanel.activeSelf && UI.backGroundElements[0].activeSelf);
+                Assert.True(Pause.buttonPause.activeSelf);
+                Assert.False(Pause.ButtonUnpause.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void SoundVibroAndPushSettingsAreKept()
+        {
+            using (var world = Location())
+            {
+                world.Do("click PauseButton", "tap PausePanel PausePanel.ClickSoundButton",
+                    "tap PausePanel PausePanel.SetActiveVibro", "tap PausePanel PausePanel.ChangePushesState");
+                Assert.Contains("SoundsMuted = True", world.Do("prefs"));
+                Assert.Equal(0f, AudioListener.volume);
+                Assert.True(Pause.musicMuteObject.activeSelf && Pause.VibroMuteObject.activeSelf);
+                Assert.False(VibroController.GetActive());
+                Assert.False(PushNotifyController.PushesEnabled);
+
+                world.Restart();
+                world.ToLocation();
+                Assert.True(SoundsController.instance.isMuted);
+                Assert.Equal(0f, AudioListener.volume);
+                Assert.True(Pause.musicMuteObject.activeSelf && Pause.VibroMuteObject.activeSelf);
+
+                world.Do("tap PausePanel PausePanel.ClickSoundButton", "tap PausePanel PausePanel.SetActiveVibro");
+                Assert.Contains("SoundsMuted = False", world.Do("prefs"));
+                Assert.Equal(1f, AudioListener.volume);
+                Assert.False(Pause.VibroMuteObject.activeSelf);
+                Assert.True(VibroController.GetActive());
+            }
+        }
+
+        [Fact]
+        public void DebugActionsSignInAndQuit()
+        {
+            using (var world = Location())
+            {
+                world.Do("click PauseButton", "tap PausePanel PausePanel.GetMoney", "tap PausePanel PausePanel.EnergyZero");
+                Assert.Equal(999, Singleton<DBController>.Instance.GetParamData(200, 0).IntValue);
+                Assert.Equal(0f, Singleton<EnergyController>.Instance.Energy);
+
+                PlayGamesPlatform.Activate();
+                world.Do("tap PausePanel PausePanel.ShowGoogleUI", "wait 1");
+                Assert.True(Social.localUser.authenticated);
+                Assert.True(Pause.logOutButton.gameObject.activeSelf);
+                world.Do("tap PausePanel PausePanel.GoogleLogout");
+                Assert.False(Social.localUser.authenticated);
+
+                world.Do("tap PausePanel PausePanel.KillDog");
+                Assert.False(Singleton<DeathContoller>.Instance.IsAlive);
+                Assert.False(PlayerController.IsForceDie);
+                Assert.False(Pause.pauseGO.activeSelf || Pause.touch.activeSelf);
+                Assert.True(Pause.buttonPause.activeSelf);
+
+                world.Do("tap PausePanel PausePanel.ClearDB");
+                Assert.True(EngineHost.QuitRequested);
+                Assert.Null(Singleton<DBController>.Instance.GetParamData(200, 0));
+                Assert.DoesNotContain("GameVersion", world.Do("prefs"));
+            }
+        }
+
+        [Fact]
+        public void DraggingOnThePauseClosesItThroughTheGameTouch()
+        {
+            using (var world = Location())
+            {
+                world.Do("tap PausePanel PausePanel.ShowPause True");
+                Assert.True(Pause.ButtonUnpause.activeSelf);
+                var e = new PointerEventData(EventSystem.current) { position = new Vector2(5, 5) };
+                var drag = Pause.touch.GetComponent<PauseTouchBehaviour>();
+                drag.OnPointerDown(e);
+                drag.OnBeginDrag(e);
+                Assert.True(TouchBehaviour.PRESSURE_TOUCH && TouchBehaviour.Instance.IsPressed);
+                Assert.True(Pause.buttonPause.activeSelf);
+                Pause.pauseGO.GetComponent<PauseTouchHandler>().OnDrag(e);
+                Assert.False(Pause.pauseGO.activeSelf);
+                Assert.Equal(1f, Time.timeScale);
+                drag.OnEndDrag(e);
+                drag.OnPointerUp(e);
+                Assert.False(TouchBehaviour.PRESSURE_TOUCH || Pause.touch.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void ComingBackInTheAirAndAliveShowsThePause()
+        {
+            using (var world = Location())
+            {
+                world.Do("pause", "resume");
+                Assert.True(Pause.pauseGO.activeSelf && Pause.ButtonUnpause.activeSelf);
+                world.Do("click UnpauseButton", "wait 2");
+
+                // On the ground: the ground check reports a contact before the physics step.
+                EngineHost.Send(Player.Find("GroundCheck"), "OnCollisionStay2D", new Collision2D(null));
+                EngineHost.Step(Time.fixedDeltaTime);
+                EngineHost.SetPaused(true);
+                EngineHost.SetPaused(false);
+                Assert.False(Pause.pauseGO.activeSelf);
+
+                Singleton<DeathContoller>.Instance.Die();
+                world.Do("pause", "resume");
+                Assert.False(Pause.pauseGO.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void BackClosesTheTopWindowThenTheBagThenOpensThePause()
+        {
+            using (var world = Location())
+            {
+                world.Do("tap Window ExampleWindow.Show", "click PauseButton");
+                Assert.True(Window.activeSelf && Pause.pauseGO.activeSelf);
+                world.Do("key Escape", "wait 2");
+                Assert.False(Pause.pauseGO.activeSelf);
+                Assert.True(Window.activeSelf);
+                world.Do("key Escape", "wait 1");
+                Assert.False(Window.activeSelf);
+                world.Do("key Escape");
+                Assert.True(Pause.pauseGO.activeSelf);
+                world.Do("key Escape", "wait 2");
+
+                // A window closed under the top one stays in the stack: back closes the top one only.
+                world.Do("tap Window ExampleWindow.Show", "click PauseButton", "tap Window ExampleWindow.Hide", "key Escape", "wait 2");
+                Assert.False(Pause.pauseGO.activeSelf);
+                world.Do("key Escape");
+                Assert.False(Pause.pauseGO.activeSelf);
+                world.Do("key Escape");
+                Assert.True(Pause.pauseGO.activeSelf);
+                world.Do("key Escape", "wait 2");
+
+                Singleton<ItemPanelController>.Instance.Open();
+                Assert.True(Singleton<ItemPanelController>.Instance.IsOpened());
+                world.Do("key Escape", "wait 2");
+                Assert.False(Singleton<ItemPanelController>.Instance.IsOpened() || Pause.pauseGO.activeSelf);
+
+                world.Do("tap Controllers LevelController.GoToNextLocation", "key Escape");
+                Assert.True(LoadingScreen.IS_LOADING_NOW);
+                Assert.False(Pause.pauseGO.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void BackOnTheMainMenuClosesTheLocationWindowElseQuits()
+        {
+            using (var world = new World())
+            {
+                world.ToMainMenu();
+                world.Do("tap LocationChoiseWindow LocationChoiseWindow.Show", "key Escape");
+                Assert.False(Singleton<LocationChoiseWindow>.Instance.gameObject.activeSelf);
+                Assert.False(EngineHost.QuitRequested);
+                world.Do("key Escape");
+                Assert.True(EngineHost.QuitRequested);
+            }
+        }
+
+        [Fact]
+        public void AWindowOpensAloneOverHiddenBackgroundAndGoesToTheTrash()
+        {
+            using (var world = Location())
+            {
+                var blur = UI.mainCamera.GetComponent<BlurEffect>();
+                world.Do("tap Window ExampleWindow.Show");
+                Assert.True(Window.activeSelf && UI.IsAnyWindowsOpened());
+                Assert.Equal(ExampleWindow.Instance.noTrashParent, Window.transform.parent);
+                Assert.True(UI.popupCamera.activeSelf && blur.enabled);
+                Assert.False(UI.backGroundElements[0].activeSelf);
+
+                world.Do("tap Window ExampleWindow.Hide", "wait 1");
+                Assert.False(UI.IsAnyWindowsOpened() || UI.popupCamera.activeSelf || blur.enabled);
+                Assert.True(UI.backGroundElements[0].activeSelf);
+                Assert.Equal(UI.trashUITransform, Window.transform.parent);
+
+                // One window at a time, none while input is blocked.
+                world.Do("tap LocationChoiseWindow LocationChoiseWindow.Show", "tap Window ExampleWindow.Show");
+                Assert.False(Window.activeSelf);
+                world.Do("tap LocationChoiseWindow LocationChoiseWindow.Hide");
+                ItemPanelController.blockAnything = true;
+                world.Do("tap Window ExampleWindow.Show");
+                Assert.False(Window.activeSelf);
+                ItemPanelController.blockAnything = false;
+
+                // A trigger reached while the window is open opens once it closes.
+                var trigger = Scenes.Go("Trigger", null, false).AddComponent<WorldButtonTrigger>();
+                trigger.button = Scenes.Add<Button>("TriggerButton", trigger.transform);
+                trigger.gameObject.SetActive(true);
+                int opened = 0;
+                trigger.onOpen.AddListener(() => opened++);
+                world.Do("tap Window ExampleWindow.Show", "trigger Trigger Dog");
+                Assert.Equal(0, opened);
+                world.Do("tap Window ExampleWindow.Hide");
+                Assert.Equal(1, opened);
+            }
+        }
+
+        [Fact]
+        public void AppPauseClosesAWindowUnlessAPurchaseRuns()
+        {
+            using (var world = Location())
+            {
+                world.Do("tap Window ExampleWindow.Show");
+                BillingController.instance.BuyItem("crystals_small");
+                EngineHost.SetPaused(true);
+                Assert.True(Window.activeSelf);
+                EngineHost.SetPaused(false);
+                world.Do("wait 1", "key Escape", "wait 2");
+
+                world.Do("pause");
+                Assert.False(Window.activeSelf || UI.IsAnyWindowsOpened());
+                Assert.True(UI.downPanel.activeSelf);
+                world.Do("resume", "wait 1", "key Escape", "wait 2");
+                Assert.False(Pause.pauseGO.activeSelf);
+                world.Do("key Escape");
+                Assert.True(Pause.pauseGO.activeSelf);
+            }
+        }
+    }
+}
