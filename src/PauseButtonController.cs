@@ -12,10 +12,6 @@ public class PauseButtonController : MonoBehaviour
 
     public void OnClick()
     {
-        if (LoadingScreen.IS_LOADING_NOW)
-        {
-            return;
-        }
         PausePanel pause = PausePanel.Instance;
         if (pause.pauseGO.activeInHierarchy)
         {

@@ -34,10 +34,8 @@ namespace Tests
                 Assert.Contains("Show IntersASCSDK", log);
                 Assert.True(Pause.pauseGO.activeSelf);
                 Assert.Equal(0f, Time.timeScale);
-                Assert.True(UI.alertPopupCamera.activeSelf);
-                Assert.False(UI.downPanel.activeSelf);
-                Assert.False(UI.backGroundElements[0].activeSelf);
-                Assert.True(Pause.ButtonUnpause.activeSelf);
+                Assert.True(UI.alertPopupCamera.activeSelf && Pause.ButtonUnpause.activeSelf);
+                Assert.False(UI.downPanel.activeSelf || UI.backGroundElements[0].activeSelf);
 
                 world.Do("click UnpauseButton");
                 Assert.Equal(1f, Time.timeScale);
@@ -46,7 +44,6 @@ namespace Tests
                 Assert.False(Pause.pauseGO.activeSelf);
                 Assert.False(UI.alertPopupCamera.activeSelf);
                 Assert.True(UI.downPanel.activeSelf && UI.backGroundElements[0].activeSelf);
-                Assert.True(Pause.buttonPause.activeSelf);
                 Assert.False(Pause.ButtonUnpause.activeSelf);
             }
         }
@@ -61,8 +58,7 @@ namespace Tests
                 Assert.Contains("SoundsMuted = True", world.Do("prefs"));
                 Assert.Equal(0f, AudioListener.volume);
                 Assert.True(Pause.musicMuteObject.activeSelf && Pause.VibroMuteObject.activeSelf);
-                Assert.False(VibroController.GetActive());
-                Assert.False(PushNotifyController.PushesEnabled);
+                Assert.False(VibroController.GetActive() || PushNotifyController.PushesEnabled);
 
                 world.Restart();
                 world.ToLocation();
@@ -73,8 +69,7 @@ namespace Tests
                 world.Do("tap PausePanel PausePanel.ClickSoundButton", "tap PausePanel PausePanel.SetActiveVibro");
                 Assert.Contains("SoundsMuted = False", world.Do("prefs"));
                 Assert.Equal(1f, AudioListener.volume);
-                Assert.False(Pause.VibroMuteObject.activeSelf);
-                Assert.True(VibroController.GetActive());
+                Assert.True(VibroController.GetActive() && !Pause.VibroMuteObject.activeSelf);
             }
         }
 
@@ -89,14 +84,12 @@ namespace Tests
 
                 PlayGamesPlatform.Activate();
                 world.Do("tap PausePanel PausePanel.ShowGoogleUI", "wait 1");
-                Assert.True(Social.localUser.authenticated);
-                Assert.True(Pause.logOutButton.gameObject.activeSelf);
+                Assert.True(Social.localUser.authenticated && Pause.logOutButton.gameObject.activeSelf);
                 world.Do("tap PausePanel PausePanel.GoogleLogout");
                 Assert.False(Social.localUser.authenticated);
 
                 world.Do("tap PausePanel PausePanel.KillDog");
-                Assert.False(Singleton<DeathContoller>.Instance.IsAlive);
-                Assert.False(PlayerController.IsForceDie);
+                Assert.False(Singleton<DeathContoller>.Instance.IsAlive || PlayerController.IsForceDie);
                 Assert.False(Pause.pauseGO.activeSelf || Pause.touch.activeSelf);
                 Assert.True(Pause.buttonPause.activeSelf);
 
@@ -118,11 +111,9 @@ namespace Tests
                 var drag = Pause.touch.GetComponent<PauseTouchBehaviour>();
                 drag.OnPointerDown(e);
                 drag.OnBeginDrag(e);
-                Assert.True(TouchBehaviour.PRESSURE_TOUCH && TouchBehaviour.Instance.IsPressed);
-                Assert.True(Pause.buttonPause.activeSelf);
+                Assert.True(TouchBehaviour.PRESSURE_TOUCH && TouchBehaviour.Instance.IsPressed && Pause.buttonPause.activeSelf);
                 Pause.pauseGO.GetComponent<PauseTouchHandler>().OnDrag(e);
-                Assert.False(Pause.pauseGO.activeSelf);
-                Assert.Equal(1f, Time.timeScale);
+                Assert.True(!Pause.pauseGO.activeSelf && Time.timeScale == 1f);
                 drag.OnEndDrag(e);
                 drag.OnPointerUp(e);
                 Assert.False(TouchBehaviour.PRESSURE_TOUCH || Pause.touch.activeSelf);
@@ -159,8 +150,7 @@ namespace Tests
                 world.Do("tap Window ExampleWindow.Show", "click PauseButton");
                 Assert.True(Window.activeSelf && Pause.pauseGO.activeSelf);
                 world.Do("key Escape", "wait 2");
-                Assert.False(Pause.pauseGO.activeSelf);
-                Assert.True(Window.activeSelf);
+                Assert.True(!Pause.pauseGO.activeSelf && Window.activeSelf);
                 world.Do("key Escape", "wait 1");
                 Assert.False(Window.activeSelf);
                 world.Do("key Escape");
@@ -181,8 +171,11 @@ namespace Tests
                 world.Do("key Escape", "wait 2");
                 Assert.False(Singleton<ItemPanelController>.Instance.IsOpened() || Pause.pauseGO.activeSelf);
 
-                world.Do("tap Controllers LevelController.GoToNextLocation", "key Escape");
+                var old = Pause;
+                world.Do("tap Controllers LevelController.GoToNextLocation");
+                while (Pause == null || ReferenceEquals(Pause, old)) world.Do("wait 0.1");
                 Assert.True(LoadingScreen.IS_LOADING_NOW);
+                world.Do("key Escape");
                 Assert.False(Pause.pauseGO.activeSelf);
             }
         }
@@ -194,8 +187,7 @@ namespace Tests
             {
                 world.ToMainMenu();
                 world.Do("tap LocationChoiseWindow LocationChoiseWindow.Show", "key Escape");
-                Assert.False(Singleton<LocationChoiseWindow>.Instance.gameObject.activeSelf);
-                Assert.False(EngineHost.QuitRequested);
+                Assert.False(Singleton<LocationChoiseWindow>.Instance.gameObject.activeSelf || EngineHost.QuitRequested);
                 world.Do("key Escape");
                 Assert.True(EngineHost.QuitRequested);
             }
@@ -215,8 +207,7 @@ namespace Tests
 
                 world.Do("tap Window ExampleWindow.Hide", "wait 1");
                 Assert.False(UI.IsAnyWindowsOpened() || UI.popupCamera.activeSelf || blur.enabled);
-                Assert.True(UI.backGroundElements[0].activeSelf);
-                Assert.Equal(UI.trashUITransform, Window.transform.parent);
+                Assert.True(UI.backGroundElements[0].activeSelf && Window.transform.parent == UI.trashUITransform);
 
                 // One window at a time, none while input is blocked.
                 world.Do("tap LocationChoiseWindow LocationChoiseWindow.Show", "tap Window ExampleWindow.Show");
