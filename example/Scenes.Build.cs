@@ -130,7 +130,7 @@ namespace Example
 
             Billing(controllers);
             var ui = Go("UI");
-            var pause = Go("PausePanel", ui.transform, false);
+            var pause = Go("PausePanel", ui.transform);
             pause.AddComponent<PausePanel>();
             Go("DonatPopup", ui.transform, false).AddComponent<DonatPopup>();
             Fill(controllers);

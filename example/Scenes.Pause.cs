@@ -123,7 +123,6 @@ namespace Example
             pause.logoutButton = pause.logOutButton = Go("LogoutButton", pause.pauseGO.transform).AddComponent<LogoutButton>();
             Fill(go);
             Fill(pauseButton.gameObject);
-            go.SetActive(true);
         }
     }
 }

@@ -125,6 +125,7 @@ namespace Tests
         {
             using (var world = Location())
             {
+                Assert.True(Application.targetFrameRate == 45 && !Input.multiTouchEnabled);
                 world.Do("pause", "resume");
                 Assert.True(Pause.pauseGO.activeSelf && Pause.ButtonUnpause.activeSelf);
                 world.Do("click UnpauseButton", "wait 2");
