@@ -11,7 +11,7 @@ namespace Tests
     public class PauseTests
     {
         /// <summary>
-        /// A location of an install older than the welcome offer, so no offer opens after the pause.
+        /// A location on an install older than the welcome offer: none opens after the pause.
         /// </summary>
         static World Location()
         {
