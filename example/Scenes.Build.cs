@@ -80,6 +80,8 @@ namespace Example
             choiser.bgBlocker = Go("BgBlocker", choiser.transform, false);
             Billing(managers);
             choiser.DonatPopupMainMenuScript = Go("DonatPopupMainMenu", managers.transform, false).AddComponent<DonatPopupMainMenu>();
+            managers.AddComponent<BackButtonBehaviour>();
+            Go("LocationChoiseWindow", managers.transform, false).AddComponent<LocationChoiseWindow>();
             MenuParts(managers);
             Fill(managers);
             Fill(db);
@@ -140,12 +142,11 @@ namespace Example
             AchievementParts(controllers, ui);
             PortalParts(controllers, ui);
             ItemParts(controllers, ui);
-            PauseParts(controllers, ui);
             WorldParts(controllers, ui);
             TutorialParts(controllers, ui);
-            pause.GetComponent<PausePanel>().pauseGO.SetActive(false);
             Fill(controllers);
             Fill(dog);
+            PauseParts(controllers, ui);
         }
 
         /// <summary>
