@@ -51,6 +51,7 @@ namespace Example
             loading.loaderProgress.gameObject.AddComponent<RectTransform>();
             loading.bird = Add<SpriteRenderer>("Bird", screen.transform);
             loading.bird.sprite = Blank("bird");
+            WorldLoader(root);
             Fill(root);
         }
 
@@ -81,6 +82,7 @@ namespace Example
             Billing(managers);
             choiser.DonatPopupMainMenuScript = Go("DonatPopupMainMenu", managers.transform, false).AddComponent<DonatPopupMainMenu>();
             MenuParts(managers);
+            WorldMenu(managers);
             Fill(managers);
             Fill(db);
         }
@@ -128,6 +130,7 @@ namespace Example
 
             Billing(controllers);
             var ui = Go("UI");
+            WorldParts(controllers, ui);
             var pause = Go("PausePanel", ui.transform);
             pause.AddComponent<PausePanel>();
             Go("DonatPopup", ui.transform, false).AddComponent<DonatPopup>();

@@ -28,7 +28,7 @@ namespace Example
             EngineHost.RegisterScene("Main", BuildMain);
             EngineHost.RegisterScene("Empty", () => { });
             EngineHost.RegisterBundle("begin", new Object[0], new[] { "_Begin" });
-            EngineHost.RegisterBundle("main", new Object[0], new[] { "Main" });
+            EngineHost.RegisterBundle("main", new Object[] { WorldAtlas() }, new[] { "Main" });
             EngineHost.RegisterBundle("locations_common", new Object[0]);
             EngineHost.RegisterBundle("comics", new Object[0]);
             EngineHost.RegisterBundle("audio", Enum.GetNames(typeof(AudioTypes)).Select(n => (Object)Clip(n, 1f)));

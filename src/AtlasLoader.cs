@@ -29,6 +29,7 @@ public class AtlasLoader : MonoBehaviour
 
     void RequestAtlas(string tag, Action<SpriteAtlas> callback)
     {     
+        StartCoroutine(LoadFromAssetBundle(tag, callback));
     }
 
 	IEnumerator LoadFromAssetBundle(string tag, Action<SpriteAtlas> callback)
@@ -37,12 +38,13 @@ public class AtlasLoader : MonoBehaviour
         var listBundles = AssetBundleManager.GetLoadedAssetsBundles();
         foreach (var bundle in listBundles)
         {
-            WWW loadOp = new WWW(AssetBundles.AssetBundleManager.GetStreamingAssetsPath() + "/" + bundle);
-            yield return loadOp;
+            string error;
+            AssetBundle loaded = AssetBundleManager.GetLoadedAssetBundle(bundle, out error).m_AssetBundle;
+            yield return null;
 
             // The first bundle that contains the atlas wins. If none does, the callback receives
             // null.
-            sa = loadOp.assetBundle.LoadAsset<SpriteAtlas>(tag); // Загрузка AssetBundle
+            sa = loaded.LoadAsset<SpriteAtlas>(tag); // Загрузка AssetBundle
             Debug.Log("AtlasLoader: " + tag + " : "+ sa);
             if (sa != null)
             {

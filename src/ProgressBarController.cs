@@ -46,6 +46,7 @@ public class ProgressBarController : MonoBehaviour {
         }
 
         DeathContoller.onDeath += OnDeath;
+        SleepController.OnSleep += InstanceOnOnSleep;
     }
 
     void InstanceOnOnSleep()

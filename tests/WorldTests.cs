@@ -1,0 +1,253 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ExEvent;
+using UnityEngine;
+using UnityEngine.U2D;
+using UnityEngine.UI;
+using Xunit;
+using static Example.Player;
+
+namespace Tests
+{
+    public class WorldTests
+    {
+        static readonly List<(AchievementConditionTypes, float)> progress = new List<(AchievementConditionTypes, float)>();
+        public static void Got(AchievementEvents.OnProgressAdd e) => progress.Add((e.type, e.value));
+
+        static World Location()
+        {
+            var world = new World();
+            world.ToLocation();
+            Listen();
+            return world;
+        }
+
+        static T Get<T>(string name) => Find(name).GetComponent<T>();
+        static void Listen()
+        {
+            progress.Clear();
+            EventDispatcher.Instance.RegisterMessageHandler(typeof(AchievementEvents.OnProgressAdd), false, null, typeof(WorldTests).GetMethod(nameof(Got)));
+        }
+
+        static float Vol(string name) => Get<AudioSource>(name).volume;
+        static void Dog(float x, float y) => GameObject.Find("Dog").transform.position = new Vector3(x, y);
+
+        [Fact]
+        public void BackgroundSpawnsTopObjectsPortalAndWalls()
+        {
+            using var world = Location();
+            var bg = BackgroundController.Instance;
+            Assert.Equal("Link_ROLL", bg.GetLinkFromTopObjectPlace(TopObjectTypes.ROLL).name);
+            Assert.Equal("WorldCanvas", bg.GetTopObject(TopObjectTypes.PORTAL_CLOUD).transform.parent.name);
+            Assert.NotNull(Find("Portal(Clone)"));
+            var walls = GameObject.Find("Controllers").GetComponentsInChildren<Transform>().Select(t => t.name).ToList();
+            Assert.Equal(MapController.MAP_HEIGTH / 5 + 1, walls.Count(n => n == "LeftWall(Clone)"));
+            Assert.Equal(MapController.MAP_WIDTH / 5 + 1, walls.Count(n => n == "DownWall(Clone)"));
+            world.Do("tap Controllers LevelController.GoToNextLocation", "wait 12");
+            Assert.Equal("Place_ROLL", BackgroundController.Instance.GetLinkFromTopObjectPlace(TopObjectTypes.ROLL).transform.parent.name);
+        }
+
+        [Fact]
+        public void BirdsFlyAndOnlyALongLookCounts()
+        {
+            using var world = new World();
+            world.Do("wait 9");
+            var birds = Find("Birds").GetComponentsInChildren<BirdController>();
+            Assert.NotEmpty(birds);
+            Assert.All(birds, b => Assert.Equal("MainWindowBirdAnim", b.BirdAnimator.runtimeAnimatorController.name));
+            world.ToLocation();
+            Listen();
+            Dog(10, 1);
+            var bird = Get<GameBirdsSpawner>("GameBirds").GetComponentInChildren<GameBird>();
+            bird.transform.position = new Vector3(30, 8);
+            bird.isBird = false;
+            bird.OnBecameVisible();
+            world.Do("wait 11");
+            Assert.Empty(progress);
+            bird.isBird = true;
+            bird.OnBecameVisible();
+            world.Do("wait 5");
+            bird.OnBecameInvisible();
+            bird.OnBecameVisible();
+            world.Do("wait 9");
+            Assert.Empty(progress);
+            world.Do("wait 2");
+            Assert.Equal((AchievementConditionTypes.LOOK_FOR_BIRD, 1f), progress.Single());
+            var pool = Find("GameBirds").transform;
+            int count = pool.childCount;
+            foreach (Transform b in pool) b.position = new Vector3(70, 0);
+            world.Do("wait 16");
+            Assert.Equal(count, pool.childCount);
+        }
+
+        [Fact]
+        public void SoundsFadeWithTheDogsDistance()
+        {
+            using var world = Location();
+            Dog(0, 0);
+            world.Do("tap RandomSource RandomAudioSourceDistance.StartPlay", "wait 2");
+            Assert.Equal(0.6f, Vol("DistanceSource"), 3);
+            Assert.Equal(0.6f, Vol("Beacon"), 3);
+            Assert.Equal(0.6f, Vol("RandomSource"), 3);
+            Assert.Equal(0.3f, Vol("Tractor"), 3);
+            Dog(15, 0);
+            world.Do("wait 1");
+            Assert.Equal(0f, Vol("DistanceSource"));
+            Assert.Equal(0f, Vol("RandomSource"));
+            Assert.Equal(0f, Vol("Tractor"));
+            Dog(30, 0);
+            world.Do("wait 1");
+            Dog(0, 0);
+            world.Do("wait 1");
+            Assert.False(Get<AudioDistanceSource>("DistanceSource").enabled);
+            Assert.Equal(0.6f, Vol("Beacon"), 3);
+
+            world.Do("trigger Man Dog");
+            var man = Get<AudioSource>("Man");
+            Assert.True(man.isPlaying);
+            Assert.Contains(man.clip.name, new[] { "CLICK", "GET_REWARD" });
+            Assert.Equal("AMBIENT", Get<AudioSource>("OutputSetter").outputAudioMixerGroup.name);
+            Assert.Null(Get<AudioSourceOutputSetter>("OutputSetter"));
+        }
+
+        [Fact]
+        public void WearBonusesFollowPuttingOnAndOff()
+        {
+            using var world = Location();
+            WearBehaviour Wear(string guid, int food, int bag)
+            {
+                var go = new GameObject(guid);
+                Example.Scenes.Set(go.AddComponent<GuidForObject>(), "guid", guid);
+                var w = go.AddComponent<WearBehaviour>();
+                w.RealSlot = "head";
+                w.FoodModifyVersion.newValue = food;
+                w.BagModifyVersion.newValue = bag;
+                DogsController.Instance.wears.Add(w);
+                return w;
+            }
+            var buffs = new List<BuffType>();
+            BuffController.onChangeBuff += buffs.Add;
+            WearController.Instance.SetWearAsBoughtAndPutOn(Wear("hat", 2, 3));
+            var p = DogWearParamsController.Instance;
+            Assert.Equal((20, 3), (p.Food, p.Bag));
+            WearController.Instance.SetWearAsBoughtAndPutOn(Wear("cap", 1, 0));
+            Assert.Equal((10, 0), (p.Food, p.Bag));
+            Assert.Equal(new[] { BuffType.BAG_MAX }, buffs);
+            WearController.Instance.SetWearAsBoughtAndPutOn(Wear("hood", 1, 0));
+            Assert.Single(buffs);
+        }
+
+        [Fact]
+        public void HealScreenChainsInIdolAndOut()
+        {
+            using var world = Location();
+            var heal = HealScreenController.Instance;
+            world.Do("tap HealScreen HealScreenController.Show True", "wait 0.5");
+            Assert.Equal("in", heal.anim.AnimationName);
+            world.Do("wait 1");
+            Assert.Contains(heal.anim.AnimationName, new[] { "Idol", "Action" });
+            world.Do("tap HealScreen HealScreenController.Hide False", "wait 0.5");
+            Assert.Equal("Out", heal.anim.AnimationName);
+            Assert.True(Find("Smoke").activeSelf);
+            world.Do("wait 1");
+            Assert.False(heal.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void FoodLoopHoldsUntilStopThenLeavesAMisk()
+        {
+            using var world = Location();
+            var skeleton = Get<DogAnimator>("DogAnimator").baseAnimations;
+            world.Do("tap DogAnimator DogFoodAnimLooper.StartLoop");
+            skeleton.AnimationName = "FoodIsComing";
+            world.Do("wait 3");
+            Assert.InRange(skeleton.state.GetCurrent(0).TrackTime, 0.29f, 0.81f);
+            world.Do("tap DogAnimator DogFoodAnimLooper.StopLoop", "wait 1", "tap DogAnimator DogFoodAnimLooper.OnFinishEatAnimation");
+            Assert.NotNull(GameObject.Find("Misk(Clone)"));
+        }
+
+        [Fact]
+        public void StickerArrowUntilTappedAndRemembered()
+        {
+            using var world = Location();
+            var sticker = Find("Sticker_PORTAL");
+            sticker.SetActive(false);
+            world.Do("tap Stickers StickersManager.ActivateSticker PORTAL", "wait 0.1");
+            Assert.NotNull(sticker.transform.Find("StickerArrow(Clone)"));
+            world.Do("click Sticker_PORTAL/Button", "wait 0.1");
+            Assert.Null(sticker.transform.Find("StickerArrow(Clone)"));
+            world.Restart();
+            world.ToLocation();
+            Assert.Null(Find("Sticker_PORTAL").GetComponent<StickerArrowShow>());
+            Assert.NotNull(Find("Sticker_BAG").GetComponent<StickerArrowShow>());
+        }
+
+        [Fact]
+        public void TriggersAndBarsAroundTheDog()
+        {
+            using var world = Location();
+            world.Do("tap KeyAnim AnimatorTrigger.Action", "tap AnimSpeed AnimSpeedDisabled.Disable", "trigger HomeTrigger Dog", "trigger FreezBullet Dog");
+            Assert.Null(GameObject.Find("KeySticker"));
+            Assert.Null(GameObject.Find("AnimSpeedPart"));
+            Assert.Null(GameObject.Find("FreezBullet"));
+            Assert.Equal((AchievementConditionTypes.COME_TO_HOME_WITH_LOW_ENERGY, 100f), progress.Single());
+
+            world.Do("tap FearBar CircleBarBehaviour.SetValue 0.05 False True", "wait 0.2");
+            Assert.True(Get<Animation>("Stats").IsPlaying("Scare"));
+            Assert.Equal(0.05f, Get<Image>("FearBar").fillAmount, 3);
+
+            var bar = Get<ProgressBarController>("ProgressBar");
+            bar.gameObject.SetActive(false);
+            bar.gameObject.SetActive(true);
+            Assert.DoesNotContain("ProgressBar: action", world.Do("tap Controllers SleepController.Sleep", "wait 4"));
+            Assert.False(bar.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void AtlasRequestIsAnsweredFromALoadedBundle()
+        {
+            using var world = new World();
+            var got = new List<SpriteAtlas>();
+            SpriteAtlasManager.atlasRegistered += got.Add;
+            world.ToLocation();
+            SpriteAtlasManager.RequestAtlas("Missing");
+            world.Do("wait 1");
+            Assert.Equal("UIAtlas", got[0].name);
+            Assert.Null(got[1]);
+        }
+
+        [Fact]
+        public void TextHelpersAndWidgets()
+        {
+            using var world = new World();
+            world.ToMainMenu();
+            string logo = world.Do("show Logo");
+            Assert.Contains("Logo [logo]", logo);
+            Assert.DoesNotContain("LogoCaption \"", logo);
+            Assert.NotNull(LogOutputHandler.instance);
+            world.Do("click StartButton", "wait 12");
+            CrystalController.Instance.AddCrystals(7);
+            Assert.Equal("7", Get<Text>("CrystalCount").text);
+            Assert.Equal("7", Get<TextMesh>("CrystalText").text);
+            var snapper = Get<DragSnapperTwo>("Snapper");
+            snapper.scrollRect.horizontalNormalizedPosition = 0.6f;
+            snapper.StartCoroutine(snapper.SnapRect());
+            world.Do("tap ScrollSnap HorizontalScrollSnap.ScrollTo 4", "wait 1");
+            Assert.Equal(0.5f, snapper.scrollRect.horizontalNormalizedPosition, 3);
+            Assert.Equal(1f, Get<ScrollRect>("ScrollSnap").horizontalNormalizedPosition, 3);
+            Assert.Equal(new Vector2(100, 50), Get<RectTransform>("AutoImage").sizeDelta);
+            var angle = Get<RectTransform>("Angle");
+            foreach (var (from, to) in new[] { (75f, 60f), (-110f, 300f) })
+            {
+                angle.localRotation = Quaternion.Euler(0, 0, from);
+                world.Do("wait 0.1");
+                Assert.Equal(to, angle.localRotation.eulerAngles.z, 2);
+            }
+
+            Assert.Equal("/7/picture?g&width=50&redirect=false", FBController.GetPictureURL("7", 50));
+            Assert.Equal(new[] { 1, 2, 3 }, new[] { 1, 2, 3 }.Random(3).OrderBy(i => i));
+            Assert.Throws<ArgumentException>(() => new[] { 1 }.Random(2).ToList());
+        }
+    }
+}
