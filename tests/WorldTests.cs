@@ -104,7 +104,7 @@ namespace Tests
             Assert.Equal(0.6f, Vol("Beacon"), 3);
 
             world.Do("trigger Man Dog");
-            var man = Get<AudioSource>("Man");
+            var man = Get<ManAudioController>("Man").source;
             Assert.True(man.isPlaying);
             Assert.Contains(man.clip.name, new[] { "CLICK", "GET_REWARD" });
             Assert.Equal("AMBIENT", Get<AudioSource>("OutputSetter").outputAudioMixerGroup.name);
@@ -189,13 +189,13 @@ namespace Tests
             using var world = Location();
             world.Do("tap KeyAnim AnimatorTrigger.Action", "tap AnimSpeed AnimSpeedDisabled.Disable", "trigger HomeTrigger Dog", "trigger FreezBullet Dog");
             Assert.Null(GameObject.Find("KeySticker"));
-            Assert.Null(GameObject.Find("AnimSpeedPart"));
+            Assert.False(Get<AnimSpeedDisabled>("AnimSpeed").go.activeSelf);
             Assert.Null(GameObject.Find("FreezBullet"));
             Assert.Equal((AchievementConditionTypes.COME_TO_HOME_WITH_LOW_ENERGY, 100f), progress.Single());
 
             world.Do("tap FearBar CircleBarBehaviour.SetValue 0.05 False True", "wait 0.2");
-            Assert.True(Get<Animation>("Stats").IsPlaying("Scare"));
-            Assert.Equal(0.05f, Get<Image>("FearBar").fillAmount, 3);
+            Assert.True(StatsController.instance.scareAnimation.IsPlaying("Scare"));
+            Assert.Equal(0.05f, Get<CircleBarBehaviour>("FearBar").Circle.fillAmount, 3);
 
             var bar = Get<ProgressBarController>("ProgressBar");
             bar.gameObject.SetActive(false);
@@ -228,8 +228,8 @@ namespace Tests
             Assert.NotNull(LogOutputHandler.instance);
             world.Do("click StartButton", "wait 12");
             CrystalController.Instance.AddCrystals(7);
-            Assert.Equal("7", Get<Text>("CrystalCount").text);
-            Assert.Equal("7", Get<TextMesh>("CrystalText").text);
+            Assert.Equal("7", Get<CrystalMeshSyncPanel>("CrystalPanel").Text.text);
+            Assert.Equal("7", Get<CrystalTextMeshSyncPanel>("CrystalLabel").Text.text);
             var snapper = Get<DragSnapperTwo>("Snapper");
             snapper.scrollRect.horizontalNormalizedPosition = 0.6f;
             snapper.StartCoroutine(snapper.SnapRect());
