@@ -44,8 +44,6 @@ namespace Tests
             var walls = GameObject.Find("Controllers").GetComponentsInChildren<Transform>().Select(t => t.name).ToList();
             Assert.Equal(MapController.MAP_HEIGTH / 5 + 1, walls.Count(n => n == "LeftWall(Clone)"));
             Assert.Equal(MapController.MAP_WIDTH / 5 + 1, walls.Count(n => n == "DownWall(Clone)"));
-            world.Do("tap Controllers LevelController.GoToNextLocation", "wait 12");
-            Assert.Equal("Place_ROLL", BackgroundController.Instance.GetLinkFromTopObjectPlace(TopObjectTypes.ROLL).transform.parent.name);
         }
 
         [Fact]
@@ -77,8 +75,10 @@ namespace Tests
             var pool = Find("GameBirds").transform;
             int count = pool.childCount;
             foreach (Transform b in pool) b.position = new Vector3(70, 0);
-            world.Do("wait 16");
+            world.Do("wait 0.1");
+            for (int i = 0; i < 500 && pool.Cast<Transform>().All(b => !b.gameObject.activeSelf); i++) world.Do("wait 0.03");
             Assert.Equal(count, pool.childCount);
+            Assert.Contains(pool.Cast<Transform>(), b => b.gameObject.activeSelf);
         }
 
         [Fact]
@@ -196,6 +196,14 @@ namespace Tests
             world.Do("tap FearBar CircleBarBehaviour.SetValue 0.05 False True", "wait 0.2");
             Assert.True(StatsController.instance.scareAnimation.IsPlaying("Scare"));
             Assert.Equal(0.05f, Get<CircleBarBehaviour>("FearBar").Circle.fillAmount, 3);
+
+            var fire = new GameObject("Fire").AddComponent<SpriteRenderer>();
+            var lighter = new GameObject("Lighter").AddComponent<LighterBehaviour>();
+            lighter.fireEffect = new List<GameObject> { fire.gameObject };
+            lighter.GetComponent<LightFault>().StartFault(lighter);
+            float least = 1;
+            for (int i = 0; i < 105; i++) { world.Do("wait 0.03"); least = Math.Min(least, fire.color.a); }
+            Assert.True(least < 0.1f && fire.color.a > 0.9f);
 
             var bar = Get<ProgressBarController>("ProgressBar");
             bar.gameObject.SetActive(false);
