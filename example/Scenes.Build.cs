@@ -51,6 +51,7 @@ namespace Example
             loading.loaderProgress.gameObject.AddComponent<RectTransform>();
             loading.bird = Add<SpriteRenderer>("Bird", screen.transform);
             loading.bird.sprite = Blank("bird");
+            WorldLoader(root);
             Fill(root);
         }
 
@@ -83,6 +84,7 @@ namespace Example
             managers.AddComponent<BackButtonBehaviour>();
             Go("LocationChoiseWindow", managers.transform, false).AddComponent<LocationChoiseWindow>();
             MenuParts(managers);
+            WorldMenu(managers);
             Fill(managers);
             Fill(db);
         }
@@ -133,6 +135,7 @@ namespace Example
 
             Billing(controllers);
             var ui = Go("UI");
+            WorldParts(controllers, ui);
             var pause = Go("PausePanel", ui.transform);
             pause.AddComponent<PausePanel>();
             Fill(pause);
