@@ -145,7 +145,6 @@ namespace Example
             AchievementParts(controllers, ui);
             PortalParts(controllers, ui);
             ItemParts(controllers, ui);
-            WorldParts(controllers, ui);
             TutorialParts(controllers, ui);
             Fill(controllers);
             Fill(dog);

@@ -38,12 +38,6 @@ namespace Example
         // The atlas the UI's sprites are late-bound to; it ships in the "main" bundle.
         static SpriteAtlas WorldAtlas() => SpriteAtlas.Create("UIAtlas", new[] { Blank("ui_button") });
 
-        static T Need<T>(GameObject go) where T : Component
-        {
-            T c = Object.FindObjectOfType<T>();
-            return c != null ? c : go.AddComponent<T>();
-        }
-
         static partial void WorldParts(GameObject controllers, GameObject ui)
         {
             controllers.GetComponent<BackgroundController>().worldSpaceCanvas = Go("WorldCanvas", controllers.transform).transform;
