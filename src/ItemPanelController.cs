@@ -64,6 +64,7 @@ public class ItemPanelController : Singleton<ItemPanelController>
         }
         if (element.item.ClickFromPanel())
         {
+            AchievementEvents.OnProgressAddWithItem.Call(AchievementConditionTypes.USE_ITEM, element.item);
             Singleton<InventoryItemsController>.Instance.RemoveFromSlot(element.slotNumber);
             Close(false);
         }

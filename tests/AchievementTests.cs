@@ -187,11 +187,20 @@ namespace Tests
                 Add(T.LOOK_FOR_BIRD, 0.5f);
                 Assert.Equal(S.COMPLETED, Stage("bird").status);
 
-                AbstractItem beacon = Stage("beacon").achievementData.conditions[0].item;
-                AchievementEvents.OnProgressAddWithItem.Call(T.USE_ITEM, Stage("bird").award[0].item);
+                // Items used from the bag count for their own USE_ITEM stage only.
+                AbstractItem beacon = UseableItemController.Instance.Prefabs.Select(p => p.GetComponent<AbstractItem>()).First(i => i is BeaconBehaviour);
+                AbstractItem pointer = UseableItemController.Instance.Prefabs.Select(p => p.GetComponent<AbstractItem>()).First(i => i is PointerBehaviour);
+                Stage("beacon").achievementData.conditions[0].item = beacon;
+                void Use(AbstractItem item)
+                {
+                    InventoryItemsController.Instance.SetItemToSlot(item, false, -1);
+                    int slot = InventoryItemsController.Instance.slots.First(s => s.item == item).slotNumber;
+                    world.Do("click BagButton", "wait 0.2", "click Slot" + slot, "wait 1.2");
+                }
+                Use(pointer);
                 Assert.Equal(0f, Stage("beacon").progress);
-                AchievementEvents.OnProgressAddWithItem.Call(T.USE_ITEM, beacon);
-                AchievementEvents.OnProgressAddWithItem.Call(T.USE_ITEM, beacon);
+                Use(beacon);
+                Use(beacon);
                 Assert.Equal(S.COMPLETED, Stage("beacon").status);
             }
         }
