@@ -40,7 +40,6 @@ public class AtlasLoader : MonoBehaviour
         {
             string error;
             AssetBundle loaded = AssetBundleManager.GetLoadedAssetBundle(bundle, out error).m_AssetBundle;
-            yield return null;
 
             // The first bundle that contains the atlas wins. If none does, the callback receives
             // null.
@@ -53,5 +52,6 @@ public class AtlasLoader : MonoBehaviour
         }
 		
 		callback(sa);
+		yield break;
 	}
 }
