@@ -14,10 +14,5 @@ namespace GooglePlayGames
         }
 
         public bool authenticated { get; internal set; }
-
-        public void Authenticate(Action<bool> callback)
-        {
-            platform.Authenticate(callback);
-        }
     }
 }

@@ -84,11 +84,6 @@ namespace GooglePlayGames
             });
         }
 
-        public void Authenticate(ILocalUser unused, Action<bool> callback)
-        {
-            Authenticate(callback, false);
-        }
-
         public void UnlockAchievement(string achievementID, Action<bool> callback)
         {
             ReportProgress(achievementID, 100, callback);

@@ -14,12 +14,6 @@ namespace com.obdatec.brirevio.supersdk
             EngineHost.OnReset += calls.Clear;
         }
 
-        /// <summary>For tests: the calls made, e.g. "pay 2", "share".</summary>
-        public static IReadOnlyList<string> Calls
-        {
-            get { return calls; }
-        }
-
         public void share()
         {
             calls.Add("share");

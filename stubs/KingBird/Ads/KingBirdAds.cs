@@ -14,12 +14,6 @@ namespace KingBird.Ads
             EngineHost.OnReset += calls.Clear;
         }
 
-        /// <summary>For tests: the calls made, e.g. "Show BannerSquareInApp", "SendClick BannerSquareInApp 0".</summary>
-        public static IReadOnlyList<string> Calls
-        {
-            get { return calls; }
-        }
-
         public static bool IsReady(BannerPlacement placement)
         {
             return true;

@@ -27,13 +27,6 @@ namespace UnityEngine
             get { return State(name); }
         }
 
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            m_Animations.Add(clip);
-            m_Names.Add(newName);
-            m_States[newName] = new AnimationState(clip);
-        }
-
         public AnimationClip GetClip(string name)
         {
             return State(name).clip;

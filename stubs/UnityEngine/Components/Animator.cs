@@ -30,11 +30,6 @@ namespace UnityEngine
             m_State = stateName;
         }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            return new AnimatorStateInfo(m_State);
-        }
-
         public void SetTrigger(string name)
         {
             // No transitions run here: the host fires what a triggered state would.

@@ -9,10 +9,5 @@ namespace UnityEngine
         }
 
         public Collider2D collider { get; private set; }
-
-        public GameObject gameObject
-        {
-            get { return collider.gameObject; }
-        }
     }
 }

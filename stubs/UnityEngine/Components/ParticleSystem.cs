@@ -5,24 +5,11 @@ namespace UnityEngine
     {
         private bool m_Playing;
 
-        public bool isPlaying
-        {
-            get { return m_Playing; }
-        }
-
         public void Play(bool withChildren = true)
         {
             foreach (ParticleSystem system in Systems(withChildren))
             {
                 system.m_Playing = true;
-            }
-        }
-
-        public void Stop(bool withChildren = true)
-        {
-            foreach (ParticleSystem system in Systems(withChildren))
-            {
-                system.m_Playing = false;
             }
         }
 

@@ -22,8 +22,6 @@ namespace UnityEngine
         public static void RegisterBundle(string name, IEnumerable<Object> assets, IEnumerable<string> scenes = null) =>
             AssetBundle.Register(name, assets.ToArray(), scenes?.ToArray() ?? new string[0]);
 
-        public static GameObject MakeAsset(GameObject go) => Engine.MakeAsset(go);
-
         public static GameObject MakeAsset(Func<GameObject> build)
         {
             GameObject go;

@@ -5,8 +5,6 @@ namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
-    public enum Space { World = 0, Self = 1 }
-
     [Flags]
     public enum HideFlags
     {
@@ -21,8 +19,6 @@ namespace UnityEngine
         OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8,
         Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
     }
-
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
 
     public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
 }

@@ -30,11 +30,9 @@ namespace UnityEngine
         public Transform transform => tr;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public bool activeSelf => selfActive;
         public bool activeInHierarchy => !destroyed && selfActive && (tr.parentT == null || tr.parentT.go.activeInHierarchy);
         internal bool IsAsset => tr.root.go.asset;
-        public Scene scene => new Scene(tr.root.go.sceneData);
         public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
@@ -64,10 +62,7 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
-        public Component[] GetComponents(Type type) => components.Where(type.IsInstanceOfType).ToArray();
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(components.OfType<T>()); }
 
         internal IEnumerable<GameObject> Tree(bool includeInactive)
         {
@@ -81,17 +76,12 @@ namespace UnityEngine
             for (var t = tr; t != null; t = t.parentT) yield return t.go;
         }
 
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
         public Component GetComponentInChildren(Type type, bool includeInactive) =>
             Tree(includeInactive).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) =>
-            Tree(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => Tree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-        public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
 
         public Component GetComponentInParent(Type type) =>
             activeInHierarchy ? Up().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null) : null;
@@ -100,9 +90,6 @@ namespace UnityEngine
         public T[] GetComponentsInParent<T>(bool includeInactive) =>
             Up().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool any = false;
@@ -114,10 +101,6 @@ namespace UnityEngine
                 }
             if (!any && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var g in Tree(false)) g.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
         }
 
         public static GameObject Find(string name)
@@ -139,8 +122,5 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Live().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
     }
 }

@@ -6,21 +6,12 @@ namespace UnityEngine
         internal Vector2 anchored, size = new Vector2(100f, 100f);
         internal Vector2 aMin = new Vector2(0.5f, 0.5f), aMax = new Vector2(0.5f, 0.5f), piv = new Vector2(0.5f, 0.5f);
 
-        public enum Edge { Left, Right, Top, Bottom }
-        public enum Axis { Horizontal, Vertical }
-
         RectTransform() { }
 
         public Vector2 anchoredPosition { get => anchored; set => anchored = value; }
         public Vector2 sizeDelta { get => size; set => size = value; }
         public Vector2 anchorMin { get => aMin; set => aMin = value; }
         public Vector2 anchorMax { get => aMax; set => aMax = value; }
-        public Vector2 pivot { get => piv; set => piv = value; }
-        public Vector3 anchoredPosition3D
-        {
-            get => new Vector3(anchored.x, anchored.y, localPos.z);
-            set { anchored = value; localPos.z = value.z; }
-        }
 
         internal override Vector3 LocalPos
         {
@@ -46,32 +37,6 @@ namespace UnityEngine
                 var s = size + Vector2.Scale(ParentSize, aMax - aMin);
                 return new Rect(-piv.x * s.x, -piv.y * s.y, s.x, s.y);
             }
-        }
-
-        public Vector2 offsetMin
-        {
-            get => anchored - Vector2.Scale(size, piv);
-            set { var d = value - offsetMin; size -= d; anchored += Vector2.Scale(d, Vector2.one - piv); }
-        }
-        public Vector2 offsetMax
-        {
-            get => anchored + Vector2.Scale(size, Vector2.one - piv);
-            set { var d = value - offsetMax; size += d; anchored += Vector2.Scale(d, piv); }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float s)
-        {
-            int i = (int)axis;
-            size[i] = s - ParentSize[i] * (aMax[i] - aMin[i]);
-        }
-
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            var r = rect;
-            corners[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
-            corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-            corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
-            corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
         }
     }
 }

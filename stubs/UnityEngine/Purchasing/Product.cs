@@ -3,12 +3,6 @@ namespace UnityEngine.Purchasing
 {
     public class Product
     {
-        public Product(ProductDefinition definition, ProductMetadata metadata)
-        {
-            this.definition = definition;
-            this.metadata = metadata;
-        }
-
         public ProductDefinition definition { get; private set; }
 
         public ProductMetadata metadata { get; private set; }

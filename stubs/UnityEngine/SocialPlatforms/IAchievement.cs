@@ -5,8 +5,6 @@ namespace UnityEngine.SocialPlatforms
     {
         string id { get; set; }
 
-        double percentCompleted { get; set; }
-
         bool completed { get; }
     }
 }

@@ -6,7 +6,5 @@ namespace UnityEngine.SocialPlatforms
     public interface ILocalUser
     {
         bool authenticated { get; }
-
-        void Authenticate(Action<bool> callback);
     }
 }

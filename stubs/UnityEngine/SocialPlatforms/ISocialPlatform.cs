@@ -7,10 +7,6 @@ namespace UnityEngine.SocialPlatforms
     {
         ILocalUser localUser { get; }
 
-        void Authenticate(ILocalUser user, Action<bool> callback);
-
-        void ReportProgress(string achievementID, double progress, Action<bool> callback);
-
         void LoadAchievements(Action<IAchievement[]> callback);
 
         void ShowAchievementsUI();

@@ -13,11 +13,6 @@ namespace UnityEngine
             get { return Active.localUser; }
         }
 
-        public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
-        {
-            Active.ReportProgress(achievementID, progress, callback);
-        }
-
         public static void LoadAchievements(Action<IAchievement[]> callback)
         {
             Active.LoadAchievements(callback);

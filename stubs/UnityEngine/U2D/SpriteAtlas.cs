@@ -16,10 +16,5 @@ namespace UnityEngine.U2D
             atlas.m_Sprites = sprites.ToArray();
             return atlas;
         }
-
-        public Sprite GetSprite(string name)
-        {
-            return m_Sprites.FirstOrDefault(s => s.name == name);
-        }
     }
 }

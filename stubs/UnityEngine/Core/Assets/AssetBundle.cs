@@ -24,10 +24,7 @@ namespace UnityEngine
             loaded.Clear();
         }
 
-        public bool isStreamedSceneAssetBundle => scenes.Length > 0 && assets.Length == 0;
-
         public static AssetBundle LoadFromFile(string path) => LoadFromFile(path, 0u, 0ul);
-        public static AssetBundle LoadFromFile(string path, uint crc) => LoadFromFile(path, crc, 0ul);
         public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
         {
             string name = Path.GetFileName(path);
@@ -48,8 +45,6 @@ namespace UnityEngine
         }
 
         public static AssetBundleCreateRequest LoadFromFileAsync(string path) => new AssetBundleCreateRequest(() => LoadFromFile(path));
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) => LoadFromFileAsync(path);
-        public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles() => loaded.Values.ToArray();
 
         static bool Fits(Object a, Type type) =>
             type.IsInstanceOfType(a) || (a is GameObject g && typeof(Component).IsAssignableFrom(type) && g.GetComponent(type) != null);
@@ -57,31 +52,20 @@ namespace UnityEngine
         static bool Named(Object a, string name) =>
             string.Equals(a.name, Path.GetFileNameWithoutExtension(name), StringComparison.OrdinalIgnoreCase);
 
-        public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
         public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
         public Object LoadAsset(string name, Type type)
         {
             var a = assets.FirstOrDefault(x => x && Named(x, name) && Fits(x, type));
             return a == null ? null : As(a, type);
         }
-        public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, typeof(Object));
-        public AssetBundleRequest LoadAssetAsync<T>(string name) => LoadAssetAsync(name, typeof(T));
         public AssetBundleRequest LoadAssetAsync(string name, Type type)
         {
             var a = LoadAsset(name, type);
             return new AssetBundleRequest(a == null ? new Object[0] : new[] { a });
         }
 
-        public Object[] LoadAllAssets() => LoadAllAssets(typeof(Object));
-        public T[] LoadAllAssets<T>() where T : Object => LoadAllAssets(typeof(T)).Cast<T>().ToArray();
         public Object[] LoadAllAssets(Type type) => assets.Where(x => x && Fits(x, type)).Select(x => As(x, type)).ToArray();
-        public AssetBundleRequest LoadAllAssetsAsync() => LoadAllAssetsAsync(typeof(Object));
-        public AssetBundleRequest LoadAllAssetsAsync<T>() => LoadAllAssetsAsync(typeof(T));
         public AssetBundleRequest LoadAllAssetsAsync(Type type) => new AssetBundleRequest(LoadAllAssets(type));
-
-        public bool Contains(string name) => assets.Any(x => x && Named(x, name));
-        public string[] GetAllAssetNames() => assets.Where(x => x).Select(x => x.name.ToLowerInvariant()).ToArray();
-        public string[] GetAllScenePaths() => (string[])scenes.Clone();
 
         public void Unload(bool unloadAllLoadedObjects)
         {

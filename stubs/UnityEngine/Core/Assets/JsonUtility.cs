@@ -46,8 +46,6 @@ namespace UnityEngine
             var obj = Activator.CreateInstance(type, true);
             return Read(JsonNode.Parse(json), type, obj);
         }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) =>
-            Read(JsonNode.Parse(json), objectToOverwrite.GetType(), objectToOverwrite);
 
         static object Read(JsonNode n, Type t, object into)
         {

@@ -9,7 +9,6 @@ namespace UnityEngine
         static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (cache.TryGetValue((path, systemTypeInstance), out var o)) return o;

@@ -22,14 +22,7 @@ namespace UnityEngine
 
         public bool isDone { get; private set; }
         public float progress { get; private set; }
-        public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
-
-        public event Action<AsyncOperation> completed
-        {
-            add { if (isDone) value(this); else onCompleted += value; }
-            remove { onCompleted -= value; }
-        }
 
         internal void Tick()
         {

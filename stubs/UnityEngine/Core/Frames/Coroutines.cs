@@ -100,7 +100,6 @@ namespace UnityEngine
 
         internal static void Stop(MonoBehaviour owner, Coroutine routine) => Remove(c => c == routine && c.owner == owner);
         internal static void Stop(MonoBehaviour owner, IEnumerator routine) => Remove(c => c.routine == routine && c.owner == owner);
-        internal static void Stop(MonoBehaviour owner, string name) => Remove(c => c.methodName == name && c.owner == owner);
         internal static void StopAll(MonoBehaviour owner) => Remove(c => c.owner == owner);
         internal static void Clear() { foreach (var c in running) c.done = true; running.Clear(); }
     }

@@ -21,9 +21,6 @@ namespace UnityEngine
         internal static void Cancel(MonoBehaviour owner, string name) =>
             entries.RemoveAll(e => e.owner == (object)owner && (name == null || e.name == name));
 
-        internal static bool IsInvoking(MonoBehaviour owner, string name) =>
-            entries.Any(e => e.owner == (object)owner && (name == null || e.name == name));
-
         internal static void Run()
         {
             foreach (var e in entries.OrderBy(x => x.time).ToArray())

@@ -8,15 +8,11 @@ namespace UnityEngine
 
         public static float deltaTime => inFixed ? fixedDeltaTime : delta;
         public static float unscaledDeltaTime => unscaledDelta;
-        public static float smoothDeltaTime => delta;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad => time;
-        public static float fixedTime => time;
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float timeScale { get => scale; set => scale = value < 0f ? 0f : value; }
 
         internal static void Advance(float dt)

@@ -43,14 +43,12 @@ namespace UnityEngine
     public sealed class WaitUntil : CustomYieldInstruction
     {
         readonly System.Func<bool> predicate;
-        public WaitUntil(System.Func<bool> predicate) { this.predicate = predicate; }
         public override bool keepWaiting => !predicate();
     }
 
     public sealed class WaitWhile : CustomYieldInstruction
     {
         readonly System.Func<bool> predicate;
-        public WaitWhile(System.Func<bool> predicate) { this.predicate = predicate; }
         public override bool keepWaiting => predicate();
     }
 }

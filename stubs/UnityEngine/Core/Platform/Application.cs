@@ -12,19 +12,9 @@ namespace UnityEngine
         internal static void ClearEvents() => logMessageReceived = null;
 
         public static string persistentDataPath => System.IO.Directory.CreateDirectory(EngineHost.PersistentDataPath).FullName;
-        public static string temporaryCachePath => EngineHost.PersistentDataPath;
-        public static string dataPath => EngineHost.PersistentDataPath;
         public static string streamingAssetsPath => "jar:file:///data/app/base.apk!/assets";
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => true;
-        public static bool isPlaying => true;
         public static string identifier => "com.example.game";
-        public static string version => "1.0";
-        public static string productName => "Game";
-        public static string companyName => "Company";
-        public static string unityVersion => "2018.4.0f1";
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
 

@@ -17,27 +17,13 @@ namespace UnityEngine
         static string Text(object message) => message == null ? "Null" : message.ToString();
 
         public static void Log(object message) => Write(LogType.Log, Text(message), "");
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, Text(message), "");
-        public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Write(LogType.Error, Text(message), "");
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception exception) => LogException(exception, null);
         public static void LogException(Exception exception, Object context)
         {
             var at = exception.StackTrace?.Split('\n')[0].Trim();
             Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message + (at != null ? " " + at : ""), exception.StackTrace ?? "");
-        }
-        public static void Assert(bool condition)
-        {
-            if (!condition) Write(LogType.Assert, "Assertion failed", "");
-        }
-        public static void Assert(bool condition, object message)
-        {
-            if (!condition) Write(LogType.Assert, Text(message), "");
         }
     }
 }

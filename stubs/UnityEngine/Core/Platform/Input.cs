@@ -15,14 +15,6 @@ namespace UnityEngine
         public static Touch GetTouch(int index) => current[index];
 
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => false;
-        public static bool anyKeyDown => keys.Count > 0 || current.Any(t => t.phase == TouchPhase.Began);
-
-        public static bool GetMouseButtonDown(int button) => button == 0 && current.Any(t => t.phase == TouchPhase.Began);
-        public static bool GetMouseButton(int button) => button == 0 && current.Any(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled);
-        public static bool GetMouseButtonUp(int button) => button == 0 && current.Any(t => t.phase == TouchPhase.Ended);
-        public static Vector3 mousePosition => current.Length > 0 ? (Vector3)current[0].position : Vector3.zero;
 
         internal static void Set(Touch[] t) => next = t ?? new Touch[0];
         internal static void Press(KeyCode key) => nextKeys.Add(key);

@@ -34,12 +34,9 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Remove(key); Data.ints[key] = value; }
-        public static void SetFloat(string key, float value) { Remove(key); Data.floats[key] = value; }
         public static void SetString(string key, string value) { Remove(key); Data.strings[key] = value; }
         public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => Data.ints.TryGetValue(key, out var v) ? v : defaultValue;
-        public static float GetFloat(string key) => GetFloat(key, 0f);
-        public static float GetFloat(string key, float defaultValue) => Data.floats.TryGetValue(key, out var v) ? v : defaultValue;
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Data.strings.TryGetValue(key, out var v) ? v : defaultValue;
         public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);

@@ -67,13 +67,5 @@ namespace UnityEngine.SceneManagement
             foreach (var r in scene.roots.ToArray()) Engine.ActivateTree(r.go);
             SceneManager.RaiseLoaded(new Scene(scene), mode);
         }
-
-        internal static void Unload(SceneData scene)
-        {
-            foreach (var r in scene.roots.ToArray()) Engine.DestroyNow(r.go);
-            scene.isLoaded = false;
-            loaded.Remove(scene);
-            if (active == scene) active = loaded.FirstOrDefault() ?? new SceneData("", -1);
-        }
     }
 }
