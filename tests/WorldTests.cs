@@ -13,7 +13,7 @@ namespace Tests
     public class WorldTests
     {
         static readonly List<(AchievementConditionTypes, float)> progress = new List<(AchievementConditionTypes, float)>();
-        public static void Got(AchievementEvents.OnProgressAdd e) => progress.Add((e.type, e.value));
+        static void Got(AchievementEvents.OnProgressAdd e) => progress.Add((e.type, e.value));
 
         static World Location()
         {
@@ -27,7 +27,7 @@ namespace Tests
         static void Listen()
         {
             progress.Clear();
-            EventDispatcher.Instance.RegisterMessageHandler(typeof(AchievementEvents.OnProgressAdd), false, null, typeof(WorldTests).GetMethod(nameof(Got)));
+            EventDispatcher.Instance.RegisterMessageHandler(typeof(AchievementEvents.OnProgressAdd), false, null, typeof(WorldTests).GetMethod(nameof(Got), System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
         }
 
         static float Vol(string name) => Get<AudioSource>(name).volume;
