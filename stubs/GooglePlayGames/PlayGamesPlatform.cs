@@ -84,15 +84,10 @@ namespace GooglePlayGames
             });
         }
 
+        /// <summary>Unlocks the achievement (recorded once); the service calls back true.</summary>
         public void UnlockAchievement(string achievementID, Action<bool> callback)
         {
-            ReportProgress(achievementID, 100, callback);
-        }
-
-        /// <summary>100% unlocks the achievement (recorded once); the service calls back true.</summary>
-        public void ReportProgress(string achievementID, double progress, Action<bool> callback)
-        {
-            if (progress >= 100 && !unlocked.Contains(achievementID))
+            if (!unlocked.Contains(achievementID))
             {
                 unlocked.Add(achievementID);
             }

@@ -1,18 +1,14 @@
-// Stand-in for SmartLocalization.SmartCultureInfo: the loaded language's names and direction.
+// Stand-in for SmartLocalization.SmartCultureInfo: the loaded language's name and direction.
 namespace SmartLocalization
 {
     public class SmartCultureInfo
     {
-        public string languageCode;
         public string englishName;
-        public string nativeName;
         public bool isRightToLeft;
 
-        public SmartCultureInfo(string languageCode, string englishName, string nativeName, bool isRightToLeft)
+        public SmartCultureInfo(string englishName, bool isRightToLeft)
         {
-            this.languageCode = languageCode;
             this.englishName = englishName;
-            this.nativeName = nativeName;
             this.isRightToLeft = isRightToLeft;
         }
     }

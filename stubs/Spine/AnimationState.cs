@@ -31,7 +31,7 @@ namespace Spine
             {
                 tracks.Add(null);
             }
-            TrackEntry entry = new TrackEntry(trackIndex, animation, loop);
+            TrackEntry entry = new TrackEntry(animation, loop);
             tracks[trackIndex] = entry;
             return entry;
         }

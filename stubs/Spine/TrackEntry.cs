@@ -5,14 +5,11 @@ namespace Spine
     {
         internal float lastApplied = -1;
 
-        internal TrackEntry(int trackIndex, Animation animation, bool loop)
+        internal TrackEntry(Animation animation, bool loop)
         {
-            TrackIndex = trackIndex;
             Animation = animation;
             Loop = loop;
         }
-
-        public int TrackIndex { get; private set; }
 
         public Animation Animation { get; private set; }
 

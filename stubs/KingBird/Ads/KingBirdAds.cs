@@ -1,5 +1,4 @@
 // Stand-in for KingBird.Ads.KingBirdAds: a cross-promotion service that always has a banner ready and reports it finished a frame later.
-using System.Collections.Generic;
 using StubsCommon;
 using UnityEngine;
 
@@ -7,13 +6,6 @@ namespace KingBird.Ads
 {
     public static class KingBirdAds
     {
-        static readonly List<string> calls = new List<string>();
-
-        static KingBirdAds()
-        {
-            EngineHost.OnReset += calls.Clear;
-        }
-
         public static bool IsReady(BannerPlacement placement)
         {
             return true;
@@ -21,7 +13,6 @@ namespace KingBird.Ads
 
         public static void Show(BannerPlacement placement, AdsShowOptions options)
         {
-            calls.Add("Show " + placement);
             SdkAnswers.Later(() =>
             {
                 if (options.complete != null)
@@ -33,7 +24,6 @@ namespace KingBird.Ads
 
         public static void SendClick(BannerPlacement placement, int index)
         {
-            calls.Add("SendClick " + placement + " " + index);
         }
     }
 }

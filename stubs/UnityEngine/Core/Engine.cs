@@ -174,7 +174,6 @@ namespace UnityEngine
                 Time.inFixed = true;
                 Each("FixedUpdate");
                 Time.inFixed = false;
-                Coroutines.Resume(Coroutines.Wait.Fixed);
             }
             Each("Update");
             Coroutines.Resume(Coroutines.Wait.Frame);

@@ -67,7 +67,6 @@ namespace UnityEngine
             PlayerPrefs.ClearCache();
             AssetBundle.UnloadAll();
             Resources.Clear();
-            SceneManager.ClearEvents();
             Application.ClearEvents();
             PointerOverUI = false;
             QuitRequested = false;

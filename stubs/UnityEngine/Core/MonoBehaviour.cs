@@ -12,7 +12,7 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine);
         public void StopAllCoroutines() => Coroutines.StopAll(this);
 
-        public void Invoke(string methodName, float time) => Invoker.Add(this, methodName, time, -1f);
+        public void Invoke(string methodName, float time) => Invoker.Add(this, methodName, time);
         public void CancelInvoke(string methodName) => Invoker.Cancel(this, methodName);
 
         public static void print(object message) => Debug.Log(message);

@@ -15,11 +15,10 @@ namespace UnityEngine
 
         protected Transform() { }
 
-        public bool hasChanged { get; set; }
-        public Vector3 localPosition { get => LocalPos; set { LocalPos = value; hasChanged = true; } }
+        public Vector3 localPosition { get => LocalPos; set => LocalPos = value; }
         internal virtual Vector3 LocalPos { get => localPos; set => localPos = value; }
-        public Quaternion localRotation { get => localRot; set { localRot = value; hasChanged = true; } }
-        public Vector3 localScale { get => localScl; set { localScl = value; hasChanged = true; } }
+        public Quaternion localRotation { get => localRot; set => localRot = value; }
+        public Vector3 localScale { get => localScl; set => localScl = value; }
         public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         public Vector3 position

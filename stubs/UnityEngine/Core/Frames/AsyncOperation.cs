@@ -8,8 +8,6 @@ namespace UnityEngine
         readonly int frames;
         int framesLeft;
         internal Action work;
-        Action<AsyncOperation> onCompleted;
-        internal bool sceneLoad;
 
         internal AsyncOperation(int frames, Action work)
         {
@@ -22,7 +20,6 @@ namespace UnityEngine
 
         public bool isDone { get; private set; }
         public float progress { get; private set; }
-        public bool allowSceneActivation { get; set; } = true;
 
         internal void Tick()
         {
@@ -32,14 +29,12 @@ namespace UnityEngine
                 progress = 0.9f * (frames - framesLeft) / frames;
                 return;
             }
-            if (sceneLoad && !allowSceneActivation) { progress = 0.9f; return; }
             Engine.operations.Remove(this);
             try { work?.Invoke(); }
             catch (Exception e) { Debug.LogException(e); }
             work = null;
             progress = 1f;
             isDone = true;
-            onCompleted?.Invoke(this);
         }
     }
 }

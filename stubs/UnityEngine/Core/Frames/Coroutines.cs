@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     internal static class Coroutines
     {
-        internal enum Wait { Frame, Fixed, EndOfFrame, Time, Other }
+        internal enum Wait { Frame, EndOfFrame, Time, Other }
 
         static readonly List<Coroutine> running = new List<Coroutine>();
 
@@ -46,7 +46,6 @@ namespace UnityEngine
             {
                 case WaitForSeconds w: c.wait = Wait.Time; c.until = Time.time + w.seconds; break;
                 case WaitForEndOfFrame _: c.wait = Wait.EndOfFrame; break;
-                case WaitForFixedUpdate _: c.wait = Wait.Fixed; break;
                 case Coroutine _: c.wait = Wait.Other; break;
                 case AsyncOperation _: c.wait = Wait.Other; break;
                 case CustomYieldInstruction cy: c.wait = Wait.Other; c.waitOn = cy.keepWaiting ? cy : null; break;

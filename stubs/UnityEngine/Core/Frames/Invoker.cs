@@ -10,13 +10,13 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public string name;
-            public float time, repeat;
+            public float time;
         }
 
         static readonly List<Entry> entries = new List<Entry>();
 
-        internal static void Add(MonoBehaviour owner, string name, float delay, float repeat) =>
-            entries.Add(new Entry { owner = owner, name = name, time = Time.time + delay, repeat = repeat });
+        internal static void Add(MonoBehaviour owner, string name, float delay) =>
+            entries.Add(new Entry { owner = owner, name = name, time = Time.time + delay });
 
         internal static void Cancel(MonoBehaviour owner, string name) =>
             entries.RemoveAll(e => e.owner == (object)owner && (name == null || e.name == name));
@@ -26,8 +26,8 @@ namespace UnityEngine
             foreach (var e in entries.OrderBy(x => x.time).ToArray())
             {
                 if (!entries.Contains(e) || e.time > Time.time) continue;
-                if (e.owner.destroyed) { entries.Remove(e); continue; }
-                if (e.repeat > 0f) e.time += e.repeat; else entries.Remove(e);
+                entries.Remove(e);
+                if (e.owner.destroyed) continue;
                 Lifecycle.CallByName(e.owner, e.name, null);
             }
         }

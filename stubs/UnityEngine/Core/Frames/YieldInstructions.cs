@@ -13,8 +13,6 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -38,17 +36,5 @@ namespace UnityEngine
                 return false;
             }
         }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly System.Func<bool> predicate;
-        public override bool keepWaiting => !predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly System.Func<bool> predicate;
-        public override bool keepWaiting => predicate();
     }
 }

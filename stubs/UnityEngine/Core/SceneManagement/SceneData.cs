@@ -65,7 +65,6 @@ namespace UnityEngine.SceneManagement
             finally { Engine.suspend--; }
             if (mode == LoadSceneMode.Additive) active = previous;
             foreach (var r in scene.roots.ToArray()) Engine.ActivateTree(r.go);
-            SceneManager.RaiseLoaded(new Scene(scene), mode);
         }
     }
 }

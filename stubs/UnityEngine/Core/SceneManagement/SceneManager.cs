@@ -1,16 +1,8 @@
 // Stand-in for UnityEngine.SceneManagement.SceneManager: loads the scenes the host registered.
-using System;
-using System.Linq;
-
 namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
-
-        internal static void RaiseLoaded(Scene s, LoadSceneMode mode) => sceneLoaded?.Invoke(s, mode);
-        internal static void ClearEvents() => sceneLoaded = null;
-
         public static Scene GetActiveScene() => new Scene(SceneData.active);
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
@@ -24,7 +16,7 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             if (!SceneData.Known(sceneName)) return null;
-            return new AsyncOperation(2, () => SceneData.Load(sceneName, mode)) { sceneLoad = true };
+            return new AsyncOperation(2, () => SceneData.Load(sceneName, mode));
         }
     }
 }
