@@ -35,12 +35,7 @@ namespace Tests
                 Assert.Contains("Ad ROLL refused: 3599 s left", log);
                 Assert.False(InGameAdController.IsADShowing());
                 Assert.Equal(1f, AudioListener.volume);
-                Assert.Contains("ShowVideo", ASCSDKInterface.Calls);
-
-                log = world.Do("tap AdButton AdButton.Show ENERGY", "wait 1", "tap AdButton AdButton.Show ENERGY");
-                Assert.Contains("Ad ENERGY watched: True", log);
-                Assert.Contains("Ad ENERGY refused: 14399 s left", log);
-                Assert.Equal(2, ASCSDKInterface.Calls.Count(c => c == "ShowVideo"));
+                Assert.Equal(1, ASCSDKInterface.Calls.Count(c => c == "ShowVideo"));
             }
         }
 

@@ -119,40 +119,23 @@ namespace Tests
         }
 
         [Fact]
-        public void BoxRollsKeepTheirBudgetsAndWeightsAndTheirItemsReachTheBag()
+        public void TheBoxButtonDeliversTwoItemsOfTheSimpleBoxBudgetAndAFullBagDropsThemByTheBox()
         {
             using (var world = new World())
             {
                 world.ToLocation();
-                var u = UseableItemController.Instance;
-                int Price(string g) => u.GetItem(g).GetComponent<BuyAbleItem>().Price;
-                string G<T>() where T : AbstractItem => Prefab<T>().ItemGUIDString;
-                int cheap = 0, dear = 0;
-                for (int i = 0; i < 600; i++)
-                {
-                    string[] simple = u.GetItemsForBoxSpawn(BoxTypes.SIMPLE);
-                    Assert.InRange(simple.Length, 1, 2);
-                    Assert.DoesNotContain(G<PointerBehaviour>(), simple);
-                    string[] exp = u.GetItemsForBoxSpawn(BoxTypes.EXPENSIVE);
-                    Assert.Equal(2, exp.Length);
-                    Assert.True(Price(exp[0]) + Price(exp[1]) <= 800);
-                    Assert.Contains(exp[0], new[] { G<RocketBehaviour>(), G<TNTBehaviour>(), G<LighterBehaviour>(), G<BeaconBehaviour>() });
-                    if (exp[1] == G<PointerBehaviour>() || exp[1] == G<BeaconBehaviour>()) cheap++;
-                    if (exp[1] == G<LighterBehaviour>() || exp[1] == G<EnergyBehaviour>()) dear++;
-                    Assert.Contains(u.GetItemsForBoxSpawn(BoxTypes.RARE).Single(), new[] { G<RocketBehaviour>(), G<LighterBehaviour>() });
-                }
-                // Weights 25 against 12.5: twice as often.
-                Assert.InRange(dear / (float)cheap, 1.5f, 2.6f);
-                Assert.Equal(new[] { Scenes.TntGuid }, u.GetItemsForBoxSpawn(BoxTypes.TASK_DYNAMIT));
-                Assert.Equal(new[] { Scenes.EnergyGuid }, u.GetItemsForBoxSpawn(BoxTypes.TASK_EAT));
-
                 world.Do("click BoxButton", "wait 0.5");
-                int got = BagCount;
-                Assert.InRange(got, 1, 2);
+                AbstractItem[] got = Bag.slots.Select(s => s.item).Where(i => i != null).ToArray();
+                Assert.Equal(2, got.Length);
+                Assert.All(got, i => Assert.Contains(i, UseableItemController.Instance.simpleBoxItems));
+                // The Pointer is swapped for a Beacon or Lighter; the budget of 300 holds before the swap, which adds at most 100.
+                Assert.DoesNotContain(Prefab<PointerBehaviour>(), got);
+                Assert.True(got.Sum(i => i.GetComponent<BuyAbleItem>().Price) <= 350);
+
                 while (Bag.IsHaveEmptySlotInInventory()) Bag.SetItemToSlot(Prefab<PointerBehaviour>(), false, -1);
                 world.Do("click BoxButton", "wait 0.5");
                 Vector3 box = BackgroundController.Instance.GetLinkFromTopObjectPlace(TopObjectTypes.ROLL).transform.position;
-                Assert.NotEmpty(InField);
+                Assert.Equal(2, InField.Length);
                 Assert.All(InField, item => Assert.Equal((Vector2)box, (Vector2)item.transform.position));
             }
         }

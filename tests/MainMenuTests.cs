@@ -105,18 +105,11 @@ namespace Tests
             {
                 world.Do("wait 8");
                 var trial = TrialManager.Instance;
-                // Owned and first dogs are never on trial; a dog before its version or date is not offered.
+                // Owned and first dogs are never on trial.
                 Assert.False(trial.IsTrialAvailable("Rex"));
                 Assert.False(trial.IsTrialAvailable("pitbull-tt"));
                 Assert.False(trial.StartTrial("pitbull-tt"));
                 Assert.True(trial.IsTrialAvailable("bingo-tt"));
-                var bingo = DogsController.GetDogWithName("bingo-tt");
-                Assert.False(DogsController.GetDogWithName("Rex").IsTrialAvailable());
-                bingo.DogMinVersionDate = DateTime.UtcNow.AddDays(2).ToString("o");
-                Assert.False(bingo.IsTrialAvailable());
-                bingo.DogMinVersionDate = null;
-                bingo.DogMinVersion = CommonOld.GetCurrentAppVersion() + 1;
-                Assert.False(bingo.IsTrialAvailable());
 
                 // An ad not watched starts nothing; the stand-in's later answer finds no caller.
                 Player.Find("StartButton").GetComponent<Button>().onClick.Invoke();

@@ -226,25 +226,47 @@ namespace Tests
         }
 
         [Fact]
-        public void TextHelpersAndWidgets()
+        public void TheLogoLoadsItsSpriteAndClearsItsCaption()
         {
             using var world = new World();
             world.ToMainMenu();
             string logo = world.Do("show Logo");
             Assert.Contains("Logo [logo]", logo);
             Assert.DoesNotContain("LogoCaption \"", logo);
-            Assert.NotNull(LogOutputHandler.instance);
-            world.Do("click StartButton", "wait 12");
+        }
+
+        [Fact]
+        public void CrystalCountersShowTheCrystals()
+        {
+            using var world = Location();
             CrystalController.Instance.AddCrystals(7);
             Assert.Equal("7", Get<CrystalMeshSyncPanel>("CrystalPanel").Text.text);
             Assert.Equal("7", Get<CrystalTextMeshSyncPanel>("CrystalLabel").Text.text);
+        }
+
+        [Fact]
+        public void ScrollsSnapToAPage()
+        {
+            using var world = Location();
             var snapper = Get<DragSnapperTwo>("Snapper");
             snapper.scrollRect.horizontalNormalizedPosition = 0.6f;
             snapper.StartCoroutine(snapper.SnapRect());
             world.Do("tap ScrollSnap HorizontalScrollSnap.ScrollTo 4", "wait 1");
             Assert.Equal(0.5f, snapper.scrollRect.horizontalNormalizedPosition, 3);
             Assert.Equal(1f, Get<ScrollRect>("ScrollSnap").horizontalNormalizedPosition, 3);
+        }
+
+        [Fact]
+        public void AnImageFitsItsSprite()
+        {
+            using var world = Location();
             Assert.Equal(new Vector2(100, 50), Get<RectTransform>("AutoImage").sizeDelta);
+        }
+
+        [Fact]
+        public void AnAngleIsClampedBothWays()
+        {
+            using var world = Location();
             var angle = Get<RectTransform>("Angle");
             foreach (var (from, to) in new[] { (75f, 60f), (-110f, 300f) })
             {
@@ -252,8 +274,17 @@ namespace Tests
                 world.Do("wait 0.1");
                 Assert.Equal(to, angle.localRotation.eulerAngles.z, 2);
             }
+        }
 
+        [Fact]
+        public void PictureUrlHasItsQuery()
+        {
             Assert.Equal("/7/picture?g&width=50&redirect=false", FBController.GetPictureURL("7", 50));
+        }
+
+        [Fact]
+        public void RandomPicksDistinctElementsAndNoMoreThanThereAre()
+        {
             Assert.Equal(new[] { 1, 2, 3 }, new[] { 1, 2, 3 }.Random(3).OrderBy(i => i));
             Assert.Throws<ArgumentException>(() => new[] { 1 }.Random(2).ToList());
         }
