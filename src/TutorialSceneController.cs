@@ -124,11 +124,13 @@ public class TutorialSceneController : Singleton<TutorialSceneController>
     }
 
     /// <summary>
-    /// The cloud shows at the stage's cloudPosition, turned toward its DialogNPC.
+    /// The cloud shows at the stage's cloudPosition, turned toward its DialogNPC, with its
+    /// full-screen catcher on (also when the cloud is still shown from the last text).
     /// </summary>
     private void ShowCloud(TutorialSceneStage stage, string text, Action next)
     {
         afterCloud = next;
+        Singleton<TutorialSceneCloudDisabler>.Instance.gameObject.SetActive(true);
         bool flip = stage.DialogNPC == null || stage.DialogNPC.position.x < stage.cloudPosition.x;
         cloud.InitAndShow(text, stage.cloudPosition, flip);
         if (stage.dialogSounder != null)
