@@ -49,7 +49,7 @@ namespace Example
                 {
                     case "wait": EngineHost.Run(Num(w[1]), Frame); return true;
                     case "tap": Tap(Find(w[1]), w[2], w.Skip(3).ToArray()); break;
-                    case "click": Find(w[1]).GetComponent<Button>().onClick.Invoke(); break;
+                    case "click": OnScreen(w[1]).GetComponent<Button>().onClick.Invoke(); break;
                     case "key": EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
                     case "swipe": Swipe(new Vector2(Num(w[1]), Num(w[2])), new Vector2(Num(w[3]), Num(w[4]))); break;
                     case "trigger":
@@ -90,16 +90,38 @@ namespace Example
             return go;
         }
 
+        /// <summary>
+        /// An object a player can press: one active in the hierarchy.
+        /// </summary>
+        static GameObject OnScreen(string name)
+        {
+            GameObject go = Find(name);
+            if (!go.activeInHierarchy) throw new ArgumentException(name + " is not on screen");
+            return go;
+        }
+
+        /// <summary>
+        /// The methods through which a store's answer grants a purchase (and the pause panel's debug
+        /// unlock of a paid location): a tap refuses them.
+        /// </summary>
+        static readonly string[] StoreAnswers =
+        {
+            "payResult", "OnFinishTransaction", "ProcessPurchase", "OnPurchaseFailed", "FinishBuy", "FinishRestore",
+            "OnFinish", "OnBuyUnlimEnergy", "FullGameActionBehaviour.OnBuy", "DebugUnlockSecondLocation"
+        };
+
         static void Tap(GameObject go, string target, string[] args)
         {
             string[] parts = target.Split('.');
             Component c = go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == parts[0]);
             if (c == null) throw new ArgumentException(go.name + " has no " + parts[0]);
-            MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+            MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .FirstOrDefault(x => x.Name == parts[1] && x.GetParameters().Length == args.Length);
-            if (m == null) throw new ArgumentException(parts[0] + " has no " + parts[1] + "/" + args.Length);
+            if (m == null) throw new ArgumentException(parts[0] + " has no public instance method " + parts[1] + "/" + args.Length);
+            if (StoreAnswers.Contains(m.Name) || StoreAnswers.Contains(c.GetType().Name + "." + m.Name))
+                throw new ArgumentException(target + " grants a purchase: only the store's answer calls it");
             object[] values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
-            m.Invoke(m.IsStatic ? null : c, values);
+            m.Invoke(c, values);
         }
 
         static object Convert(string s, Type t)

@@ -111,7 +111,7 @@ namespace Tests
                 Bag.RemoveFromSlot(0);
                 Bag.SetItemToSlot(Prefab<EnergyBehaviour>(), false, 0);
                 SleepController.Instance.Sleep();
-                world.Do("click Slot1", "click Slot0", "wait 1");
+                world.Do("click BagButton", "wait 0.2", "click Slot1", "click Slot0", "wait 1");
                 Assert.Same(beacon, Bag.slots[1].item);
                 Assert.Null(Bag.slots[0].item);
                 Assert.Equal(0, UseableItemController.Instance.GetBeaconsOnMap());

@@ -128,7 +128,7 @@ namespace Tests
         {
             using (var world = Shop())
             {
-                string screen = world.Do("tap Controllers SpecialActionsController.CheckWindowWelcome False", "wait 1.5", "show DonatPopup");
+                string screen = world.Do("click PauseButton", "wait 1", "click UnpauseButton", "wait 3", "show DonatPopup");
                 Assert.Contains("Title \"Welcome offer\"", screen);
                 Assert.Contains("welcomeBonusPrice \"¥3\"", screen);
                 Assert.Matches("Timer \"2[34]:[0-5][0-9]:[0-5][0-9]\"", screen);
@@ -190,9 +190,12 @@ namespace Tests
             {
                 world.Do("tap DonatPopup DonatPopup.Show DONAT", "wait 1.5");
                 int crystals = Crystals;
-                world.Do("tap Tutti TuttiApi.payResult {\"result\":false,\"failReason\":\"cancel\",\"payIndex\":1}");
+                var tutti = GameObject.Find("Tutti").GetComponent<com.obdatec.brirevio.supersdk.TuttiApi>();
+                tutti.payResult("{\"result\":false,\"failReason\":\"cancel\",\"payIndex\":1}");
+                world.Do("wait 0.1");
                 Assert.Equal(crystals, Crystals);
-                world.Do("tap Tutti TuttiApi.payResult {\"result\":true,\"payIndex\":1}", "wait 2");
+                tutti.payResult("{\"result\":true,\"payIndex\":1}");
+                world.Do("wait 2");
                 Assert.Equal(crystals + 60, Crystals);
             }
         }
