@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
@@ -50,6 +51,7 @@ namespace Example
                     case "wait": EngineHost.Run(Num(w[1]), Frame); return true;
                     case "tap": Tap(Find(w[1]), w[2], w.Skip(3).ToArray()); break;
                     case "click": OnScreen(w[1]).GetComponent<Button>().onClick.Invoke(); break;
+                    case "drag": Drag(OnScreen(w[1]), new Vector2(Num(w[2]), Num(w[3])), new Vector2(Num(w[4]), Num(w[5]))); break;
                     case "key": EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
                     case "swipe": Swipe(new Vector2(Num(w[1]), Num(w[2])), new Vector2(Num(w[3]), Num(w[4]))); break;
                     case "trigger":
@@ -91,7 +93,7 @@ namespace Example
         }
 
         /// <summary>
-        /// An object a player can press: one active in the hierarchy.
+        /// An object a player can press or drag: one active in the hierarchy.
         /// </summary>
         static GameObject OnScreen(string name)
         {
@@ -138,6 +140,21 @@ namespace Example
             EngineHost.Step(Frame);
             EngineHost.SetTouches(new Touch { position = to, deltaPosition = (to - from) * 0.5f, phase = TouchPhase.Ended });
         }
+
+        /// <summary>
+        /// A drag on the object, as the event system gives it: its drag handlers begin at one point,
+        /// drag to the other a frame later and end there the next frame.
+        /// </summary>
+        static void Drag(GameObject go, Vector2 from, Vector2 to)
+        {
+            foreach (IBeginDragHandler h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(Pointer(from));
+            EngineHost.Step(Frame);
+            foreach (IDragHandler h in go.GetComponents<IDragHandler>()) h.OnDrag(Pointer(to));
+            EngineHost.Step(Frame);
+            foreach (IEndDragHandler h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(Pointer(to));
+        }
+
+        static PointerEventData Pointer(Vector2 at) => new PointerEventData(EventSystem.current) { position = at };
 
         /// <summary>
         /// Prints the active objects with their texts and sprite names: what is on screen.

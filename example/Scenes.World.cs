@@ -139,6 +139,7 @@ namespace Example
             {
                 var r = UiGo(n, wui).AddComponent<ScrollRect>();
                 r.content = UiGo(n + "Content", r.transform).GetComponent<RectTransform>();
+                r.content.sizeDelta = new Vector2(500, 100);
                 for (int i = 0; i < 5; i++) UiGo("Item" + i, r.content);
                 return r;
             }

@@ -238,11 +238,8 @@ namespace Tests
             CrystalController.Instance.AddCrystals(7);
             Assert.Equal("7", Get<CrystalMeshSyncPanel>("CrystalPanel").Text.text);
             Assert.Equal("7", Get<CrystalTextMeshSyncPanel>("CrystalLabel").Text.text);
-            var snapper = Get<DragSnapperTwo>("Snapper");
-            snapper.scrollRect.horizontalNormalizedPosition = 0.6f;
-            snapper.StartCoroutine(snapper.SnapRect());
-            world.Do("tap ScrollSnap HorizontalScrollSnap.ScrollTo 4", "wait 1");
-            Assert.Equal(0.5f, snapper.scrollRect.horizontalNormalizedPosition, 3);
+            world.Do("drag Snapper 300 50 60 50", "drag ScrollSnap 400 50 20 50", "wait 1");
+            Assert.Equal(0.5f, Get<ScrollRect>("Snapper").horizontalNormalizedPosition, 3);
             Assert.Equal(1f, Get<ScrollRect>("ScrollSnap").horizontalNormalizedPosition, 3);
             Assert.Equal(new Vector2(100, 50), Get<RectTransform>("AutoImage").sizeDelta);
             var angle = Get<RectTransform>("Angle");
