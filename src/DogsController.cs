@@ -138,12 +138,13 @@ public class DogsController : Singleton<DogsController>
 
 	public void SetChoisedDog(DogAnimation dog)
 	{
-		// Only a change of dog is saved.
-		if (GetDog() == dog)
+		// The dog is set always; only a change of dog is saved.
+		DogAnimation choisedDog = GetDog();
+		currentSkeleton = dog;
+		if (choisedDog == dog)
 		{
 			return;
 		}
-		currentSkeleton = dog;
 		DogsController.dogSave.StringValue = dog.GetGuid();
 		Singleton<DBController>.Instance.AddObject(DogsController.dogSave, false);
 	}

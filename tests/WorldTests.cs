@@ -161,7 +161,7 @@ namespace Tests
             var skeleton = Get<DogAnimator>("DogAnimator").baseAnimations;
             world.Do("tap DogAnimator DogFoodAnimLooper.StartLoop");
             skeleton.AnimationName = "FoodIsComing";
-            world.Do("wait 3");
+            Assert.DoesNotContain("Exception", world.Do("wait 3"));
             Assert.InRange(skeleton.state.GetCurrent(0).TrackTime, 0.29f, 0.81f);
             world.Do("tap DogAnimator DogFoodAnimLooper.StopLoop", "wait 1", "tap DogAnimator DogFoodAnimLooper.OnFinishEatAnimation");
             Assert.NotNull(GameObject.Find("Misk(Clone)"));
