@@ -68,6 +68,7 @@ public class BillingController : MonoBehaviour
     public void FillDonatSettings(DonatPopup popup)
     {
         popup.FillBillingProducts(Singleton<Purchaser>.Instance.AscBillProducts);
+        popup.FillBillingProductsTutti();
     }
 
     public void BuyItem(string storeID)

@@ -114,6 +114,7 @@ namespace Tests
                 Assert.Contains("Title \"Scroll offer\"", screen);
                 Assert.Contains("sa_doubleEnergyText \"3 days\"", screen);
                 Assert.Contains("sa_doubleCrystalsText \"15\"", screen);
+                Assert.Contains("sa_doublePrice \"¥6\"", screen);
                 int crystals = Crystals;
                 ASCSDKInterface.AnswerPaid = true;
                 world.Do("tap DonatPopup DonatPopup.BuyScrollAction", "wait 3");
