@@ -677,15 +677,16 @@ public class DonatPopup : AbstractWindow<DonatPopup> {
 
 	/// <summary>
 	/// Static entry point for purchase results. It does nothing unless the singleton exists and is
-	/// active. A matching scroll is handled first. A matching non-action inventory item finishes
-	/// its own purchase. ActionBehaviour items and unknown ids go to SpecialActionsController and
+	/// active; a restore, which the pause menu asks for with the shop closed, needs no active one.
+	/// A matching scroll is handled first. A matching non-action inventory item finishes its own
+	/// purchase. ActionBehaviour items and unknown ids go to SpecialActionsController and
 	/// close the popup.
 	/// </summary>
 	public static void FinishBuy(string storeID, bool withEvent, bool isRestore = false) {
 		if (Singleton<DonatPopup>.Instance == null) {
 			return;
 		}
-		if (!Singleton<DonatPopup>.Instance.gameObject.activeInHierarchy) {
+		if (!isRestore && !Singleton<DonatPopup>.Instance.gameObject.activeInHierarchy) {
 			return;
 		}
 		if (Singleton<DonatPopup>.Instance.currentScroll != null && Singleton<DonatPopup>.Instance.currentScroll.storeID == storeID) {

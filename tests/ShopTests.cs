@@ -185,6 +185,22 @@ namespace Tests
         }
 
         [Fact]
+        public void TheRestoreOfThePauseMenuGrantsAHeldAnswerOnceWithTheShopClosed()
+        {
+            using (var world = Shop())
+            {
+                int crystals = Crystals;
+                ASCSDKInterface.AnswerPaid = true;
+                LoadingScreen.IS_LOADING_NOW = true;
+                world.Do("tap Controllers BillingController.BuyItem crystals_small");
+                LoadingScreen.IS_LOADING_NOW = false;
+                world.Do("click PauseButton", "wait 1", "tap PausePanel PausePanel.StartRestorePurchases", "tap PausePanel PausePanel.StartRestorePurchases");
+                Assert.False(Popup.activeSelf);
+                Assert.Equal(crystals + 60, Crystals);
+            }
+        }
+
+        [Fact]
         public void ATuttiPaymentResultCreditsOnlyWhenPaid()
         {
             using (var world = Shop())
