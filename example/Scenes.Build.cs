@@ -168,10 +168,10 @@ namespace Example
         {
             new AscBillData { productId = "crystals_small", productName = "60 crystals", price = 600, buyNum = 1, coinNum = 60 },
             new AscBillData { productId = "crystals_big", productName = "300 crystals", price = 2500, buyNum = 1, coinNum = 300 },
-            new AscBillData { productId = "location_1", productName = "Second location", price = 1200, buyNum = 1, coinNum = 0 },
             new AscBillData { productId = "welcome_action", productName = "Welcome offer", price = 300, buyNum = 1, coinNum = 40 },
             new AscBillData { productId = "scroll_energy", productName = "Scroll", price = 600, buyNum = 1, coinNum = 15 },
             new AscBillData { productId = "full_game", productName = "Full game", price = 1800, buyNum = 1, coinNum = 25 },
+            new AscBillData { productId = "location_1", productName = "Second location", price = 1200, buyNum = 1, coinNum = 0 },
         };
 
         /// <summary>

@@ -48,8 +48,9 @@ namespace Example
 
             var tutti = Need<com.obdatec.brirevio.supersdk.TuttiApi>(Go("Tutti", controllers.transform));
             tutti.billingProducts = new System.Collections.Generic.List<com.obdatec.brirevio.supersdk.BillingProducts>();
+            // The shop's goods and offers; the location is bought apart, through the location choice.
             foreach (var p in Products)
-                tutti.billingProducts.Add(new com.obdatec.brirevio.supersdk.BillingProducts { id = tutti.billingProducts.Count + 1, storeId = p.productId, description = p.productId, price = "¥" + p.price / 100 });
+                if (p.productId != "location_1") tutti.billingProducts.Add(new com.obdatec.brirevio.supersdk.BillingProducts { id = tutti.billingProducts.Count + 1, storeId = p.productId, description = p.productId, price = "¥" + p.price / 100 });
             var daily = Need<DailyBonusController>(controllers);
             daily.dayItems = new AbstractItem[] { small };
             daily.dayCounts = new[] { 5, 10 };
@@ -92,6 +93,7 @@ namespace Example
                 e.lbl_descr = Add<Text>("Count", e.transform);
                 e.animator = e.gameObject.AddComponent<Animator>();
                 e.gameObject.AddComponent<Button>().onClick.AddListener(e.Buy);
+                e.item = System.Array.Find(new AbstractItem[] { small, big, welcome, scroll, special.FullGameActionBehaviour }, g => g.storeID == Products[i].productId);
                 Wired.Add(e);
             }
             popup.elements = list;
