@@ -38,6 +38,7 @@ namespace Example
             var sounds = root.AddComponent<SoundsController>();
             sounds.mixer = AudioMixer.Create("Mixer", Enum.GetNames(typeof(SoundsController.OutputTypes)),
                 new[] { "Normal", "Sleep", "Slow", "Comics", "Pause", "Window" });
+            sounds.loaderMusic = Clip("LoaderMusic", 60);
             Go("EventSystem", root.transform).AddComponent<EventSystem>();
 
             var screen = Go("LoadingScreen", root.transform);

@@ -52,7 +52,6 @@ public class SoundsController : MonoBehaviour
         soundSource = CreateSource("SoundSource", OutputTypes.SOUNDS);
         secondarySource = CreateSource("SecondarySource", OutputTypes.SOUNDS);
         uiSource = CreateSource("UISource", OutputTypes.UI);
-        ambientSource = CreateSource("AmbientSource", OutputTypes.AMBIENT);
         mainMenuSource = CreateSource("MainMenuSource", OutputTypes.MUSIC);
         SetMuted(PlayerPrefs.GetString(MUTED_KEY, false.ToString()) == true.ToString());
     }
@@ -203,18 +202,21 @@ public class SoundsController : MonoBehaviour
     }
 
     /// <summary>
-    /// Called by name (Invoke) once a location is shown.
+    /// Called by name (Invoke) once a location is shown; a new source waits for the next load.
     /// </summary>
     private void DestroyMainMenuSource()
     {
         Destroy(mainMenuSource.gameObject);
+        mainMenuSource = CreateSource("MainMenuSource", OutputTypes.MUSIC);
     }
 
     /// <summary>
-    /// The location's ambient plays around target (the dog).
+    /// The location's ambient plays around target (the dog), on a new source that goes with the
+    /// location's scene.
     /// </summary>
     public void StartAmbient(Transform target)
     {
+        ambientSource = CreateSource("AmbientSource", OutputTypes.AMBIENT);
         ambientSource.transform.SetParent(target, false);
         Play(ambientSource, GetClip(AudioTypes.AMBIENT), true, 0f);
     }

@@ -30,7 +30,10 @@ namespace Tests
                 Assert.True(LoadingScreen.loadedMap);
                 Assert.NotNull(GameObject.Find("BG_-1"));
 
-                world.Do("tap Controllers LevelController.GoToNextLocation", "wait 12");
+                world.Do("tap Controllers LevelController.GoToNextLocation", "wait 1");
+                Assert.True(GameObject.Find("MainMenuSource").GetComponent<AudioSource>().isPlaying);
+                world.Do("wait 11");
+                Assert.True(GameObject.Find("Dog/AmbientSource").GetComponent<AudioSource>().isPlaying);
                 Assert.Equal(0, LevelController.currentLevel);
                 Assert.NotNull(GameObject.Find("BG_0"));
                 Assert.Null(GameObject.Find("BG_-1"));
