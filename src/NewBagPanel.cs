@@ -20,6 +20,8 @@ public class NewBagPanel : Singleton<NewBagPanel>
 
     public void Show()
     {
+        // A Hide's pending DisablePanel would shut the reopened bag.
+        CancelInvoke("DisablePanel");
         gameObject.SetActive(true);
         foreach (InventoryElement slot in Singleton<InventoryItemsController>.Instance.slots)
         {

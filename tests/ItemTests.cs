@@ -83,6 +83,17 @@ namespace Tests
         }
 
         [Fact]
+        public void ABagReopenedWhileItClosesStaysOpen()
+        {
+            using (var world = new World())
+            {
+                world.ToLocation();
+                world.Do("click BagButton", "wait 1", "tap BagPanel NewBagPanel.Hide False", "wait 0.3", "click BagButton", "wait 2");
+                Assert.True(NewBagPanel.Instance.IsOpened());
+            }
+        }
+
+        [Fact]
         public void AFullBagDropsTheItemByTheDogAndItIsPickedUpWhenASlotIsFree()
         {
             using (var world = new World())
