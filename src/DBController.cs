@@ -219,10 +219,12 @@ public class DBController : Singleton<DBController>
 
     /// <summary>
     /// Empties the database and deletes its file; withPlayerPrefs clears PlayerPrefs too (the
-    /// stored game version among them).
+    /// stored game version among them). The autosave stops, so nothing is written back.
     /// </summary>
     public void DropDB(bool withPlayerPrefs)
     {
+        StopAllCoroutines();
+        autoSave = null;
         db = new DBFile();
         deletableList.Clear();
         changed = false;

@@ -95,6 +95,7 @@ namespace Tests
 
                 world.Do("tap PausePanel PausePanel.ClearDB");
                 Assert.True(EngineHost.QuitRequested);
+                Assert.False(System.IO.File.Exists(System.IO.Path.Combine(world.DataPath, DBController.DB_FILE_NAME)));
                 Assert.Null(Singleton<DBController>.Instance.GetParamData(200, 0));
                 Assert.DoesNotContain("GameVersion", world.Do("prefs"));
             }
