@@ -50,8 +50,9 @@ public class AchievementWindowPanel : MonoBehaviour
         }
         if (updateProgress)
         {
-            float shown = achievement.ShowAsBool ? (stage.status == AchievementStageStatus.IN_PROGRESS ? 0f : 1f) : Mathf.Min(stage.progress, stage.maxProgress);
+            // A lower-is-better stage shows as a bool one does: none while in progress, all once done.
             float max = achievement.ShowAsBool ? 1f : stage.maxProgress;
+            float shown = achievement.ShowAsBool || achievement.LowInsteadOfHightProgress ? (stage.status == AchievementStageStatus.IN_PROGRESS ? 0f : max) : Mathf.Min(stage.progress, stage.maxProgress);
             progressText.text = (int)shown + "/" + (int)max;
             progressBar.fillAmount = max > 0 ? shown / max : 1f;
         }

@@ -206,6 +206,19 @@ namespace Tests
         }
 
         [Fact]
+        public void ALowerIsBetterStageShowsNoProgressUntilDoneThenAll()
+        {
+            using (var world = InLocation())
+            {
+                PlayerPrefs.SetInt("GameVersion", 2277);
+                Add(T.COME_TO_HOME_WITH_LOW_ENERGY, 100);
+                Assert.Contains("\"0/20\"", world.Do("click AchievementsButton", "wait 2", "show AchievementWindow", "click CloseButton", "wait 2"));
+                Add(T.COME_TO_HOME_WITH_LOW_ENERGY, 10);
+                Assert.Contains("\"20/20\"", world.Do("click AchievementsButton", "wait 2", "show AchievementWindow"));
+            }
+        }
+
+        [Fact]
         public void ASecondClaimIsIgnoredProgressCarriesOnlyWhereAllowedAndTheStickerFollowsCompletedStages()
         {
             using (var world = InLocation())
