@@ -1,17 +1,15 @@
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
-/// A world button that opens something (Open: a subclass's own target, else onOpen) when the dog
-/// enters its trigger and CanOpen allows; the button shows at buttonPosition while the dog stays and
-/// opens it again on a tap. Reached while a window is open, it waits in MultipleTrigger.
+/// A world button that opens something (Open: a subclass's own target) when the dog enters its
+/// trigger and CanOpen allows; the button shows at buttonPosition while the dog stays and opens it
+/// again on a tap. Reached while a window is open, it waits in MultipleTrigger.
 /// </summary>
 public class WorldButtonTrigger : MonoBehaviour
 {
     public Button button;
     public Vector2 buttonPosition;
-    public UnityEvent onOpen = new UnityEvent();
 
     public bool wasTriggered;
 
@@ -41,7 +39,6 @@ public class WorldButtonTrigger : MonoBehaviour
 
     protected virtual void Open()
     {
-        onOpen.Invoke();
     }
 
     protected virtual void OnTriggerEnter2D(Collider2D other)

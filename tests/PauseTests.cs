@@ -219,17 +219,6 @@ namespace Tests
                 world.Do("tap Window ExampleWindow.Show");
                 Assert.False(Window.activeSelf);
                 ItemPanelController.blockAnything = false;
-
-                // A trigger reached while the window is open opens once it closes.
-                var trigger = Scenes.Go("Trigger", null, false).AddComponent<WorldButtonTrigger>();
-                trigger.button = Scenes.Add<Button>("TriggerButton", trigger.transform);
-                trigger.gameObject.SetActive(true);
-                int opened = 0;
-                trigger.onOpen.AddListener(() => opened++);
-                world.Do("tap Window ExampleWindow.Show", "trigger Trigger Dog");
-                Assert.Equal(0, opened);
-                world.Do("tap Window ExampleWindow.Hide");
-                Assert.Equal(1, opened);
             }
         }
 
