@@ -114,6 +114,7 @@ namespace Tests
                 Assert.Contains("Title \"Scroll offer\"", screen);
                 Assert.Contains("sa_doubleEnergyText \"3 days\"", screen);
                 Assert.Contains("sa_doubleCrystalsText \"15\"", screen);
+                Assert.Contains("sa_doublePrice \"¥6\"", screen);
                 int crystals = Crystals;
                 ASCSDKInterface.AnswerPaid = true;
                 world.Do("tap DonatPopup DonatPopup.BuyScrollAction", "wait 3");
@@ -180,6 +181,22 @@ namespace Tests
                 Assert.Equal(crystals + 60, Crystals);
                 Assert.Equal(System.DateTime.MaxValue, UnlimitedEnergyEnd);
                 Assert.Empty(Purchaser.Instance.restoredProducts);
+            }
+        }
+
+        [Fact]
+        public void TheRestoreOfThePauseMenuGrantsAHeldAnswerOnceWithTheShopClosed()
+        {
+            using (var world = Shop())
+            {
+                int crystals = Crystals;
+                ASCSDKInterface.AnswerPaid = true;
+                LoadingScreen.IS_LOADING_NOW = true;
+                world.Do("tap Controllers BillingController.BuyItem crystals_small");
+                LoadingScreen.IS_LOADING_NOW = false;
+                world.Do("click PauseButton", "wait 1", "tap PausePanel PausePanel.StartRestorePurchases", "tap PausePanel PausePanel.StartRestorePurchases");
+                Assert.False(Popup.activeSelf);
+                Assert.Equal(crystals + 60, Crystals);
             }
         }
 
