@@ -15,7 +15,7 @@ namespace Example
         /// </summary>
         static partial void AchievementParts(GameObject controllers, GameObject ui)
         {
-            Need<InterfaceController>(ui);
+            Interface(ui);
             Need<VegetableAutoSleepController>(controllers);
             Need<AutoEatController>(controllers);
             Need<MultipleTrigger>(controllers);
@@ -26,13 +26,12 @@ namespace Example
             var ach = root.AddComponent<AchievementsController>();
             var crystals = EngineHost.MakeAsset(() => Go("Crystals")).AddComponent<CrystalsAsGoods>();
             crystals.sprite = Blank("crystal");
-            var beacon = EngineHost.MakeAsset(() => Go("Beacon")).AddComponent<BeaconBehaviour>();
             AchievementData bird = Achievement(root, "bird", 1, false, false,
                 Condition(T.LOOK_FOR_BIRD, 1, "ach_bird_1", crystals, 5), Condition(T.LOOK_FOR_BIRD, 3, "ach_bird_2", crystals, 10, true));
             AchievementData home = Achievement(root, "home", 2, true, true,
                 Condition(T.COME_TO_HOME_WITH_LOW_ENERGY, 20, "ach_home_1", crystals, 3), Condition(T.COME_TO_HOME_WITH_LOW_ENERGY, 5, "ach_home_2", crystals, 3));
             AchievementData use = Achievement(root, "beacon", 3, false, false, Condition(T.USE_ITEM, 2, "ach_beacon_1", crystals, 2));
-            use.conditions[0].item = beacon;
+            use.conditions[0].item = Beacon(controllers).GetComponent<BeaconBehaviour>();
             AchievementData fb = Achievement(root, "fb", 4, false, false, Condition(T.FBLOGIN, 1, "ach_fb_1", crystals, 1));
             ach.achievements = new List<AchievementData> { bird, home, use, fb };
             PlayGamesPlatform.ListAchievements(ach.achievements.SelectMany(a => a.conditions).Select(c => c.AndroidID));
@@ -72,7 +71,8 @@ namespace Example
             GameObject.Find("Dog").transform.position = new Vector3(10, 1);
             var gameBird = Go("GameBird").AddComponent<GameBird>();
             gameBird.isBird = true;
-            gameBird.transform.position = new Vector3(30, 5);
+            // It flies in from the location's far edge, so it stays in the sky for a minute.
+            gameBird.transform.position = new Vector3(60, 5);
             foreach (var go in new[] { controllers, ui, root, gameBird.gameObject, social.gameObject, GrandmaCharacterController.Instance.gameObject }) Fill(go);
         }
 

@@ -20,7 +20,7 @@ namespace Example
             Fill(banner.gameObject);
             // The crystal balance and the window system DonatPopup's free-crystals mode opens in.
             Need<CrystalController>(controllers);
-            Need<InterfaceController>(controllers);
+            Interface(ui);
             Need<AutoEatController>(controllers);
             Need<VegetableAutoSleepController>(controllers);
             Need<MultipleTrigger>(controllers);

@@ -171,6 +171,7 @@ namespace Example
             new AscBillData { productId = "location_1", productName = "Second location", price = 1200, buyNum = 1, coinNum = 0 },
             new AscBillData { productId = "welcome_action", productName = "Welcome offer", price = 300, buyNum = 1, coinNum = 40 },
             new AscBillData { productId = "scroll_energy", productName = "Scroll", price = 600, buyNum = 1, coinNum = 15 },
+            new AscBillData { productId = "scroll_wear", productName = "Wear scroll", price = 600, buyNum = 1, coinNum = 5 },
             new AscBillData { productId = "full_game", productName = "Full game", price = 1800, buyNum = 1, coinNum = 25 },
         };
 

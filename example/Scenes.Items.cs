@@ -28,6 +28,14 @@ namespace Example
             });
         }
 
+        // The bag's beacon, one per scene: the location task that counts its uses names this same prefab.
+        static GameObject beaconPrefab, beaconScene;
+        static GameObject Beacon(GameObject controllers)
+        {
+            if (beaconScene != controllers) (beaconScene, beaconPrefab) = (controllers, UseableItem<BeaconBehaviour>("Beacon", ItemGuid + "01", 100));
+            return beaconPrefab;
+        }
+
         // The item lying in the field, picked up through its Pickup child.
         static GameObject FieldItem(GameObject item)
         {
@@ -47,8 +55,8 @@ namespace Example
 
         static partial void ItemParts(GameObject controllers, GameObject ui)
         {
-            Need<InterfaceController>(ui);
-            var beacon = UseableItem<BeaconBehaviour>("Beacon", ItemGuid + "01", 100);
+            Interface(ui);
+            var beacon = Beacon(controllers);
             var tnt = UseableItem<TNTBehaviour>("TNT", TntGuid, 200);
             var lighter = UseableItem<LighterBehaviour>("Lighter", ItemGuid + "03", 150, go =>
             {

@@ -5,29 +5,6 @@ using UnityEngine.UI;
 namespace Example
 {
     /// <summary>
-    /// A plain location window, as the editor's window prefabs are: opens on Show, closes on Hide.
-    /// </summary>
-    public class ExampleWindow : AbstractWindow<ExampleWindow>
-    {
-        public ExampleWindow()
-        {
-            instance = this;
-        }
-
-        protected override void ContinueShow()
-        {
-            gameObject.SetActive(true);
-        }
-
-        public override void Hide()
-        {
-            base.Hide();
-            gameObject.SetActive(false);
-            OnHide();
-        }
-    }
-
-    /// <summary>
     /// The end of the pause's closing clip: fires PausePanel.DisablePause, as the clip's event does.
     /// </summary>
     public class PauseClipEvents : MonoBehaviour
@@ -53,12 +30,34 @@ namespace Example
         /// </summary>
         static T One<T>(Transform parent, bool active = true) where T : Component
         {
-            T found = EngineHost.Roots().SelectMany(r => r.GetComponentsInChildren<T>(true)).FirstOrDefault();
+            T found = Found<T>();
             if (found != null) return found;
             var go = Go(typeof(T).Name, parent, active);
             found = go.AddComponent<T>();
             Fill(go);
             return found;
+        }
+
+        /// <summary>
+        /// The scene's one interface, laid out by the first part that needs it: cameras (the main
+        /// one blurs behind windows), panels, the background elements that windows and the pause
+        /// hide (the stats and the stickers) and the trash parent.
+        /// </summary>
+        static InterfaceController Interface(GameObject ui)
+        {
+            var ic = Found<InterfaceController>();
+            if (ic != null) return ic;
+            ic = UiGo("Interface", ui.transform).AddComponent<InterfaceController>();
+            ic.mainCamera = Add<Camera>("MainCamera", ic.transform);
+            ic.alertPopupCamera = Go("AlertPopupCamera", ic.transform, false);
+            ic.popupCamera = Go("PopupCamera", ic.transform, false);
+            ic.downPanel = Go("DownPanel", ic.transform);
+            var stickers = Found<StickersManager>().transform.Cast<Transform>().Select(t => t.gameObject);
+            ic.backGroundElements = new[] { Go("Stats", ic.transform) }.Concat(stickers).ToArray();
+            ic.trashUITransform = Go("Trash", ic.transform).transform;
+            Fill(ic.gameObject);
+            Wired.Add(ic.mainCamera.gameObject.AddComponent<BlurEffect>());
+            return ic;
         }
 
         static partial void PauseParts(GameObject controllers, GameObject ui)
@@ -84,23 +83,7 @@ namespace Example
                 Fill(items.itemPanelController.bagPanel.gameObject);
             }
 
-            // The interface: cameras (the main one blurs behind windows), panels and the trash parent.
-            var ic = UiGo("Interface", ui.transform).AddComponent<InterfaceController>();
-            ic.mainCamera = Add<Camera>("MainCamera", ic.transform);
-            ic.alertPopupCamera = Go("AlertPopupCamera", ic.transform, false);
-            ic.popupCamera = Go("PopupCamera", ic.transform, false);
-            ic.downPanel = Go("DownPanel", ic.transform);
-            ic.backGroundElements = new[] { Go("Stats", ic.transform) };
-            ic.trashUITransform = Go("Trash", ic.transform).transform;
-            Fill(ic.gameObject);
-            var blur = ic.mainCamera.gameObject.AddComponent<BlurEffect>();
-
-            var window = UiGo("Window", ui.transform);
-            window.SetActive(false);
-            var w = window.AddComponent<ExampleWindow>();
-            w.noTrashParent = UiGo("Windows", ui.transform).transform;
-            w.scale = Vector3.one;
-            window.AddComponent<BlurBG>().LoadBlurEffect = blur;
+            Interface(ui);
 
             // The pause menu and its button.
             var pauseButton = UiGo("PauseButton", ui.transform).AddComponent<PauseButtonController>();

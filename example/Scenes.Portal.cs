@@ -14,7 +14,7 @@ namespace Example
         // The portal parts, the award screen and sticker, the man by the portal and the location choice.
         static partial void PortalParts(GameObject controllers, GameObject ui)
         {
-            Need<InterfaceController>(controllers);
+            Interface(ui);
             Need<MultipleTrigger>(controllers);
             Need<ItemsController>(controllers).ItemsInField = Go("ItemsInField").transform;
             Need<LightController>(controllers);
@@ -34,6 +34,8 @@ namespace Example
             portal.man.anim.skeletonDataAsset = Skeleton("Man");
             if (portal.man.anim.skeletonDataAsset.animations.All(a => a.Name != "Happy"))
                 portal.man.anim.skeletonDataAsset.animations.AddRange(new[] { new Spine.Animation("Happy", 1f), new Spine.Animation("Talk", 1f) });
+            // The man's voice in the world: the dog coming near starts his talk.
+            Found<ManAudioController>().man = portal.man;
 
             var cloud = controllers.GetComponent<BackgroundController>().objectsPrefabs.First(e => e.type == TopObjectTypes.PORTAL_CLOUD).go;
             cloud.AddComponent<PortalCloudBehaviour>().animation = cloud.AddComponent<Animation>();

@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using SmartLocalization.Editor;
+using Object = UnityEngine.Object;
 
 namespace Example
 {
@@ -13,7 +15,7 @@ namespace Example
         /// </summary>
         static partial void ShopParts(GameObject controllers, GameObject ui)
         {
-            var ic = Need<InterfaceController>(Go("Interface", ui.transform));
+            var ic = Interface(ui);
             Need<VegetableAutoSleepController>(controllers);
             Need<AutoEatController>(controllers);
             Need<MultipleTrigger>(controllers);
@@ -23,7 +25,6 @@ namespace Example
             Need<EnergyController>(controllers);
             Need<WearController>(controllers);
             var inventory = Need<InventoryItemsController>(controllers);
-            Fill(ic.gameObject);
             // The pause panel answers the purchase blocker too; its placeholders until it is wired.
             Fill(ui.transform.Find("PausePanel").gameObject);
 
@@ -39,6 +40,11 @@ namespace Example
             scroll.type = ActionScrollBehaviour.ActionScrollTypes.ENERGY | ActionScrollBehaviour.ActionScrollTypes.CRYSTALS;
             scroll.energyDays = 3;
             scroll.crystalsMin = scroll.crystalsMax = 15;
+            // The wear scroll gives the first wear not owned yet that raises the dog's food.
+            var wearScroll = Good<ActionScrollBehaviour>("ScrollWear", goods, "scroll_wear", "UI.Kennel.Sticker6");
+            wearScroll.type = ActionScrollBehaviour.ActionScrollTypes.WEAR | ActionScrollBehaviour.ActionScrollTypes.CRYSTALS;
+            wearScroll.buff = BuffType.FOOD_MAX;
+            wearScroll.crystalsMin = wearScroll.crystalsMax = 5;
             if (inventory.slots == null) inventory.slots = new InventoryElement[0];
             inventory.donatItems = new AbstractItem[] { small, big, welcome };
             var special = controllers.GetComponent<SpecialActionsController>();
@@ -56,7 +62,7 @@ namespace Example
 
             var go = ui.transform.Find("DonatPopup").gameObject;
             var popup = go.GetComponent<DonatPopup>();
-            go.AddComponent<BlurBG>();
+            go.AddComponent<BlurBG>().LoadBlurEffect = ic.mainCamera.GetComponent<BlurEffect>();
             go.AddComponent<RectTransform>();
             popup.noTrashParent = ui.transform;
             popup.scale = Vector3.one;
@@ -77,6 +83,9 @@ namespace Example
             popup.dailyBonusItem.gameObject.AddComponent<AspectRatioFitter>();
             popup.pbElements = new Image[11];
             for (int i = 0; i < 11; i++) popup.pbElements[i] = Add<Image>("Day" + i, popup.bonusContent.transform);
+            popup.sa_doubleWear = Go("sa_doubleWear", go.transform);
+            popup.sa_doubleWearImage = Add<Image>("WearImage", popup.sa_doubleWear.transform);
+            popup.sa_doubleWearImage.gameObject.AddComponent<AspectRatioFitter>();
             popup.welcomeBonusContent = Go("welcomeBonusContent", go.transform);
             var timer = Add<Text>("Timer", popup.welcomeBonusContent.transform);
             timer.gameObject.AddComponent<ActionTimer>().welcomeActionTimer = true;
@@ -95,6 +104,26 @@ namespace Example
                 Wired.Add(e);
             }
             popup.elements = list;
+        }
+
+        /// <summary>
+        /// The wears, shipped in the dogs' bundle: the skeleton slot each goes in and its bonuses.
+        /// </summary>
+        static IEnumerable<Object> Wears()
+        {
+            foreach (var (name, slot, food, bag) in new[] { ("Hat", "head", 2, 3), ("Cap", "head", 1, 0), ("Collar", "body", 0, 1) })
+                yield return EngineHost.MakeAsset(() =>
+                {
+                    var go = Go("Wear_" + name);
+                    Set(go.AddComponent<GuidForObject>(), "guid", "wear-" + name);
+                    var wear = go.AddComponent<WearBehaviour>();
+                    wear.RealSlot = slot;
+                    wear.attach = name;
+                    wear.icon = Blank(name);
+                    wear.FoodModifyVersion.newValue = food;
+                    wear.BagModifyVersion.newValue = bag;
+                    return go;
+                });
         }
 
         static T Good<T>(string name, Transform parent, string storeID, string key) where T : AbstractItem

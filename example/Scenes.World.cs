@@ -105,6 +105,7 @@ namespace Example
             looper.endLoopFrame = 24;
 
             var wui = Go("WorldUI", ui.transform, false).transform;
+            // The stickers are background elements: windows and the pause hide them and show them again.
             var stickers = Add<StickersManager>("Stickers", wui);
             var list = new List<StickerWidget>();
             foreach (StickerType s in new[] { StickerType.ACHIEVEMENTS, StickerType.PORTAL, StickerType.BAG })

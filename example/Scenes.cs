@@ -32,7 +32,7 @@ namespace Example
             EngineHost.RegisterBundle("locations_common", new Object[0]);
             EngineHost.RegisterBundle("comics", PortalComics());
             EngineHost.RegisterBundle("audio", Enum.GetNames(typeof(AudioTypes)).Select(n => (Object)Clip(n, 1f)));
-            EngineHost.RegisterBundle("dogs", Dogs());
+            EngineHost.RegisterBundle("dogs", Dogs().Concat(Wears()));
             EngineHost.RegisterBundle("location0", new Object[] { Location(-1), Location(0) }, new[] { Background(-1), Background(0) });
             EngineHost.RegisterBundle("location1", new Object[] { Location(1) }, new[] { Background(1) });
         }
@@ -59,7 +59,15 @@ namespace Example
         /// </summary>
         public static T Need<T>(GameObject on) where T : Component
         {
-            return EngineHost.Roots().SelectMany(r => r.GetComponentsInChildren<T>(true)).FirstOrDefault() ?? on.AddComponent<T>();
+            return Found<T>() ?? on.AddComponent<T>();
+        }
+
+        /// <summary>
+        /// The scene's T that some part has placed, or null.
+        /// </summary>
+        static T Found<T>() where T : Component
+        {
+            return EngineHost.Roots().SelectMany(r => r.GetComponentsInChildren<T>(true)).FirstOrDefault();
         }
 
         public static T Add<T>(string name, Transform parent = null) where T : Component

@@ -190,7 +190,6 @@ namespace Tests
                 // Items used from the bag count for their own USE_ITEM stage only.
                 AbstractItem beacon = UseableItemController.Instance.Prefabs.Select(p => p.GetComponent<AbstractItem>()).First(i => i is BeaconBehaviour);
                 AbstractItem pointer = UseableItemController.Instance.Prefabs.Select(p => p.GetComponent<AbstractItem>()).First(i => i is PointerBehaviour);
-                Stage("beacon").achievementData.conditions[0].item = beacon;
                 void Use(AbstractItem item)
                 {
                     InventoryItemsController.Instance.SetItemToSlot(item, false, -1);

@@ -23,7 +23,9 @@ namespace Tests
 
         static PausePanel Pause => PausePanel.Instance;
         static InterfaceController UI => InterfaceController.instance;
-        static GameObject Window => ExampleWindow.Instance.gameObject;
+        static GameObject Window => AchievementWindow.Instance.gameObject;
+        static GameObject Popup => DonatPopup.Instance.gameObject;
+        const string Open = "click AchievementsButton", Close = "click CloseButton";
 
         [Fact]
         public void PauseOpensStopsTimeAndClosesAfterItsClip()
@@ -148,18 +150,18 @@ namespace Tests
         {
             using (var world = Location())
             {
-                world.Do("tap Window ExampleWindow.Show", "click PauseButton");
+                world.Do(Open, "wait 2", "click PauseButton");
                 Assert.True(Window.activeSelf && Pause.pauseGO.activeSelf);
                 world.Do("key Escape", "wait 2");
                 Assert.True(!Pause.pauseGO.activeSelf && Window.activeSelf);
-                world.Do("key Escape", "wait 1");
+                world.Do("key Escape", "wait 2");
                 Assert.False(Window.activeSelf);
                 world.Do("key Escape");
                 Assert.True(Pause.pauseGO.activeSelf);
                 world.Do("key Escape", "wait 2");
 
                 // A window closed under the top one stays in the stack: back closes the top one only.
-                world.Do("tap Window ExampleWindow.Show", "click PauseButton", "tap Window ExampleWindow.Hide", "key Escape", "wait 2");
+                world.Do("tap LocationChoiseWindow LocationChoiseWindow.Show", "click PauseButton", "tap LocationChoiseWindow LocationChoiseWindow.Hide", "key Escape", "wait 2");
                 Assert.False(Pause.pauseGO.activeSelf);
                 world.Do("key Escape");
                 Assert.False(Pause.pauseGO.activeSelf);
@@ -199,23 +201,24 @@ namespace Tests
         {
             using (var world = Location())
             {
+                // The shop blurs the game through the main camera while it is open.
                 var blur = UI.mainCamera.GetComponent<BlurEffect>();
-                world.Do("tap Window ExampleWindow.Show");
-                Assert.True(Window.activeSelf && UI.IsAnyWindowsOpened());
-                Assert.Equal(ExampleWindow.Instance.noTrashParent, Window.transform.parent);
+                world.Do("tap DonatPopup DonatPopup.Show DONAT", "wait 1.5");
+                Assert.True(Popup.activeSelf && UI.IsAnyWindowsOpened());
+                Assert.Equal(DonatPopup.Instance.noTrashParent, Popup.transform.parent);
                 Assert.True(UI.popupCamera.activeSelf && blur.enabled);
                 Assert.False(UI.backGroundElements[0].activeSelf);
 
-                world.Do("tap Window ExampleWindow.Hide", "wait 1");
+                world.Do("tap DonatPopup DonatPopup.Hide", "wait 1.5");
                 Assert.False(UI.IsAnyWindowsOpened() || UI.popupCamera.activeSelf || blur.enabled);
-                Assert.True(UI.backGroundElements[0].activeSelf && Window.transform.parent == UI.trashUITransform);
+                Assert.True(UI.backGroundElements[0].activeSelf && Popup.transform.parent == UI.trashUITransform);
 
                 // One window at a time, none while input is blocked.
-                world.Do("tap LocationChoiseWindow LocationChoiseWindow.Show", "tap Window ExampleWindow.Show");
+                world.Do("tap LocationChoiseWindow LocationChoiseWindow.Show", Open, "wait 2");
                 Assert.False(Window.activeSelf);
                 world.Do("tap LocationChoiseWindow LocationChoiseWindow.Hide");
                 ItemPanelController.blockAnything = true;
-                world.Do("tap Window ExampleWindow.Show");
+                world.Do(Open, "wait 2");
                 Assert.False(Window.activeSelf);
                 ItemPanelController.blockAnything = false;
 
@@ -225,9 +228,9 @@ namespace Tests
                 trigger.gameObject.SetActive(true);
                 int opened = 0;
                 trigger.onOpen.AddListener(() => opened++);
-                world.Do("tap Window ExampleWindow.Show", "trigger Trigger Dog");
+                world.Do(Open, "wait 2", "trigger Trigger Dog");
                 Assert.Equal(0, opened);
-                world.Do("tap Window ExampleWindow.Hide");
+                world.Do(Close, "wait 2");
                 Assert.Equal(1, opened);
             }
         }
@@ -237,7 +240,7 @@ namespace Tests
         {
             using (var world = Location())
             {
-                world.Do("tap Window ExampleWindow.Show");
+                world.Do(Open, "wait 2");
                 BillingController.instance.BuyItem("crystals_small");
                 EngineHost.SetPaused(true);
                 Assert.True(Window.activeSelf);

@@ -104,6 +104,7 @@ namespace Tests
             Assert.Equal(0.6f, Vol("Beacon"), 3);
 
             world.Do("trigger Man Dog");
+            Assert.Equal("Talk", OnGroundCharacterController.Instance.anim.AnimationName);
             var man = Get<ManAudioController>("Man").source;
             Assert.True(man.isPlaying);
             Assert.Contains(man.clip.name, new[] { "CLICK", "GET_REWARD" });
@@ -112,30 +113,22 @@ namespace Tests
         }
 
         [Fact]
-        public void WearBonusesFollowPuttingOnAndOff()
+        public void PaidWearScrollsPutOnWearsWithTheirBonuses()
         {
             using var world = Location();
-            WearBehaviour Wear(string guid, int food, int bag)
-            {
-                var go = new GameObject(guid);
-                Example.Scenes.Set(go.AddComponent<GuidForObject>(), "guid", guid);
-                var w = go.AddComponent<WearBehaviour>();
-                w.RealSlot = "head";
-                w.FoodModifyVersion.newValue = food;
-                w.BagModifyVersion.newValue = bag;
-                DogsController.Instance.wears.Add(w);
-                return w;
-            }
+            world.Do("tap Controllers LevelController.GoToNextLocation", "wait 12");
             var buffs = new List<BuffType>();
             BuffController.onChangeBuff += buffs.Add;
-            WearController.Instance.SetWearAsBoughtAndPutOn(Wear("hat", 2, 3));
             var p = DogWearParamsController.Instance;
-            Assert.Equal((20, 3), (p.Food, p.Bag));
-            WearController.Instance.SetWearAsBoughtAndPutOn(Wear("cap", 1, 0));
-            Assert.Equal((10, 0), (p.Food, p.Bag));
+            ASCSDKInterface.AnswerPaid = true;
+            string[] buy = { "tap ScrollWear ActionScrollBehaviour.ClickFromPanel", "wait 1.5", "tap DonatPopup DonatPopup.BuyScrollAction", "wait 3" };
+            world.Do(buy);
+            Assert.Equal((20, 3, 6), (p.Food, p.Bag, InventoryItemsController.Instance.OpenedSlotsCount));
+            world.Do(buy);
+            Assert.Equal((10, 0, 4), (p.Food, p.Bag, InventoryItemsController.Instance.OpenedSlotsCount));
             Assert.Equal(new[] { BuffType.BAG_MAX }, buffs);
-            WearController.Instance.SetWearAsBoughtAndPutOn(Wear("hood", 1, 0));
-            Assert.Single(buffs);
+            var saved = DBController.DeserializeObject<List<WearController.WearSaveData>>(DBController.Instance.GetParamData(1900, 0).StringValue);
+            Assert.Equal(new[] { "wear-Hat Sold", "wear-Cap Used" }, saved.Select(w => w.guid + " " + w.state));
         }
 
         [Fact]
@@ -171,16 +164,18 @@ namespace Tests
         public void StickerArrowUntilTappedAndRemembered()
         {
             using var world = Location();
-            var sticker = Find("Sticker_PORTAL");
-            sticker.SetActive(false);
-            world.Do("tap Stickers StickersManager.ActivateSticker PORTAL", "wait 0.1");
-            Assert.NotNull(sticker.transform.Find("StickerArrow(Clone)"));
+            Transform Arrow(string sticker) => Find(sticker).transform.Find("StickerArrow(Clone)");
+            // The pause hides the stickers with the background; one shown again has its arrow.
+            world.Do("click PauseButton", "wait 1", "tap Stickers StickersManager.ActivateSticker PORTAL");
+            Assert.NotNull(Arrow("Sticker_PORTAL"));
             world.Do("click Sticker_PORTAL/Button", "wait 0.1");
-            Assert.Null(sticker.transform.Find("StickerArrow(Clone)"));
+            Assert.Null(Arrow("Sticker_PORTAL"));
+            Assert.Equal(1, PlayerPrefs.GetInt("StickersShow_PORTAL"));
             world.Restart();
             world.ToLocation();
-            Assert.Null(Find("Sticker_PORTAL").GetComponent<StickerArrowShow>());
-            Assert.NotNull(Find("Sticker_BAG").GetComponent<StickerArrowShow>());
+            world.Do("click PauseButton", "wait 1", "click UnpauseButton", "wait 2");
+            Assert.Null(Arrow("Sticker_PORTAL"));
+            Assert.NotNull(Arrow("Sticker_BAG"));
         }
 
         [Fact]
