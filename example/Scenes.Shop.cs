@@ -102,7 +102,7 @@ namespace Example
                 e.lbl_descr = Add<Text>("Count", e.transform);
                 e.animator = e.gameObject.AddComponent<Animator>();
                 e.gameObject.AddComponent<Button>().onClick.AddListener(e.Buy);
-                e.item = System.Array.Find(new AbstractItem[] { small, big, welcome, scroll, special.FullGameActionBehaviour }, g => g.storeID == Products[i].productId);
+                e.item = System.Array.Find(new AbstractItem[] { small, big, welcome, scroll, wearScroll, special.FullGameActionBehaviour }, g => g.storeID == Products[i].productId);
                 Wired.Add(e);
             }
             popup.elements = list;

@@ -57,6 +57,7 @@ namespace Tests
                 Assert.Contains("Name \"60 crystals\"", screen);
                 Assert.Contains("Price \"¥6\"", screen);
                 Assert.Contains("Price \"¥25\"", screen);
+                Assert.DoesNotContain("Exception", screen);
                 Assert.Equal(0f, Time.timeScale);
                 Closes(world);
             }
