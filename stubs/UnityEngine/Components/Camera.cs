@@ -11,7 +11,7 @@ namespace UnityEngine
         /// <summary>The first enabled camera tagged "MainCamera".</summary>
         public static Camera main
         {
-            get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
+            get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.tag == "MainCamera"); }
         }
 
         public float depth

@@ -33,7 +33,6 @@ namespace UnityEngine
         public bool activeSelf => selfActive;
         public bool activeInHierarchy => !destroyed && selfActive && (tr.parentT == null || tr.parentT.go.activeInHierarchy);
         internal bool IsAsset => tr.root.go.asset;
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -52,8 +51,7 @@ namespace UnityEngine
                 return tr.ReplaceWith(componentType);
             }
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AddComponent(t);
+                if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = Engine.NewComponent(this, componentType);
             components.Add(c);
             Engine.Activate(c);
@@ -86,9 +84,6 @@ namespace UnityEngine
         public Component GetComponentInParent(Type type) =>
             activeInHierarchy ? Up().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null) : null;
         public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
-        public T[] GetComponentsInParent<T>(bool includeInactive) =>
-            Up().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {

@@ -1,11 +1,11 @@
-// Stand-in for UnityEngine.UI.Button: a click on an active, interactable button calls onClick.
+// Stand-in for UnityEngine.UI.Button: a click on an active button calls onClick.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : UIBehaviour, IPointerClickHandler
     {
         [Serializable]
         public class ButtonClickedEvent : UnityEvent
@@ -22,7 +22,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (!isActiveAndEnabled || !IsInteractable())
+            if (!isActiveAndEnabled)
             {
                 return;
             }

@@ -1,21 +1,14 @@
-// Stand-in for UnityEngine.CanvasGroup: alpha and input flags for a UI subtree.
+// Stand-in for UnityEngine.CanvasGroup: the alpha of a UI subtree.
 namespace UnityEngine
 {
     public sealed class CanvasGroup : Behaviour
     {
         [SerializeField] private float m_Alpha = 1f;
-        [SerializeField] private bool m_Interactable = true;
 
         public float alpha
         {
             get { return m_Alpha; }
             set { m_Alpha = Mathf.Clamp01(value); }
-        }
-
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
         }
     }
 }
