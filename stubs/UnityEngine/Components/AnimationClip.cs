@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         public float length { get; private set; } = 1f;
 
-        public WrapMode wrapMode { get; set; }
-
         /// <summary>Host helper: a clip of the given length (seconds).</summary>
         public static AnimationClip Create(string name, float length)
         {

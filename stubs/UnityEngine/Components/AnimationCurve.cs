@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AnimationCurve: keys joined by Hermite segments, clamped outside them.
+// Stand-in for UnityEngine.AnimationCurve: keys joined by straight lines (all Linear makes), clamped outside them.
 using System;
 
 namespace UnityEngine
@@ -19,8 +19,7 @@ namespace UnityEngine
 
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
-            float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, slope, slope), new Keyframe(timeEnd, valueEnd, slope, slope));
+            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
         }
 
         public float Evaluate(float time)
@@ -39,12 +38,7 @@ namespace UnityEngine
                 Keyframe b = keys[i];
                 if (time <= b.time)
                 {
-                    float dt = b.time - a.time;
-                    float t = (time - a.time) / dt;
-                    float t2 = t * t;
-                    float t3 = t2 * t;
-                    return (2f * t3 - 3f * t2 + 1f) * a.value + (t3 - 2f * t2 + t) * dt * a.outTangent
-                        + (-2f * t3 + 3f * t2) * b.value + (t3 - t2) * dt * b.inTangent;
+                    return Mathf.LerpUnclamped(a.value, b.value, (time - a.time) / (b.time - a.time));
                 }
             }
             return keys[keys.Length - 1].value;

@@ -24,25 +24,10 @@ namespace UnityEngine
         internal void Advance(float dt)
         {
             time += dt * speed;
-            switch (clip.wrapMode)
+            if ((speed >= 0f && time >= length) || (speed < 0f && time <= 0f))
             {
-                case WrapMode.Loop:
-                case WrapMode.PingPong:
-                    if (length > 0f)
-                    {
-                        time = Mathf.Repeat(time, length);
-                    }
-                    break;
-                case WrapMode.ClampForever:
-                    time = Mathf.Clamp(time, 0f, length);
-                    break;
-                default:
-                    if ((speed >= 0f && time >= length) || (speed < 0f && time <= 0f))
-                    {
-                        enabled = false;
-                        time = 0f;
-                    }
-                    break;
+                enabled = false;
+                time = 0f;
             }
         }
     }
