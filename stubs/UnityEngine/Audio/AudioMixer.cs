@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Audio.AudioMixer: groups, snapshots and the snapshot last transitioned to.
+// Stand-in for UnityEngine.Audio.AudioMixer: its named groups and snapshots.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,9 +8,6 @@ namespace UnityEngine.Audio
     {
         private readonly List<AudioMixerGroup> m_Groups = new List<AudioMixerGroup>();
         private readonly List<AudioMixerSnapshot> m_Snapshots = new List<AudioMixerSnapshot>();
-
-        /// <summary>The snapshot last transitioned to (what the player would hear).</summary>
-        public AudioMixerSnapshot activeSnapshot { get; internal set; }
 
         /// <summary>Host helper: a mixer with the named groups and snapshots.</summary>
         public static AudioMixer Create(string name, IEnumerable<string> groups, IEnumerable<string> snapshots)
@@ -23,7 +20,7 @@ namespace UnityEngine.Audio
             }
             foreach (string s in snapshots)
             {
-                mixer.m_Snapshots.Add(new AudioMixerSnapshot(mixer, s));
+                mixer.m_Snapshots.Add(new AudioMixerSnapshot(s));
             }
             return mixer;
         }

@@ -1,20 +1,15 @@
-// Stand-in for UnityEngine.Audio.AudioMixerSnapshot: a mixer state; TransitionTo makes it the active one.
+// Stand-in for UnityEngine.Audio.AudioMixerSnapshot: a named mixer state; no mix is heard here.
 namespace UnityEngine.Audio
 {
     public class AudioMixerSnapshot : Object
     {
-        private readonly AudioMixer m_Mixer;
-
-        internal AudioMixerSnapshot(AudioMixer mixer, string name)
+        internal AudioMixerSnapshot(string name)
         {
-            m_Mixer = mixer;
             this.name = name;
         }
 
-        /// <summary>Takes effect at once: no fade is heard here.</summary>
         public void TransitionTo(float timeToReach)
         {
-            m_Mixer.activeSnapshot = this;
         }
     }
 }

@@ -24,8 +24,7 @@ namespace UnityEngine
             loaded.Clear();
         }
 
-        public static AssetBundle LoadFromFile(string path) => LoadFromFile(path, 0u, 0ul);
-        public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
+        public static AssetBundle LoadFromFile(string path)
         {
             string name = Path.GetFileName(path);
             if (!registry.TryGetValue(name, out var content))
@@ -64,8 +63,8 @@ namespace UnityEngine
             return new AssetBundleRequest(a == null ? new Object[0] : new[] { a });
         }
 
-        public Object[] LoadAllAssets(Type type) => assets.Where(x => x && Fits(x, type)).Select(x => As(x, type)).ToArray();
-        public AssetBundleRequest LoadAllAssetsAsync(Type type) => new AssetBundleRequest(LoadAllAssets(type));
+        public AssetBundleRequest LoadAllAssetsAsync(Type type) =>
+            new AssetBundleRequest(assets.Where(x => x && Fits(x, type)).Select(x => As(x, type)).ToArray());
 
         public void Unload(bool unloadAllLoadedObjects)
         {
