@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Graphic: a drawn UI element's color, raycast flag and mesh hook; nothing is drawn.
+// Stand-in for UnityEngine.UI.Graphic: a drawn UI element's color, raycast flag and the mesh hook the game overrides; nothing is drawn.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -26,17 +26,9 @@ namespace UnityEngine.UI
             get { return transform as RectTransform; }
         }
 
-        /// <summary>Fills the element's mesh: by default one quad over its rect in its color.</summary>
+        /// <summary>Nothing draws here, so nothing calls it.</summary>
         protected virtual void OnFillVBO(List<UIVertex> vbo)
         {
-            Rect r = rectTransform.rect;
-            UIVertex v = new UIVertex();
-            v.color = color;
-            foreach (Vector2 corner in new[] { new Vector2(r.xMin, r.yMin), new Vector2(r.xMin, r.yMax), new Vector2(r.xMax, r.yMax), new Vector2(r.xMax, r.yMin) })
-            {
-                v.position = corner;
-                vbo.Add(v);
-            }
         }
     }
 }

@@ -1,9 +1,7 @@
-// Stand-in for UnityEngine.UIVertex: one vertex of a UI mesh.
+// Stand-in for UnityEngine.UIVertex: one vertex of a UI mesh, named by the mesh hook's signature.
 namespace UnityEngine
 {
     public struct UIVertex
     {
-        public Vector3 position;
-        public Color32 color;
     }
 }
