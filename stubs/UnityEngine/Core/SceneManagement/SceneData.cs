@@ -7,33 +7,27 @@ namespace UnityEngine.SceneManagement
 {
     internal sealed class SceneData
     {
-        internal static readonly List<string> names = new List<string>();
         internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         internal static readonly List<SceneData> loaded = new List<SceneData>();
         internal static SceneData active, dontDestroy;
-        static int nextHandle;
 
         internal readonly string name;
-        internal readonly int buildIndex;
-        internal readonly int handle = ++nextHandle;
         internal readonly List<Transform> roots = new List<Transform>();
-        internal bool isLoaded = true;
 
-        SceneData(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
+        SceneData(string name) { this.name = name; }
 
         static SceneData() => ResetAll();
 
         internal static void ResetAll()
         {
             loaded.Clear();
-            active = new SceneData("", -1);
+            active = new SceneData("");
             loaded.Add(active);
-            dontDestroy = new SceneData("DontDestroyOnLoad", -1);
+            dontDestroy = new SceneData("DontDestroyOnLoad");
         }
 
         internal static void Register(string name, Action build)
         {
-            if (!builders.ContainsKey(name)) names.Add(name);
             builders[name] = build;
         }
 
@@ -49,13 +43,10 @@ namespace UnityEngine.SceneManagement
             if (mode == LoadSceneMode.Single)
             {
                 foreach (var s in loaded.ToArray())
-                {
                     foreach (var r in s.roots.ToArray()) Engine.DestroyNow(r.go);
-                    s.isLoaded = false;
-                }
                 loaded.Clear();
             }
-            var scene = new SceneData(name, names.IndexOf(name));
+            var scene = new SceneData(name);
             loaded.Add(scene);
             var previous = active;
             active = scene;
