@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The dog's body: its state, its rigidbody, stopping, the tutorial's input lock and the ground
-/// check; DOG_POS_IN_CURRENT_FRAME is its position in this frame.
+/// The dog's body: its state, its rigidbody, stopping and the ground check;
+/// DOG_POS_IN_CURRENT_FRAME is its position in this frame.
 /// </summary>
 public class DogBehaviour : MonoBehaviour
 {
@@ -21,11 +21,6 @@ public class DogBehaviour : MonoBehaviour
     private GroundCheckBehaviour groundCheck;
 
     private bool grounded;
-
-    /// <summary>
-    /// While set, the dog takes no input (tutorial and portal scenes).
-    /// </summary>
-    public bool TutorialIgnore { get; private set; }
 
     private void Awake()
     {
@@ -64,8 +59,10 @@ public class DogBehaviour : MonoBehaviour
         StopDog(DogStopReason.Just);
     }
 
+    /// <summary>
+    /// The tutorial and portal scenes' input lock; the dog takes no input here to lock.
+    /// </summary>
     public void SetTutorialIgnore(bool value)
     {
-        TutorialIgnore = value;
     }
 }

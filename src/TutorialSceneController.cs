@@ -75,7 +75,6 @@ public class TutorialSceneController : Singleton<TutorialSceneController>
         TutorialSceneTypes type = Stage.type;
         if (type == TutorialSceneTypes.ONLY_SHOW_PORTAL || type == TutorialSceneTypes.GIVE_PART_PORTAL || type == TutorialSceneTypes.SECOND_ITEM_MAN_DIALOG)
         {
-            DogBehaviour.instance.SetTutorialIgnore(true);
             TouchBehaviour.Instance.HideCircle();
             Singleton<TutorialSceneMapScreen>.Instance.Show(type);
             return;
