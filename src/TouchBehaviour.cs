@@ -21,8 +21,6 @@ public class TouchBehaviour : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 
     public bool IsPressed { get; private set; }
 
-    public bool FromScreen { get; private set; }
-
     public Vector2 StartPosition { get; private set; }
 
     public Vector2 CurrentPosition { get; private set; }
@@ -57,7 +55,6 @@ public class TouchBehaviour : MonoBehaviour, IPointerDownHandler, IPointerUpHand
     public void OnPointerDown(PointerEventData eventData, bool fromScreen)
     {
         IsPressed = true;
-        FromScreen = fromScreen;
         StartPosition = eventData.position;
         CurrentPosition = eventData.position;
         circle.position = eventData.position;
