@@ -1,19 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps the time of the player's last action (a window, an ad, a finished task); the idle time
-/// after which the dog may fall asleep by itself counts from it.
+/// Told of each action of the player (a window, an ad, a finished task); nothing here puts the
+/// dog to sleep by itself, so it keeps no time of them.
 /// </summary>
 public class VegetableAutoSleepController : MonoBehaviour
 {
     public static VegetableAutoSleepController instance;
 
-    public float LastActionTime { get; private set; }
-
     private void Awake()
     {
         instance = this;
-        LastActionTime = Time.time;
     }
 
     /// <summary>
@@ -21,6 +18,5 @@ public class VegetableAutoSleepController : MonoBehaviour
     /// </summary>
     public void RegisterAction(bool byDog)
     {
-        LastActionTime = Time.time;
     }
 }
