@@ -3,12 +3,10 @@ using System;
 namespace Extensions
 {
     /// <summary>
-    /// A pair of ints, e.g. the lower and upper border of a random range.
+    /// The random borders of a DinoData's place; nothing here reads them, so it holds no fields.
     /// </summary>
     [Serializable]
     public struct IVector2
     {
-        public int x;
-        public int y;
     }
 }
