@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Object: identity, destroyed-as-null comparisons, Destroy, Instantiate, Find.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -20,8 +19,6 @@ namespace UnityEngine
             set { if (this is Component c && c.go != null) c.go.objName = value; else objName = value; }
         }
 
-        public int GetInstanceID() => instanceId;
-
         static bool Null(Object o) => o is null || o.destroyed;
         public static implicit operator bool(Object o) => !Null(o);
         public static bool operator ==(Object a, Object b) => Null(a) ? Null(b) : !Null(b) && ReferenceEquals(a, b);
@@ -39,19 +36,8 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Instantiate(original, parent, worldPositionStays, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Instantiate(original, null, false, position, rotation);
 
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var found = new List<Object>();
-            foreach (var go in Engine.Live())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (type.IsInstanceOfType(go)) found.Add(go);
-                else foreach (var c in go.components) if (type.IsInstanceOfType(c)) found.Add(c);
-            }
-            return found.ToArray();
-        }
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            Engine.Live().Where(go => go.activeInHierarchy).SelectMany(go => go is T g ? new[] { g } : go.components.OfType<T>()).ToArray();
     }
 }
