@@ -49,7 +49,6 @@ namespace UnityEngine
             var g = src.tr is RectTransform ? new GameObject(src.name, typeof(RectTransform)) : new GameObject(src.name);
             g.selfActive = src.selfActive;
             g.tag = src.tag;
-            g.layer = src.layer;
             map[src] = g;
             map[src.tr] = g.tr;
             g.tr.localRot = src.tr.localRot;

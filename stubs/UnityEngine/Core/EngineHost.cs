@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         public static string PersistentDataPath { get; set; } = Path.GetFullPath("save");
         public static bool QuitRequested { get; internal set; }
-        public static bool PointerOverUI { get; set; }
 
         public static event Action TweenUpdate;
         public static event Action OnReset;
@@ -31,12 +30,12 @@ namespace UnityEngine
             return Engine.MakeAsset(go);
         }
 
-        public static void Step(float dt = 1f / 30f)
+        public static void Step(float dt)
         {
             if (!QuitRequested) Engine.Step(dt);
         }
 
-        public static void Run(float seconds, float dt = 1f / 30f)
+        public static void Run(float seconds, float dt)
         {
             int frames = (int)Math.Ceiling(seconds / dt - 1e-4);
             for (int i = 0; i < frames && !QuitRequested; i++) Engine.Step(dt);
@@ -48,11 +47,13 @@ namespace UnityEngine
         public static void SetPaused(bool paused)
         {
             Engine.Broadcast("OnApplicationPause", paused);
-            Engine.Broadcast("OnApplicationFocus", !paused);
         }
 
-        public static void Send(GameObject target, string method, object arg) =>
-            target.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
+        public static void Send(GameObject target, string method, object arg)
+        {
+            foreach (var c in target.components.ToArray())
+                if (c is MonoBehaviour && !c.destroyed && Lifecycle.Has(c, method)) Lifecycle.Call(c, method, arg);
+        }
 
         public static IEnumerable<KeyValuePair<string, object>> Prefs() => PlayerPrefs.All().ToArray();
 
@@ -68,7 +69,6 @@ namespace UnityEngine
             AssetBundle.UnloadAll();
             Resources.Clear();
             Application.ClearEvents();
-            PointerOverUI = false;
             QuitRequested = false;
             OnReset?.Invoke();
         }

@@ -3,8 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
     [Flags]
     public enum HideFlags
     {

@@ -29,7 +29,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public Transform transform => tr;
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool activeSelf => selfActive;
         public bool activeInHierarchy => !destroyed && selfActive && (tr.parentT == null || tr.parentT.go.activeInHierarchy);
         internal bool IsAsset => tr.root.go.asset;
@@ -74,29 +73,11 @@ namespace UnityEngine
             for (var t = tr; t != null; t = t.parentT) yield return t.go;
         }
 
-        public Component GetComponentInChildren(Type type, bool includeInactive) =>
-            Tree(includeInactive).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => Tree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
 
-        public Component GetComponentInParent(Type type) =>
-            activeInHierarchy ? Up().Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null) : null;
-        public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            bool any = false;
-            foreach (var c in components.ToArray())
-                if (c is MonoBehaviour && !c.destroyed && Lifecycle.Has(c, methodName))
-                {
-                    any = true;
-                    Lifecycle.Call(c, methodName, value);
-                }
-            if (!any && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
+        public T GetComponentInParent<T>() => activeInHierarchy ? Up().SelectMany(g => g.GetComponents<T>()).FirstOrDefault() : default;
 
         public static GameObject Find(string name)
         {

@@ -92,13 +92,12 @@ namespace UnityEngine
         }
 
         internal List<Transform> Siblings() => parentT != null ? parentT.children : go.sceneData != null ? go.sceneData.roots : new List<Transform>();
-        public void SetSiblingIndex(int index)
+        public void SetAsLastSibling()
         {
             var s = Siblings();
             s.Remove(this);
-            s.Insert(Math.Max(0, Math.Min(index, s.Count)), this);
+            s.Add(this);
         }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         internal Transform ReplaceWith(Type type)
         {

@@ -25,7 +25,7 @@ namespace UnityEngine.EventSystems
 
         public bool IsPointerOverGameObject(int pointerId)
         {
-            return EngineHost.PointerOverUI;
+            return false;
         }
     }
 }
