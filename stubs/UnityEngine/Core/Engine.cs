@@ -199,7 +199,7 @@ namespace UnityEngine
                     if (c.started || c.destroyed || !c.enabledCalled) continue;
                     c.started = true;
                     if (Lifecycle.Call(c, "Start") is System.Collections.IEnumerator e && c is MonoBehaviour m)
-                        Coroutines.Start(m, e, null);
+                        Coroutines.Start(m, e);
                 }
             }
         }

@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         public bool useGUILayout { get; set; } = true;
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine, null);
+        public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
         public void StopCoroutine(Coroutine routine) => Coroutines.Stop(this, routine);
         public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine);
         public void StopAllCoroutines() => Coroutines.StopAll(this);

@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string methodName;
         internal bool done;
         internal Coroutines.Wait wait;
         internal object waitOn;

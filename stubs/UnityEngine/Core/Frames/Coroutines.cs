@@ -11,7 +11,7 @@ namespace UnityEngine
 
         static readonly List<Coroutine> running = new List<Coroutine>();
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string name)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             if (!owner.go.activeInHierarchy)
@@ -19,7 +19,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, routine = routine, methodName = name };
+            var c = new Coroutine { owner = owner, routine = routine };
             running.Add(c);
             Advance(c);
             return c;
@@ -51,7 +51,7 @@ namespace UnityEngine
                 case CustomYieldInstruction cy: c.wait = Wait.Other; c.waitOn = cy.keepWaiting ? cy : null; break;
                 case IEnumerator e:
                     c.wait = Wait.Other;
-                    c.waitOn = c.owner.go.activeInHierarchy ? Start(c.owner, e, null) : null;
+                    c.waitOn = c.owner.go.activeInHierarchy ? Start(c.owner, e) : null;
                     break;
                 default: c.wait = Wait.Frame; break;
             }
