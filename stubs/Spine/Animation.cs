@@ -11,6 +11,6 @@ namespace Spine
 
         public string Name { get; private set; }
 
-        public float Duration { get; set; }
+        public float Duration { get; private set; }
     }
 }

@@ -1,13 +1,7 @@
-// Stand-in for Spine.Attachment: an image attached to a slot, known by name.
+// Stand-in for Spine.Attachment: an image attached to a slot.
 namespace Spine
 {
     public class Attachment
     {
-        public Attachment(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; private set; }
     }
 }

@@ -30,7 +30,7 @@ namespace Spine
             {
                 throw new Exception("Slot not found: " + slotName);
             }
-            slot.Attachment = attachmentName == null ? null : new Attachment(attachmentName);
+            slot.Attachment = attachmentName == null ? null : new Attachment();
         }
     }
 }

@@ -6,7 +6,6 @@ namespace Spine
         internal Slot(string name)
         {
             Name = name;
-            Attachment = new Attachment(name);
         }
 
         internal string Name { get; private set; }

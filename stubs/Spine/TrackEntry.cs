@@ -13,7 +13,7 @@ namespace Spine
 
         public Animation Animation { get; private set; }
 
-        public bool Loop { get; set; }
+        public bool Loop { get; private set; }
 
         public float TrackTime { get; set; }
 
