@@ -28,7 +28,7 @@ namespace SmartLocalization
 
         LanguageManager()
         {
-            CurrentlyLoadedCulture = new SmartCultureInfo("English", false);
+            CurrentlyLoadedCulture = new SmartCultureInfo("English");
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic))
             {
                 foreach (string resource in assembly.GetManifestResourceNames().Where(r => r.EndsWith("Localization.txt")))

@@ -1,15 +1,13 @@
-// Stand-in for SmartLocalization.SmartCultureInfo: the loaded language's name and direction.
+// Stand-in for SmartLocalization.SmartCultureInfo: the loaded language's name.
 namespace SmartLocalization
 {
     public class SmartCultureInfo
     {
         public string englishName;
-        public bool isRightToLeft;
 
-        public SmartCultureInfo(string englishName, bool isRightToLeft)
+        public SmartCultureInfo(string englishName)
         {
             this.englishName = englishName;
-            this.isRightToLeft = isRightToLeft;
         }
     }
 }

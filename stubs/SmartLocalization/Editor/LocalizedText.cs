@@ -1,5 +1,4 @@
 // Stand-in for SmartLocalization.Editor.LocalizedText: fills its Text with the text of a localization key.
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -7,7 +6,6 @@ namespace SmartLocalization.Editor
 {
     public class LocalizedText : MonoBehaviour
     {
-        public string localizedKey;
         public Text textObject;
 
         private void Awake()
@@ -18,36 +16,19 @@ namespace SmartLocalization.Editor
             }
         }
 
-        private void Start()
-        {
-            if (!string.IsNullOrEmpty(localizedKey))
-            {
-                SetKey(localizedKey);
-            }
-        }
-
-        /// <summary>Shows the key's text; checkRT then lays it out for a right-to-left language.</summary>
+        /// <summary>Shows the key's text; checkRT needs nothing, the loaded language (English) reads left to right.</summary>
         public void SetKey(string key, bool checkRT = false)
         {
-            localizedKey = key;
             if (textObject == null)
             {
                 textObject = GetComponent<Text>();
             }
             textObject.text = LanguageManager.Instance.GetTextValue(key);
-            if (checkRT)
-            {
-                CheckRT();
-            }
         }
 
-        /// <summary>For a right-to-left language the text is reversed for display; left-to-right text stays as it is.</summary>
+        /// <summary>Lays the text out for a right-to-left language; the loaded language (English) reads left to right.</summary>
         public void CheckRT()
         {
-            if (LanguageManager.Instance.CurrentlyLoadedCulture.isRightToLeft)
-            {
-                textObject.text = new string(textObject.text.Reverse().ToArray());
-            }
         }
     }
 }
