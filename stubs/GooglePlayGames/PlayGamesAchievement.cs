@@ -7,11 +7,6 @@ namespace GooglePlayGames
     {
         public string id { get; set; }
 
-        public double percentCompleted { get; set; }
-
-        public bool completed
-        {
-            get { return percentCompleted >= 100; }
-        }
+        public bool completed { get; set; }
     }
 }

@@ -13,7 +13,7 @@ namespace GooglePlayGames
         static PlayGamesPlatform instance;
         static readonly List<string> unlocked = new List<string>();
         static readonly List<string> listed = new List<string>();
-        readonly PlayGamesLocalUser user;
+        readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
 
         static PlayGamesPlatform()
         {
@@ -26,11 +26,6 @@ namespace GooglePlayGames
                     instance.SignOut();
                 }
             };
-        }
-
-        PlayGamesPlatform()
-        {
-            user = new PlayGamesLocalUser(this);
         }
 
         public static PlayGamesPlatform Instance
@@ -97,7 +92,7 @@ namespace GooglePlayGames
         /// <summary>Answers the game's achievements, as the service lists them: the listed and the unlocked ones, with their state.</summary>
         public void LoadAchievements(Action<IAchievement[]> callback)
         {
-            IAchievement[] achievements = listed.Union(unlocked).Select(id => (IAchievement)new PlayGamesAchievement { id = id, percentCompleted = unlocked.Contains(id) ? 100 : 0 }).ToArray();
+            IAchievement[] achievements = listed.Union(unlocked).Select(id => (IAchievement)new PlayGamesAchievement { id = id, completed = unlocked.Contains(id) }).ToArray();
             SdkAnswers.Later(() => callback(achievements));
         }
 

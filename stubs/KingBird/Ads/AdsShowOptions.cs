@@ -5,12 +5,10 @@ namespace KingBird.Ads
 {
     public class AdsShowOptions
     {
-        internal AdsShowOptionsType type;
         internal Action<AdsShowResult> complete;
 
         public AdsShowOptions SetShowOptionsType(AdsShowOptionsType type)
         {
-            this.type = type;
             return this;
         }
 

@@ -3,7 +3,6 @@ namespace KingBird.Ads
 {
     public enum AdsShowResultType
     {
-        Finished,
-        Failed
+        Finished
     }
 }
