@@ -8,9 +8,9 @@ namespace DG.Tweening
             return TweenManager.Add(new Sequence());
         }
 
-        public static int Kill(object targetOrId, bool complete = false)
+        public static void Kill(object targetOrId, bool complete = false)
         {
-            return TweenManager.Kill(targetOrId, complete);
+            TweenManager.Kill(targetOrId, complete);
         }
     }
 }

@@ -32,7 +32,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Ends the tweens on target (or sequences holding one), completing them first if asked.</summary>
-        public static int Kill(object target, bool complete)
+        public static void Kill(object target, bool complete)
         {
             List<Tween> found = tweens.FindAll(t => !t.killed && (ReferenceEquals(t.target, target) || (t is Sequence s && s.Contains(target))));
             foreach (Tween t in found)
@@ -44,7 +44,6 @@ namespace DG.Tweening
                 t.killed = true;
                 tweens.Remove(t);
             }
-            return found.Count;
         }
 
         static void Update()
