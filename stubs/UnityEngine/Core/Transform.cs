@@ -19,7 +19,7 @@ namespace UnityEngine
         internal virtual Vector3 LocalPos { get => localPos; set => localPos = value; }
         public Quaternion localRotation { get => localRot; set => localRot = value; }
         public Vector3 localScale { get => localScl; set => localScl = value; }
-        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles => localRot.eulerAngles;
 
         public Vector3 position
         {
@@ -31,7 +31,7 @@ namespace UnityEngine
             get => parentT == null ? localRot : parentT.rotation * localRot;
             set => localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
         public Vector3 right => rotation * Vector3.right;
 
