@@ -17,8 +17,7 @@ namespace UnityEngine
         internal static Object Instantiate(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-            var src = original as GameObject ?? (original as Component)?.go;
-            if (src == null) return CloneObject(original);
+            var src = original as GameObject ?? ((Component)original).go;
             var map = new Dictionary<Object, Object>();
             GameObject copy;
             Engine.suspend++;
@@ -68,14 +67,6 @@ namespace UnityEngine
             foreach (var child in src.tr.children)
                 CloneTree(child.go, map).tr.SetParent(g.tr, false);
             return g;
-        }
-
-        static Object CloneObject(Object original)
-        {
-            var copy = (Object)New(original.GetType());
-            CopyFields(original, copy, new Dictionary<Object, Object> { [original] = copy });
-            copy.name = original.name + "(Clone)";
-            return copy;
         }
 
         internal static object New(Type t)
