@@ -36,7 +36,8 @@ public class AudioDistanceSource : MonoBehaviour
 
     private void Update()
     {
-        if (!source.isPlaying)
+        // A source switched off for distance is not playing either; it comes back in range below.
+        if (source.enabled && !source.isPlaying)
         {
             source.enabled = false;
             enabled = false;

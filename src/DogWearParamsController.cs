@@ -49,6 +49,9 @@ public class DogWearParamsController : Singleton<DogWearParamsController>
 	       Eye += w.EyeModifyVersion.Value;
 	       Fear += w.FearModifyVersion.Value;
 	       HP += w.HPModifyVersion.Value * 10;
+
+	       if (w.BagModifyVersion.Value != 0 && BuffController.onChangeBuff != null)
+		       BuffController.onChangeBuff(BuffType.BAG_MAX);
        }
 
        private void OnPutoffWear(string s)

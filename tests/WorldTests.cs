@@ -100,7 +100,9 @@ namespace Tests
             world.Do("wait 1");
             Dog(0, 0);
             world.Do("wait 1");
-            Assert.False(Get<AudioDistanceSource>("DistanceSource").enabled);
+            // Switched off out of range, the source plays again back in range.
+            Assert.True(Get<AudioSource>("DistanceSource").isPlaying);
+            Assert.Equal(0.6f, Vol("DistanceSource"), 3);
             Assert.Equal(0.6f, Vol("Beacon"), 3);
 
             world.Do("trigger Man Dog");
@@ -126,7 +128,7 @@ namespace Tests
             Assert.Equal((20, 3, 6), (p.Food, p.Bag, InventoryItemsController.Instance.OpenedSlotsCount));
             world.Do(buy);
             Assert.Equal((10, 0, 4), (p.Food, p.Bag, InventoryItemsController.Instance.OpenedSlotsCount));
-            Assert.Equal(new[] { BuffType.BAG_MAX }, buffs);
+            Assert.Equal(new[] { BuffType.BAG_MAX, BuffType.BAG_MAX }, buffs);
             var saved = DBController.DeserializeObject<List<WearController.WearSaveData>>(DBController.Instance.GetParamData(1900, 0).StringValue);
             Assert.Equal(new[] { "wear-Hat Sold", "wear-Cap Used" }, saved.Select(w => w.guid + " " + w.state));
         }
