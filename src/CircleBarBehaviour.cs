@@ -132,9 +132,9 @@ public class CircleBarBehaviour : MonoBehaviour
         {
             Debug.LogError(value + ":" + instant);
         }
-        // Stopping every coroutine also stops a running pulse, which can leave IsScaleNow true so
-        // later pulses return at once.
+        // Stopping every coroutine also stops a running pulse, so its flag is cleared for the next.
         StopAllCoroutines();
+        IsScaleNow = false;
 
         // Values above 1 are capped unless canBeOverrided is set; there is no lower limit.
         if (!canBeOverrided && value > 1f)
@@ -142,11 +142,12 @@ public class CircleBarBehaviour : MonoBehaviour
             value = 1f;
         }
 
-        if (instant)
+        // An inactive bar runs no coroutine, so it takes the value at once.
+        if (instant || !gameObject.activeInHierarchy)
         {
             SetAmount(value);
         }
-        else if (gameObject.activeSelf)
+        else
         {
             StartCoroutine(ValueOverTimeCoroutine(Value, value, overrideScale));
         }
@@ -166,6 +167,7 @@ public class CircleBarBehaviour : MonoBehaviour
             Debug.LogError(value + ":" + instant);
         }
         StopAllCoroutines();
+        IsScaleNow = false;
 
         // Always capped at 1, whatever canBeOverrided says.
         float newVal = Value + value;
@@ -174,7 +176,7 @@ public class CircleBarBehaviour : MonoBehaviour
             newVal = 1f;
         }
 
-        if (instant)
+        if (instant || !gameObject.activeInHierarchy)
         {
             SetAmount(newVal);
         }

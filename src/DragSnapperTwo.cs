@@ -36,7 +36,7 @@ public class DragSnapperTwo : UIBehaviour, IEndDragHandler, IBeginDragHandler
         // With n children, item i sits at i/(n-1); for 5 children, position 0.6 gives 0.6/0.25 =
         // 2.4, so item 2.
         float delta = 1f / (scrollRect.content.childCount - 1);
-        int target = Mathf.RoundToInt(startNormal / delta);
+        int target = Mathf.RoundToInt(Mathf.Clamp01(startNormal) / delta);
         return target;
 
     }
@@ -77,7 +77,8 @@ public class DragSnapperTwo : UIBehaviour, IEndDragHandler, IBeginDragHandler
         int target = 0;
 
         float startNormal = direction == SnapDirection.Horizontal ? scrollRect.horizontalNormalizedPosition : scrollRect.verticalNormalizedPosition;
-        // One child gives 1/0 = infinity; delta 0 then pins the target to position 0.
+        // One child gives 1/0 = infinity; delta 0 then pins the target to position 0. An overscroll
+        // past either end counts as that end.
         float delta = 1f / (scrollRect.content.childCount - 1);
         if (float.IsInfinity(delta))
         {
@@ -89,7 +90,7 @@ public class DragSnapperTwo : UIBehaviour, IEndDragHandler, IBeginDragHandler
         }
         else
         {
-            target = delta == 0 ? 0 : Mathf.RoundToInt(startNormal / delta);
+            target = delta == 0 ? 0 : Mathf.RoundToInt(Mathf.Clamp01(startNormal) / delta);
         }
 
         if (maxSpeed)

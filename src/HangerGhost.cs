@@ -15,7 +15,7 @@ public class HangerGhost : MonoBehaviour {
     }
 
     private void FixedUpdate() {
-        if (_transform.localPosition != position) {
+        if (_transform.position != position) {
             // Moving through the rigidbody lets the physics step carry the body to the transform's
             // current world position.
             Rigidbody2D.MovePosition(this._transform.position);

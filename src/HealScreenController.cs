@@ -38,10 +38,10 @@ public class HealScreenController : Singleton<HealScreenController>
 
     public void Show(bool force)
     {
-        hiding = false;
-        // An overlay that is already active keeps its current animation.
-        if ((this.gameObject == null || base.gameObject.activeSelf))
+        // An overlay that is already active keeps its current animation, unless it is hiding.
+        if ((this.gameObject == null || base.gameObject.activeSelf && !hiding))
             return;
+        hiding = false;
         this.gameObject.SetActive(true);
 
         // Before the skeleton has built its state, the starting animation is assigned by name
@@ -74,6 +74,8 @@ public class HealScreenController : Singleton<HealScreenController>
         }
         catch (Exception e)
         {
+            Debug.LogException(e);
+            this.gameObject.SetActive(false);
         }
 
     }

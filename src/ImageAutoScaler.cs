@@ -35,11 +35,11 @@ public class ImageAutoScaler : MonoBehaviour {
         // Equal aspect ratios leave the size unchanged.
         if (canvasRate > imageRate)
         {
-            rectTransform.sizeDelta = new Vector2(canvasDimensions.x * imageRate, canvasDimensions.y);
+            rectTransform.sizeDelta = new Vector2(canvasDimensions.y * imageRate, canvasDimensions.y);
         }
         else if(canvasRate < imageRate)
         {
-            rectTransform.sizeDelta = new Vector2(canvasDimensions.x, canvasDimensions.y / imageRate);
+            rectTransform.sizeDelta = new Vector2(canvasDimensions.x, canvasDimensions.x / imageRate);
         }
     }
 }

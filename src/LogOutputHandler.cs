@@ -19,6 +19,11 @@ public class LogOutputHandler : MonoBehaviour
         Application.logMessageReceived += this.HandleLog;
     }
 
+    void OnDestroy()
+    {
+        Application.logMessageReceived -= this.HandleLog;
+    }
+
     public void HandleLog(string logString, string stackTrace, LogType type)
     {
     }

@@ -92,7 +92,7 @@ public class ProgressBarController : MonoBehaviour {
         if (delayTimeSeconds != 0 && val > delayTimeSeconds/waitTime && group.alpha != 1)
         {
             //появляемся с задержкой по времени
-            group.alpha += Mathf.Lerp(group.alpha, 1, 0.001f);
+            group.alpha = Mathf.Lerp(group.alpha, 1, 0.001f);
         }
         if (maxVal != -1)
         {

@@ -24,7 +24,8 @@ public class RandomAudioSourceDistance : MonoBehaviour
 
     void Update()
     {
-        if (!source.isPlaying)
+        // A tree source stays quiet once its clip ends; any other picks a new random clip below.
+        if (!source.isPlaying && isTreeSource)
             return;
 
         if (Time.timeScale == 0f)

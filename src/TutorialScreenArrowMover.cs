@@ -30,8 +30,10 @@ public class TutorialScreenArrowMover : MonoBehaviour {
     void OnEnable()
     {
         // Running Update at once on enable places the arrow correctly before the first frame is
-        // drawn.
-        Update();
+        // drawn. The first enable comes before Start has read the start spot; the first Update
+        // places it then.
+        if (childObject != null)
+            Update();
     }
 
     void Update()
