@@ -46,6 +46,7 @@ namespace Example
             {
                 var go = Go("TNT");
                 go.AddComponent<TNTBehaviour>().icon = Blank("tnt");
+                Set(go.AddComponent<GuidForObject>(), "guid", TntGuid);
                 return go;
             }).GetComponent<TNTBehaviour>();
             Set(bonus, "_awards", new List<DailyBonusMainMenuAward>

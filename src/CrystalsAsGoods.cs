@@ -50,7 +50,8 @@ public class CrystalsAsGoods : AbstractItem, IBuyAble
 	public override void OnGetByRoll(int count, bool sound, Vector2? notNeedParam)
 	{
 		CrystalController.Instance.AddCrystals(count);
-		SoundsController.instance.PlaySound(AudioTypes.NEW_OBJECT_FIND);
+		if (sound)
+			SoundsController.instance.PlaySound(AudioTypes.NEW_OBJECT_FIND);
 	}
 
 	public override void FinishBuy(bool withEvent)

@@ -2,6 +2,7 @@ using UnityEngine;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Shows the daily box when a new day has come since the last claim, grants one random award, and
@@ -128,6 +129,7 @@ public class DailyBonusMainMenu : MonoBehaviour
         DailyBonusMainMenuAward award = _awards.Random();
         if (award.Item != null)
         {
+            AddItem(award.Item);
             ShowAward(award.Item.GetIcon());
         }
 
@@ -204,7 +206,7 @@ public class DailyBonusMainMenu : MonoBehaviour
 
     /// <summary>
     /// Two looping sequences run together: a 30-unit bob and a Y squash-stretch; 99999 loops keeps
-    /// them going until killed.
+    /// them going until killed. Both target the box, so killing the box's tweens stops them.
     /// </summary>
     private void StartBoxAnimation()
     {
@@ -214,7 +216,8 @@ public class DailyBonusMainMenu : MonoBehaviour
             .Append(_dailyBonusBox.DOAnchorPosY(30, 0.4f))
             .Append(_dailyBonusBox.DOAnchorPosY(0, 0.4f))
             .AppendInterval(0.1f)
-            .SetLoops(99999);
+            .SetLoops(99999)
+            .SetTarget(_dailyBonusBox);
         seq.Play();
 
         Sequence seq2 = DOTween.Sequence();
@@ -224,7 +227,8 @@ public class DailyBonusMainMenu : MonoBehaviour
             .Append(_dailyBonusBox.DOScaleY(1.1f, 0.2f))
             .Append(_dailyBonusBox.DOScaleY(1.0f, 0.2f))
             .Append(_dailyBonusBox.DOScaleY(1.0f, 0.1f))
-            .SetLoops(99999);
+            .SetLoops(99999)
+            .SetTarget(_dailyBonusBox);
         seq2.Play();
     }
 
@@ -282,6 +286,25 @@ public class DailyBonusMainMenu : MonoBehaviour
         }
         _dataCrystals.IntValue += crystals;
         Singleton<DBController>.Instance.AddObject(_dataCrystals, false);
+    }
+
+    private void AddItem(AbstractItem item)
+    {
+        // The bag is not here, so the item goes into its saved record: the first empty slot, or
+        // one after the last.
+        DBParametrData bag = Singleton<DBController>.Instance.GetParamData(InventoryItemsController.PARAM_ID, 0) ?? new DBParametrData(InventoryItemsController.PARAM_ID, 0);
+        List<string> guids = (bag.StringValue ?? string.Empty).Split(InventoryItemsController.SEPARATOR).ToList();
+        int slot = guids.IndexOf(string.Empty);
+        if (slot < 0)
+        {
+            guids.Add(item.ItemGUIDString);
+        }
+        else
+        {
+            guids[slot] = item.ItemGUIDString;
+        }
+        bag.StringValue = string.Join(InventoryItemsController.SEPARATOR.ToString(), guids.ToArray());
+        Singleton<DBController>.Instance.AddObject(bag, false);
     }
 
     public bool CanGetDoubleBonus()

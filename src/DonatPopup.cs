@@ -251,8 +251,6 @@ public class DonatPopup : AbstractWindow<DonatPopup> {
 			return;
 		}
 		try {
-			PausePanel.SpeedRaiseUp = true;
-			Time.timeScale = 1;
 			if (animation.AnimationName != null) {
 				// A hide request is refused while the open or close animation is still playing.
 				// This stops a second close from restarting Out_big and queueing another Disable.
@@ -262,6 +260,8 @@ public class DonatPopup : AbstractWindow<DonatPopup> {
 					}
 				}
 			}
+			PausePanel.SpeedRaiseUp = true;
+			Time.timeScale = 1;
 			base.Hide();
 			if (currentMode != DonatType.GAMEBY_AD) {
                 closeButton.Play("Out");
@@ -296,6 +296,8 @@ public class DonatPopup : AbstractWindow<DonatPopup> {
 			gameObject.SetActive(true);
 		}
 		currentMode = type;
+		// Only the video mode, while its video is not ready, runs the countdown in Update.
+		_ascSDKTimer = false;
 		energyContent.SetActive(type == DonatType.ENERGY);
 		donatContent.SetActive(type == DonatType.DONAT);
 		_ascSDKVideoContent.SetActive(type == DonatType.ASCSDK_VIDEO);
@@ -316,7 +318,6 @@ public class DonatPopup : AbstractWindow<DonatPopup> {
 			case DonatType.ASCSDK_VIDEO:
 		        Debug.Log("sos: 1");
                 title.text = "钻石奖励";
-                _ascSDKTimer = false;
                 if (ASCSDKManager.Instance.IsReadyFreeCrystals())
                 {
                     if (ASCSDKManager.Instance.IsCountReadyFreeCrystals())
@@ -777,7 +778,7 @@ public class DonatPopup : AbstractWindow<DonatPopup> {
 	}
 
 	public void ShowAsBuyNextLocation() {
-		Show(DonatType.ACTION);
+		Show(DonatType.NEXT_LOCATION);
 	}
 
 	public void ShowAsInvite() {

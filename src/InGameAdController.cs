@@ -176,9 +176,9 @@ public class InGameAdController : EventBehaviour {
     private static void SaveTime(AD_SOURCES type) {
         if (ColdownHoursForAd[type] == 0) return;
         if (saves.ContainsKey(type))
-            saves[type].DateTimeValue = DateTime.UtcNow;
+            saves[type].DateTimeValue = UnbiasedTime.UtcNow();
         else
-            saves.Add(type, new DBParametrData((int) type + 5800, 0) {DateTimeValue = DateTime.UtcNow});
+            saves.Add(type, new DBParametrData((int) type + 5800, 0) {DateTimeValue = UnbiasedTime.UtcNow()});
         // Queued for the next Save; nothing is written to the database here.
         needSaveTypes.Add(type);
     }

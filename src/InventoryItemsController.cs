@@ -8,8 +8,8 @@ using UnityEngine;
 /// </summary>
 public class InventoryItemsController : Singleton<InventoryItemsController>
 {
-    private const int PARAM_ID = 3100;
-    private const char SEPARATOR = ';';
+    public const int PARAM_ID = 3100;
+    public const char SEPARATOR = ';';
 
     public InventoryElement[] slots;
     public int defaultSlotsCount = 4;

@@ -22,11 +22,6 @@ namespace DG.Tweening
             duration += interval;
         }
 
-        internal bool Contains(object target)
-        {
-            return children.Exists(c => ReferenceEquals(c.target, target));
-        }
-
         internal override bool TargetDestroyed()
         {
             return children.Exists(c => c.TargetDestroyed());

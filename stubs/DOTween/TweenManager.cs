@@ -31,10 +31,10 @@ namespace DG.Tweening
             return Add(new Tweener(target, duration, startup));
         }
 
-        /// <summary>Ends the tweens on target (or sequences holding one), completing them first if asked.</summary>
+        /// <summary>Ends the tweens whose own target is target, completing them first if asked; a tween nested in a sequence is not reached.</summary>
         public static void Kill(object target, bool complete)
         {
-            List<Tween> found = tweens.FindAll(t => !t.killed && (ReferenceEquals(t.target, target) || (t is Sequence s && s.Contains(target))));
+            List<Tween> found = tweens.FindAll(t => !t.killed && ReferenceEquals(t.target, target));
             foreach (Tween t in found)
             {
                 if (complete)
