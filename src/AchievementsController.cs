@@ -157,7 +157,9 @@ public class AchievementsController : ExEvent.EventBehaviour
             int stagesIterartions = (stages[j].status == AchievementStageStatus.IN_PROGRESS ? stages[j].indexInAchievement : stages[j].indexInAchievement + 1);
             for (int i = 0; i < stagesIterartions; i++)
             {
-                bool canSend = !achievements.FirstOrDefault(data => data.id.Equals(stages[j].achievementData.conditions[i].AndroidID)).completed;
+                // A stage the service does not list yet is sent too.
+                IAchievement reported = achievements.FirstOrDefault(data => data.id.Equals(stages[j].achievementData.conditions[i].AndroidID));
+                bool canSend = reported == null || !reported.completed;
                 if (canSend)
                 {
                     GameCenterController.ReportAchievement(stages[j].achievementData.conditions[i].AndroidID, Callback);

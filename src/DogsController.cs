@@ -43,12 +43,12 @@ public class DogsController : Singleton<DogsController>
 	public static DogAnimation GetDog()
 	{
 		// Order of precedence: the dog picked this session, then the saved GUID, then the default
-		// dog. A saved GUID with no match yields null rather than the fallback.
+		// dog, which a saved GUID with no match also falls back to.
 		if (currentSkeleton != null)
 		{
 			return currentSkeleton;
 		}
-		if (dogSave != null && !string.IsNullOrEmpty(dogSave.StringValue))
+		if (dogSave != null && !string.IsNullOrEmpty(dogSave.StringValue) && dogAnims.Any((DogAnimation dogAnimation) => dogAnimation.GetGuid().Equals(dogSave.StringValue)))
 		{
 			return dogAnims.FirstOrDefault((DogAnimation dogAnimation) => dogAnimation.GetGuid().Equals(dogSave.StringValue));
 		}
@@ -101,9 +101,12 @@ public class DogsController : Singleton<DogsController>
 					WearController.WearSaveData wearSaveData = enumerator.Current;
 					if (wearSaveData.state == WearState.Used)
 					{
-						// If a saved used-wear GUID is not among the loaded wears, null is added
-						// to usedWears.
-						Singleton<DogsController>.Instance.usedWears.Add(Singleton<DogsController>.Instance.wears.FirstOrDefault((WearBehaviour pair) => pair.ItemGUIDString.Equals(wearSaveData.guid)));
+						// A saved used-wear GUID that is not among the loaded wears is skipped.
+						WearBehaviour usedWear = Singleton<DogsController>.Instance.wears.FirstOrDefault((WearBehaviour pair) => pair.ItemGUIDString.Equals(wearSaveData.guid));
+						if (usedWear != null)
+						{
+							Singleton<DogsController>.Instance.usedWears.Add(usedWear);
+						}
 					}
 				}
 			}

@@ -366,6 +366,7 @@ public class PortalController : Singleton<PortalController>
 		if (paramData == null)
 		{
 			paramData = new DBParametrData(4900, LevelController.currentMainLevel);
+			data = null;
 		}
 		else
 		{
@@ -392,6 +393,7 @@ public class PortalController : Singleton<PortalController>
 			if (data.CREATED_PARTS_PARAM_ID != null)
 			{
 				// Saved created parts are instantiated again through CreatePart.
+				createdParts = new List<ItemBehaviour>();
 				data.CREATED_PARTS_PARAM_ID.ToList().ForEach(CreatePart);
 			}
 			else
@@ -495,7 +497,7 @@ public class PortalController : Singleton<PortalController>
 			createdParts = new List<ItemBehaviour>();
 			collectedParts= new List<string>();
 			partsInBag = new List<string>();
-			if (Singleton<LevelController>.Instance != null)
+			if (Singleton<LevelPortalBehaviour>.Instance != null)
 			{
 				Singleton<LevelPortalBehaviour>.Instance.PartsOnGround.ToList().ForEach(o => { o.SetActive(false); });
 			}

@@ -132,9 +132,11 @@ public class UseableItemController : Singleton<UseableItemController>, ISaveObje
             {
                 case UseableItemsTypes.TNT:
                     // TNT gets its position and IntValue through StartCountdownFromLoad, not at
-                    // creation as the other item types do.
+                    // creation as the other item types do. If no prefab matches the guid, nothing
+                    // is created for this record.
                     TNTBehaviour tntBehaviour = CreateTNT(PrefabSearcher.Search(Prefabs, data.Guid), data);
-                    tntBehaviour.StartCountdownFromLoad(new Vector2(data.PositionX, data.PositionY), data.IntValue);
+                    if (tntBehaviour != null)
+                        tntBehaviour.StartCountdownFromLoad(new Vector2(data.PositionX, data.PositionY), data.IntValue);
                     break;
                 case UseableItemsTypes.LIGHTER:
                     // Passing the loaded record as data makes the new object reuse it instead of

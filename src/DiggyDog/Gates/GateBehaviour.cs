@@ -135,7 +135,7 @@ namespace DiggyDog.Gates
             gate.SetActive(true);
             gate.transform.SetParent(Singleton<Map>.Instance.transform);
             gate.GetComponent<GateBehaviour>().SetParam(spawnParam);
-            gate.name = gate.transform.position.ToString() + " " + gateNum;
+            gate.name = gate.transform.position.ToString() + " " + gate.GetComponent<GateBehaviour>().gateNum;
         }
 
         public void SetParam(List<KeyValuePairSer> spawnParam)
