@@ -54,6 +54,18 @@ namespace Tests
                 world.Do("wait 8");
                 Assert.Equal("pitbull-tt", DogsChoiser.Instance.CurrentDog.DogName);
                 Assert.Equal("pitbull-tt", Text("DogName"));
+
+                // A saved dog and a worn wear that the bundle no longer has: the default dog, bare.
+                var chosen = Singleton<DBController>.Instance.GetParamData(SaveController.CHOISED_DOG, 0);
+                chosen.StringValue = "gone";
+                Singleton<DBController>.Instance.AddObject(chosen, false);
+                var wears = new DBParametrData(1900, 0) { StringValue = LitJson.JsonMapper.ToJson(new[] { new WearController.WearSaveData { guid = "gone", state = WearState.Used } }) };
+                Singleton<DBController>.Instance.AddObject(wears, false);
+                world.Do("quit");
+                world.Restart();
+                world.Do("wait 8");
+                Assert.True(DogsController.GetDog().defaultAnim);
+                Assert.Equal(DogsController.GetDog().DogName, Text("DogName"));
             }
         }
 

@@ -10,6 +10,14 @@ namespace Tests
         {
             using (var world = new World())
             {
+                // The bar (241 wide) moves on between 50% and 90% while the Begin scene loads.
+                var widths = new System.Collections.Generic.List<float>();
+                for (int i = 0; i < 60; i++)
+                {
+                    world.Do("wait 0.03");
+                    widths.Add(LoadingScreen.instance.loaderProgress.rectTransform.sizeDelta.x);
+                }
+                Assert.Contains(widths, w => w > 121 && w < 216);
                 string screen = world.Do("wait 8", "show");
                 Assert.True(MainMenuWindow.Instance.enabled);
                 Assert.False(LoadingScreen.instance.gameObject.activeSelf);
