@@ -158,6 +158,15 @@ namespace Tests
                 world.Restart();
                 world.Do("wait 8");
                 Assert.True(Active("DailyBonus"));
+
+                // The item award waits in the bag.
+                var awards = (System.Collections.Generic.List<DailyBonusMainMenuAward>)typeof(DailyBonusMainMenu)
+                    .GetField("_awards", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(DailyBonusMainMenu.Instance);
+                awards.RemoveAll(a => a.Item == null);
+                world.Do("click DailyBonus", "wait 1", "click Box0", "wait 1");
+                world.Restart();
+                world.ToLocation();
+                Assert.Contains(InventoryItemsController.Instance.slots, s => s.item != null && s.item.ItemGUIDString == Scenes.TntGuid);
             }
         }
 
