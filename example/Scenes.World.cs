@@ -153,7 +153,7 @@ namespace Example
             snap.speed = 2;
             var image = UiGo("AutoImage", wui).AddComponent<Image>();
             image.sprite = Sprite.Create(new Texture2D(200, 100) { name = "wide" }, new Rect(0, 0, 200, 100), Vector2.zero, 100);
-            ((RectTransform)image.transform).sizeDelta = new Vector2(100, 100);
+            ((RectTransform)image.transform).sizeDelta = new Vector2(100, 80);
             image.gameObject.AddComponent<ImageAutoScaler>();
             var angle = UiGo("Angle", wui).AddComponent<AngleLimiter>();
             angle.RectTransform = (RectTransform)angle.transform;

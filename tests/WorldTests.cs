@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ExEvent;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.U2D;
 using UnityEngine.UI;
 using Xunit;
@@ -145,7 +146,11 @@ namespace Tests
             world.Do("tap HealScreen HealScreenController.Hide False", "wait 0.5");
             Assert.Equal("Out", heal.anim.AnimationName);
             Assert.True(Find("Smoke").activeSelf);
-            world.Do("wait 1");
+            // Shown again while Out plays, the overlay stays and starts over.
+            world.Do("tap HealScreen HealScreenController.Show True", "wait 1");
+            Assert.True(heal.gameObject.activeSelf);
+            Assert.Contains(heal.anim.AnimationName, new[] { "in", "Idol" });
+            world.Do("tap HealScreen HealScreenController.Hide False", "wait 1.5");
             Assert.False(heal.gameObject.activeSelf);
         }
 
@@ -193,6 +198,11 @@ namespace Tests
             world.Do("tap FearBar CircleBarBehaviour.SetValue 0.05 False True", "wait 0.2");
             Assert.True(StatsController.instance.scareAnimation.IsPlaying("Scare"));
             Assert.Equal(0.05f, Get<CircleBarBehaviour>("FearBar").Circle.fillAmount, 3);
+            // A pulse cut short by a new value leaves the next pulse free to play.
+            world.Do("wait 1.5", "tap FearBar CircleBarBehaviour.SetValue 0.05 False True", "tap FearBar CircleBarBehaviour.SetValue 0.1 False False", "wait 1.5");
+            Assert.False(StatsController.instance.scareAnimation.IsPlaying("Scare"));
+            world.Do("tap FearBar CircleBarBehaviour.SetValue 0.05 False True", "wait 0.2");
+            Assert.True(StatsController.instance.scareAnimation.IsPlaying("Scare"));
 
             var fire = new GameObject("Fire").AddComponent<SpriteRenderer>();
             var lighter = new GameObject("Lighter").AddComponent<LighterBehaviour>();
@@ -245,16 +255,29 @@ namespace Tests
         public void ScrollsSnapToAPage()
         {
             using var world = Location();
+            var snapper = Get<DragSnapperTwo>("Snapper");
+            var items = new List<int>();
+            snapper.OnFinishAutoScroll += items.Add;
             world.Do("drag Snapper 300 50 60 50", "drag ScrollSnap 400 50 20 50", "wait 1");
             Assert.Equal(0.5f, Get<ScrollRect>("Snapper").horizontalNormalizedPosition, 3);
             Assert.Equal(1f, Get<ScrollRect>("ScrollSnap").horizontalNormalizedPosition, 3);
+            // An elastic view lets a drag pull the content past its last item; the drag ends there.
+            snapper.scrollRect.horizontalNormalizedPosition = 1.2f;
+            snapper.OnEndDrag(new PointerEventData(EventSystem.current));
+            world.Do("wait 1");
+            Assert.Equal(1f, snapper.scrollRect.horizontalNormalizedPosition, 3);
+            Assert.Equal(new[] { 2, 4 }, items);
         }
 
         [Fact]
         public void AnImageFitsItsSprite()
         {
             using var world = Location();
-            Assert.Equal(new Vector2(100, 50), Get<RectTransform>("AutoImage").sizeDelta);
+            var image = Get<Image>("AutoImage");
+            Assert.Equal(new Vector2(100, 50), image.rectTransform.sizeDelta);
+            image.sprite = Sprite.Create(new Texture2D(100, 100) { name = "square" }, new Rect(0, 0, 100, 100), Vector2.zero, 100);
+            world.Do("tap AutoImage ImageAutoScaler.Scale");
+            Assert.Equal(new Vector2(80, 80), image.rectTransform.sizeDelta);
         }
 
         [Fact]
