@@ -64,9 +64,13 @@ namespace Tests
                     saved.Select(d => d.Type).OrderBy(t => t));
                 Assert.Equal(Scenes.TntGuid, saved.Single(d => d.Type == UseableItemsTypes.TNT).Guid);
                 Assert.True(saved.Single(d => d.Type == UseableItemsTypes.TNT).IntValue > 0);
+                // A stored TNT whose prefab is gone is skipped at the load.
+                const string gone = "00000000-0000-0000-0000-000000000000";
+                DBController.Instance.AddObject(new DBDataUseableItem(LevelController.currentLevel) { Type = UseableItemsTypes.TNT, Guid = gone }, false);
 
                 world.Restart();
-                world.ToLocation();
+                world.ToMainMenu();
+                Assert.DoesNotContain("Exception", world.Do("click StartButton", "wait 12"));
                 Assert.Equal(1, UseableItemController.Instance.GetBeaconsOnMap());
                 Assert.NotNull(Object.FindObjectOfType<PointerBehaviour>());
                 Assert.True(Object.FindObjectOfType<LighterBehaviour>().IsLightActive());
@@ -78,7 +82,7 @@ namespace Tests
                 world.Do("click ReturnToBag(Clone)", "wait 1", "pause", "resume");
                 Assert.Equal(1, BagCount);
                 Assert.Equal(1, UseableItemController.Instance.GetBeaconsOnMap() + Object.FindObjectsOfType<PointerBehaviour>().Length);
-                Assert.Equal(2, DBController.Instance.GetObjects<DBDataUseableItem>(LevelController.currentLevel).Count);
+                Assert.Equal(2, DBController.Instance.GetObjects<DBDataUseableItem>(LevelController.currentLevel).Count(d => d.Guid != gone));
             }
         }
 

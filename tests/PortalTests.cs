@@ -39,8 +39,16 @@ namespace Tests
                 Assert.False(Active("Slot_0"));
 
                 world.Do("tap PausePanel PausePanel.GetPortalPart", "wait 1", "pause", "resume");
+                // A stored part lying in the field is made again at the load.
+                var param = DBController.Instance.GetParamData(4900, 0);
+                var stored = (DBDataPortal)param.ObjectValue;
+                stored.CREATED_PARTS_PARAM_ID = new[] { Scenes.PartGuid(0, 2) };
+                param.SetObjectContinedObject(stored, typeof(DBDataPortal).ToString());
+                DBController.Instance.AddObject(param, false);
                 world.Restart();
-                world.ToLocation();
+                world.ToMainMenu();
+                Assert.DoesNotContain("Exception", world.Do("click StartButton", "wait 12"));
+                Assert.True(Active("Part_2(Clone)"));
                 Assert.Equal(0, LevelController.currentLevel);
                 Assert.True(Portal.CheckCollectedPart(Scenes.PartGuid(0, 0)));
                 Assert.True(Portal.IsHavePartsInBag());
