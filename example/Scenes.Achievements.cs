@@ -34,7 +34,8 @@ namespace Example
             use.conditions[0].item = Beacon(controllers).GetComponent<BeaconBehaviour>();
             AchievementData fb = Achievement(root, "fb", 4, false, false, Condition(T.FBLOGIN, 1, "ach_fb_1", crystals, 1));
             ach.achievements = new List<AchievementData> { bird, home, use, fb };
-            PlayGamesPlatform.ListAchievements(ach.achievements.SelectMany(a => a.conditions).Select(c => c.AndroidID));
+            // The first bird stage is not set up on the service yet: the service lists it only once unlocked.
+            PlayGamesPlatform.ListAchievements(ach.achievements.SelectMany(a => a.conditions).Select(c => c.AndroidID).Where(id => id != "ach_bird_1"));
             tasks.tasks = new[] { bird, bird, home, home, use }.Select((a, i) => new TaskLocationQuestData { location = 0, achievement = a, stageIndex = i % 2 == 1 ? 1 : 0 }).ToList();
 
             var button = Go("AchievementsButton", ui.transform);

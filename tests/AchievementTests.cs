@@ -150,7 +150,8 @@ namespace Tests
                 Assert.Equal("BUY_ACTION", listener.code);
                 Claim(world);
 
-                // A new run on the same data: the service is asked afresh and the done stage resent.
+                // A new run on the same data: the service is asked afresh and the done stage resent,
+                // though the service does not list it.
                 world.Do("quit");
                 world.Restart();
                 world.ToLocation();
