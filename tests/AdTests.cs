@@ -125,6 +125,12 @@ namespace Tests
                 Assert.Contains("_ascSDKButtonText \"次日恢复\"", world.Do("tap DonatPopup DonatPopup.Show", "wait 2", "show DonatPopup/_ascSDKButtonText"));
                 world.Do("tap DonatPopup DonatPopup.ASCSDKShowFreeCrystalvideo", "wait 3");
                 Assert.Equal(crystals + 1, Singleton<CrystalController>.Instance.Crystals);
+
+                // The shop asked for while the video waits stays the shop when the wait ends.
+                PlayerPrefs.SetString("asc_free_crystals_time", UnbiasedTime.UtcNow().ToBinary().ToString());
+                world.Do("tap DonatPopup DonatPopup.Show DONAT", "wait 2");
+                PlayerPrefs.SetString("asc_free_crystals_time", UnbiasedTime.UtcNow().AddMinutes(-5).ToBinary().ToString());
+                Assert.Contains("Title \"Shop\"", world.Do("wait 1", "show DonatPopup"));
             }
         }
 

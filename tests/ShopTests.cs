@@ -60,6 +60,12 @@ namespace Tests
                 Assert.DoesNotContain("Exception", screen);
                 Assert.Equal(0f, Time.timeScale);
                 Closes(world);
+
+                screen = world.Do("tap DonatPopup DonatPopup.ShowAsBuyNextLocation", "wait 1.5", "show DonatPopup");
+                Assert.Contains("Title \"Open the next location\"", screen);
+                Assert.Contains("buyNextLocationContent", screen);
+                Assert.DoesNotContain("actionContent", screen);
+                Closes(world);
             }
         }
 
