@@ -305,10 +305,13 @@ public class PortalController : Singleton<PortalController>
 
 	public void CreatePart(string guid)
 	{
-		// FirstOrDefault returns null for an unknown GUID, so an unknown GUID throws on
-		// .gameObject.
-		var prefab = LevelController.currentLevelData.partsPrefabs.FirstOrDefault(behaviour => behaviour.ItemGUIDString.Equals(guid)).gameObject;
-		var part = Instantiate(prefab);
+		// An unknown GUID makes no part.
+		var prefab = LevelController.currentLevelData.partsPrefabs.FirstOrDefault(behaviour => behaviour.ItemGUIDString.Equals(guid));
+		if (prefab == null)
+		{
+			return;
+		}
+		var part = Instantiate(prefab.gameObject);
 		if (part != null)
 		{
 			createdParts.Add(part.GetComponent<ItemBehaviour>());

@@ -39,10 +39,10 @@ namespace Tests
                 Assert.False(Active("Slot_0"));
 
                 world.Do("tap PausePanel PausePanel.GetPortalPart", "wait 1", "pause", "resume");
-                // A stored part lying in the field is made again at the load.
+                // A stored part lying in the field is made again at the load; one the level lacks is not.
                 var param = DBController.Instance.GetParamData(4900, 0);
                 var stored = (DBDataPortal)param.ObjectValue;
-                stored.CREATED_PARTS_PARAM_ID = new[] { Scenes.PartGuid(0, 2) };
+                stored.CREATED_PARTS_PARAM_ID = new[] { "gone", Scenes.PartGuid(0, 2) };
                 param.SetObjectContinedObject(stored, typeof(DBDataPortal).ToString());
                 DBController.Instance.AddObject(param, false);
                 world.Restart();
